@@ -1,0 +1,9 @@
+/// <summary>
+/// The spelling Aggresive is the member name itself; renaming breaks every reference to it.
+/// </summary>
+public enum FieldEventType
+{
+    Passive,
+    Healing,
+    Aggresive
+}

@@ -1,0 +1,26 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// Applying learns the skill, and each level-up raises its level on the Farmer. Other classes do
+/// nothing.
+/// </summary>
+public class LuckyHarvest : CharacterSkill
+{
+    public override void LevelUpSkill()
+    {
+        base.LevelUpSkill();
+
+        if (StageManager.instance.player.characterClass == CharacterClass.Farmer)
+        {
+            (StageManager.instance.player as Farmer).IncreaseLuckyHarvestLevel();
+        }
+    }
+
+    public override void ApplySkillEffect(CharacterStats _characterStats, Weapon _currentWeapon, List<CharacterSkill> _activeSkills)
+    {
+        if (StageManager.instance.player.characterClass == CharacterClass.Farmer)
+        {
+            (StageManager.instance.player as Farmer).LearnLuckyHarvest();
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using TMPro;
+using UnityEngine;
+
+public class LumberAmountUI : MonoBehaviour
+{
+    public TextMeshProUGUI amountText;
+
+    /// <summary>
+    /// Shows the raw count with no formatting.
+    /// </summary>
+    public void UpdateAmountText(int amount)
+    {
+        amountText.text = amount.ToString();
+    }
+}

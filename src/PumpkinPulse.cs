@@ -1,0 +1,26 @@
+using UnityEngine;
+
+public class PumpkinPulse : ClothingSkill
+{
+    public float level1Increase;
+    public float level2Increase;
+    public float level3Increase;
+    public override void ApplySkillEffect(Character character, CharacterStats _characterStats)
+    {
+        base.ApplySkillEffect(character, _characterStats);
+        Farmer farmer = character as Farmer;
+        // Levels outside 1–3 leave the knockback strength unchanged.
+        if (currentLevel == 1)
+        {
+            farmer.SetPumpkinPulseKnockbackStrength(level1Increase);
+        }
+        else if (currentLevel == 2)
+        {
+            farmer.SetPumpkinPulseKnockbackStrength(level2Increase);
+        }
+        else if (currentLevel == 3)
+        {
+            farmer.SetPumpkinPulseKnockbackStrength(level3Increase);
+        }
+    }
+}

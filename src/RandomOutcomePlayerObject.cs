@@ -1,0 +1,20 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class RandomOutcomePlayerObject : MonoBehaviour
+{
+    /// <summary>
+    /// Each object holds its own copy of the chances, so changes do not reach the skill's list.
+    /// </summary>
+    protected List<float> outcomeChances = new List<float>(); 
+
+    public void AffectOutcomeChance(int index, float chance)
+    {
+        // Ignored until DefineParameters fills the list. Otherwise the index must be in range.
+        if (outcomeChances.Count == 0) return;
+
+        outcomeChances[index] += chance;
+    }
+
+
+}

@@ -1,0 +1,24 @@
+using System.Collections.Generic;
+
+public class SaltInWound : CharacterSkill
+{
+    public override void LevelUpSkill()
+    {
+        base.LevelUpSkill();
+
+        // Only a chef gets the level increase.
+        if (StageManager.instance.player.characterClass == Player.CharacterClass.CHEF)
+        {
+            ((Chef)StageManager.instance.player).IncreaseSaltInWoundLevel();
+        }
+    }
+
+    public override void ApplySkillEffect(CharacterStats _characterStats, Weapon _currentWeapon, List<CharacterSkill> _activeSkills)
+    {
+        // Only a chef learns the effect.
+        if (StageManager.instance.player.characterClass == Player.CharacterClass.CHEF)
+        {
+            ((Chef)StageManager.instance.player).LearnSaltInWound();
+        }
+    }
+}

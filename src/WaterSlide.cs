@@ -1,0 +1,81 @@
+using UnityEngine;
+
+/// <summary>
+/// Moves the hatchet to a point; the hatchet controls use and slide behaviour.
+/// </summary>
+public class WaterSlide : CharacterSkill
+{
+    public GameObject indicatorPrefab;
+
+    public float slideSpeed = 2f;
+
+    public float range;
+
+    public float waterBurstSizeMultiplier = 0.6f;
+
+    private Lumberjack lumberjack;
+
+    private Hatchet hatchet;
+
+    public override void LevelUpSkill()
+    {
+        base.LevelUpSkill();
+        // Level 2 changes nothing here beyond the base level-up.
+        if (currentLevel != 2)
+        {
+            if (currentLevel == 3)
+            {
+                slideSpeed = 3f;
+            }
+            else if (currentLevel == 4)
+            {
+                waterBurstSizeMultiplier = 1f;
+            }
+            else if (currentLevel == 5)
+            {
+                slideSpeed = 4f;
+            }
+            else if (currentLevel == 6)
+            {
+                waterBurstSizeMultiplier = 1.4f;
+            }
+        }
+    }
+
+    public override void InitializeSkill(CharacterStatusEffectManager statusEffectManager)
+    {
+        base.InitializeSkill(statusEffectManager);
+        lumberjack = StageManager.instance.player as Lumberjack;
+        hatchet = lumberjack.GetHatchet();
+        // Slide stats are copied into the hatchet when the skill is set up, so later stat changes
+        // are not passed along.
+        hatchet.SetSlideParameters(skillDamage, lumberjack.GetPlayerCritChance(), skillKnockback);
+    }
+
+    public override bool CanUseSkill(Transform characterTransform)
+    {
+        return hatchet.CanUseSkill(true);
+    }
+
+    public override void ApplySkillEffect(Vector3 position, Vector3 direction, Transform characterTransform, float _critChance)
+    {
+        if (hatchet.CanUseSkill(true))
+        {
+            float f = Mathf.Atan2(direction.y, direction.x) * 180f / (float)System.Math.PI;
+            Vector3 position2 = new Vector3(characterTransform.position.x + Mathf.Cos(f * ((float)System.Math.PI / 180f)) * range, characterTransform.position.y + Mathf.Sin(f * ((float)System.Math.PI / 180f)) * range, 0f);
+            // With mouse aim the target is the crosshair itself instead of a point range units
+            // away.
+            if (!lumberjack.IsBeingControlledByGamepad())
+            {
+                Vector3 crosshairPosition = lumberjack.GetCrosshairPosition();
+                direction = (crosshairPosition - characterTransform.position).normalized;
+                f = Mathf.Atan2(direction.y, direction.x) * 180f / (float)System.Math.PI;
+                position2 = new Vector3(crosshairPosition.x, crosshairPosition.y, 0f);
+            }
+            GameObject indicatorObject = Object.Instantiate(indicatorPrefab, position2, Quaternion.identity);
+            // currentLevel is passed so the hatchet can apply its own level rules.
+            hatchet.InitiateRepositionCommand(indicatorObject, position2, currentLevel, slideSpeed, skillDamage, _critChance, skillKnockback, waterBurstSizeMultiplier);
+            isInCooldown = true;
+        }
+    }
+}
