@@ -113,7 +113,7 @@ public class BearStatue : SculptorStatue
         isMaxLevel = _isMaxLevel;
         skillID = _skillID;
         
-        completionUI.UpdateIndicator(false);
+        completionUI.UpdateIndicator(false, 0);
         (StageStatsManager.instance as SculptorStageStatsManager).IncreaseAmountOfStatuesPlaced(1, true);
     }
 

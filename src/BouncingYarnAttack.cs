@@ -51,7 +51,7 @@ public class BouncingYarnAttack : MonoBehaviour
 		amountOfBounces = _amountOfBounces;
 		shouldCauseImpact = _shouldCauseImpact;
 		startPosition = base.transform.position;
-		damageCollider.SetAttributes(skillDamage, skillKnockback, critChance, damageEffect, isFromWeapon: true);
+		damageCollider.SetAttributes(skillDamage, skillKnockback, critChance, damageEffect, true);
 		isGoingToDestination = true;
 		// Each bounce after the first throw takes 0.65 seconds, whatever the throw duration.
 		bounceDuration = 0.65f;

@@ -158,7 +158,7 @@ public class ButtonMayhemProjectile : MonoBehaviour
 		{
 			skillDamageCollider.SetStatusEffect(curseDebuff, curseChance);
 		}
-		skillDamageCollider.SetAttributes(_damage, 0f, _critChance, damageEffect, isFromWeapon: true);
+		skillDamageCollider.SetAttributes(_damage, 0f, _critChance, damageEffect, true);
 		playerTransform = _playerTransform;
 		isRotating = true;
 		skillDuration = _skillDuration;

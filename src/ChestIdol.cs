@@ -70,7 +70,7 @@ public class ChestIdol : MonoBehaviour
             // Works on a copy so changing its strength leaves the shared buff asset as it was.
             movementSpeedBuff = Instantiate(movementSpeedBuff);
             movementSpeedBuff.effectStrength = movementSpeedBuffMultiplier;
-            buffAreaCollider.SetStatusEffect(movementSpeedBuff);
+            buffAreaCollider.SetStatusEffect(movementSpeedBuff, true);
         }
        
         soundEffectsManager.PlayLoopSound("event:/SFX/Player/Chiselo/Collector_Idol");

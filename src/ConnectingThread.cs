@@ -126,7 +126,7 @@ public class ConnectingThread : MonoBehaviour
 		damageCollider.enabled = true;
 		eletrocutionElapsedTime = 0f;
 		eletrocutionDuration = duration;
-		skillDamageCollider.SetAttributes(damage, 0f, critChance, damageEffect, isFromWeapon: true);
+		skillDamageCollider.SetAttributes(damage, 0f, critChance, damageEffect, true);
 		// The damage always reports skill id 47; the skillID argument goes only to the needle
 		// lightning.
 		skillDamageCollider.skillID = 47;
@@ -180,7 +180,7 @@ public class ConnectingThread : MonoBehaviour
 		// Set first so a second cut or a shock cannot change this cut.
 		isBeingCut = true;
 		damageCollider.enabled = true;
-		skillDamageCollider.SetAttributes(damage, 0f, critChance, damageEffect, isFromWeapon: true);
+		skillDamageCollider.SetAttributes(damage, 0f, critChance, damageEffect, true);
 		skillDamageCollider.skillID = skillID;
 		animator.Play("Cut");
 		if (shouldCauseCurse)

@@ -19,7 +19,7 @@ public class CroakingInfluence : BlessingStatue
         if (Random.Range(0.0f, 1.0f) < effectChange)
         {
             fieldEvent.DoDamageToEnemy(fieldEvent.GetEnemyMaxHealth() / 2, 0f, Vector2.zero,
-            false, damageEffect, ignoreBlessings: true, dontGoInteractablesCrippleTimer: true, enemyDoesntTurnCorpse: true);
+            false, damageEffect, false);
         }
     }
 }

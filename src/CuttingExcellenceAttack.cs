@@ -42,11 +42,11 @@ public class CuttingExcellenceAttack : MonoBehaviour
 		characterTransform = _characterTransform;
 		shouldCauseBleeding = _shouldCauseBleeding;
 		currentCutAmount = _cutAmount;
-		skillDamageCollider.SetAttributes(skillDamage, skillKnockback, critChance, damageEffect, isFromWeapon: true);
+		skillDamageCollider.SetAttributes(skillDamage, skillKnockback, critChance, damageEffect, true);
 		if (shouldCauseBleeding)
 		{
 			// Bleeding is always applied with chance 1 once the level 4 upgrade is on.
-			skillDamageCollider.SetStatusEffect(bleedingDebuff, 1f, isFromThreadBleeding: true);
+			skillDamageCollider.SetStatusEffect(bleedingDebuff, 1f, true);
 		}
 		Seamstress component = StageManager.instance.player.GetComponent<Seamstress>();
 		bool shouldCauseCurse = false;

@@ -327,7 +327,7 @@ public class FarmerCharacterAttack : CharacterAttack
         // call the attack on the weapon
         currentWeapon.PerformWeaponAttack(firingPoint.position, aimDirection, this.transform);
 
-        GameplayUIManager.instance.UpdateIndicatorAmountOfUses(GameplayIndicatorType.BasicAttack, currentCollectedWeapons[0].weaponUses, IndicatorSpecialSlot.None);
+        GameplayUIManager.instance.UpdateIndicatorAmountOfUses(GameplayIndicatorType.BasicAttack, currentCollectedWeapons[0].weaponUses, 0);
 
         // The weapon decrements its own uses, so this check must come after PerformWeaponAttack.
         if (currentCollectedWeapons[0].weaponUses <= 0)
@@ -378,7 +378,7 @@ public class FarmerCharacterAttack : CharacterAttack
         // call the continuous attack on the weapon
         currentWeapon.ProcessContinuousAttack(firingPoint.position, aimDirection, this.transform);
 
-        GameplayUIManager.instance.UpdateIndicatorAmountOfUses(GameplayIndicatorType.BasicAttack, currentCollectedWeapons[0].weaponUses, IndicatorSpecialSlot.None);
+        GameplayUIManager.instance.UpdateIndicatorAmountOfUses(GameplayIndicatorType.BasicAttack, currentCollectedWeapons[0].weaponUses, 0);
 
         // A continuous attack has no animation end to wait for, so the state is cleared and the
         // weapon swap is triggered straight away.
@@ -547,7 +547,7 @@ public class FarmerCharacterAttack : CharacterAttack
             currentCollectedWeapons[0].weaponUses += amount;
 
             // update the ui
-            GameplayUIManager.instance.UpdateIndicatorAmountOfUses(GameplayIndicatorType.BasicAttack, currentCollectedWeapons[0].weaponUses, IndicatorSpecialSlot.None);
+            GameplayUIManager.instance.UpdateIndicatorAmountOfUses(GameplayIndicatorType.BasicAttack, currentCollectedWeapons[0].weaponUses, 0);
         }
     }
 

@@ -74,7 +74,7 @@ public class FishTraderMenu : TraderMenu
             villageUIManager.UpdateMaterialAmount(materialSlots[currentIndex].materialInfo.fishNeededForTrade[i].materialInfo.materialID, amount - cost);
         }
 
-        if (materialSlots[currentIndex].materialInfo.materialType == MaterialType.Item)
+        if (materialSlots[currentIndex].materialInfo.materialType == MaterialType.Material)
         {
             int currentAmount = SaveStateManager.instance.LoadMaterialAmount(materialSlots[currentIndex].materialInfo.materialID);
             int totalAmount = currentAmount + materialAmount;

@@ -11,8 +11,6 @@ public class GameplayUIManager : MonoBehaviour
 {
     public static GameplayUIManager instance;
 
-    public enum GameplayIndicatorType { Dodge, BasicAttack, SpecialAttack, Skill };
-
     public List<ActionIndicator> skillIndicators = new List<ActionIndicator>();
 
     public Image mainHolderImage;

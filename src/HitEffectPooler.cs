@@ -34,7 +34,7 @@ public class HitEffectPooler : MonoBehaviour
     /// Field-event death effects have their own pool so they are never handed out for ordinary
     /// deaths, and the reverse.
     /// </summary>
-    public void AddDeathEffectToPool(GameObject effect, bool isFieldEvent)
+    public void AddDeathEffectToPool(GameObject effect, bool isFieldEvent = true)
     {
         if (isFieldEvent)
         {
@@ -53,7 +53,7 @@ public class HitEffectPooler : MonoBehaviour
     /// is empty or everything is in use; callers must handle null, for example by creating a new
     /// effect and adding it here.
     /// </summary>
-    public GameObject GetDeathEffectFromPool(bool isFieldEvent)
+    public GameObject GetDeathEffectFromPool(bool isFieldEvent = true)
     {
         if (isFieldEvent)
         {

@@ -7,7 +7,7 @@ public class LiquidNitrogen : CharacterSkill
         base.LevelUpSkill();
 
         // Only a chef gets the level increase; other classes only level the skill itself.
-        if (StageManager.instance.player.characterClass == Player.CharacterClass.CHEF)
+        if (StageManager.instance.player.characterClass == CharacterClass.Chef)
         {
             ((Chef)StageManager.instance.player).IncreaseLiquidNitrogenLevel();
         }
@@ -16,7 +16,7 @@ public class LiquidNitrogen : CharacterSkill
     public override void ApplySkillEffect(CharacterStats _characterStats, Weapon _currentWeapon, List<CharacterSkill> _activeSkills)
     {
         // Only a chef learns the effect; other classes get nothing.
-        if (StageManager.instance.player.characterClass == Player.CharacterClass.CHEF)
+        if (StageManager.instance.player.characterClass == CharacterClass.Chef)
         {
             ((Chef)StageManager.instance.player).LearnLiquidNitrogen();
         }

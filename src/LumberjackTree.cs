@@ -33,7 +33,7 @@ public class LumberjackTree : MonoBehaviour
     /// Extra cuts after a tree has started falling are ignored. The cut count is capped at
     /// cutsNeededToComplete (3) so the completion UI never overshoots.
     /// </summary>
-    public virtual void CutTree(int amount, float cutAngle, int bonusLumber, bool cutByHatchet)
+    public virtual void CutTree(int amount, float cutAngle, int bonusLumber = 0, bool cutByHatchet = false)
     {
         if (isFalling)
         {

@@ -369,7 +369,7 @@ public class Maleagle : Enemy
         if (!SaveStateManager.instance.IsTutorialAlreadySeen(TutorialTypes.UnavoidableAttack) && unavoidableAttackTutorialPrefab != null)
         {
             GameplayUIManager.instance.ShowTutorial(unavoidableAttackTutorialPrefab);
-            SaveStateManager.instance.SetTutorialStatus(TutorialTypes.UnavoidableAttack, isTutorialSeen: true);
+            SaveStateManager.instance.SetTutorialStatus(TutorialTypes.UnavoidableAttack, true);
         }
     }
 }

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.Localization;
-using static Materials;
 
 [CreateAssetMenu(fileName = "NewMaterial", menuName = "Materials/New Material Info", order = 1)]
 public class MaterialInfo : ScriptableObject

@@ -460,9 +460,9 @@ public class MerchantMenu : BuildingSubMenu
         SaveStateManager.instance.SaveGold();
         villageUIManager.UpdateGoldAmount(GameplayManager.instance.GetGoldAmount());
         
-        //if the material is an ingredient
-        if(materialSlots[currentIndex].materialInfo.materialType == MaterialType.Ingredient){
-            // Only ingredients accumulate a stored amount; recipes and designs are unlocked
+        //if the material is a plain material
+        if(materialSlots[currentIndex].materialInfo.materialType == MaterialType.Material){
+            // Only plain materials accumulate a stored amount; recipes and designs are unlocked
             // instead.
             int currentAmount = SaveStateManager.instance.LoadMaterialAmount(materialSlots[currentIndex].materialInfo.materialID);
             

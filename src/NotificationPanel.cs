@@ -9,7 +9,7 @@ public class NotificationPanel : MonoBehaviour
 
     public SoundEffectsManager soundEffectsManager;
 
-    public void ShowNotification(string text, bool isNegative)
+    public void ShowNotification(string text, bool isNegative = false)
     {
         notificationText.text = text;
 

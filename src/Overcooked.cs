@@ -10,7 +10,7 @@ public class Overcooked : CharacterSkill
         base.LevelUpSkill();
 
         // Only a chef gets the level increase.
-        if (StageManager.instance.player.characterClass == Player.CharacterClass.CHEF)
+        if (StageManager.instance.player.characterClass == CharacterClass.Chef)
         {
             ((Chef)StageManager.instance.player).IncreaseOvercookedLevel();
         }
@@ -18,7 +18,7 @@ public class Overcooked : CharacterSkill
 
     public override void ApplySkillEffect(CharacterStats _characterStats, Weapon _currentWeapon, List<CharacterSkill> _activeSkills)
     {
-        if (StageManager.instance.player.characterClass == Player.CharacterClass.CHEF)
+        if (StageManager.instance.player.characterClass == CharacterClass.Chef)
         {
             ((Chef)StageManager.instance.player).LearnOvercooked();
         }

@@ -7,7 +7,7 @@ public class SaltInWound : CharacterSkill
         base.LevelUpSkill();
 
         // Only a chef gets the level increase.
-        if (StageManager.instance.player.characterClass == Player.CharacterClass.CHEF)
+        if (StageManager.instance.player.characterClass == CharacterClass.Chef)
         {
             ((Chef)StageManager.instance.player).IncreaseSaltInWoundLevel();
         }
@@ -16,7 +16,7 @@ public class SaltInWound : CharacterSkill
     public override void ApplySkillEffect(CharacterStats _characterStats, Weapon _currentWeapon, List<CharacterSkill> _activeSkills)
     {
         // Only a chef learns the effect.
-        if (StageManager.instance.player.characterClass == Player.CharacterClass.CHEF)
+        if (StageManager.instance.player.characterClass == CharacterClass.Chef)
         {
             ((Chef)StageManager.instance.player).LearnSaltInWound();
         }

@@ -5,12 +5,12 @@ public class ShipMerchantIndicator : MonoBehaviour
     public Animator merchantAnimator;
 
     /// <summary>
-    /// A Merchant sets the animator float to 1 and a FishTrader sets it to 0; any other type leaves
+    /// A FloatingRestaurant sets the animator float to 1 and a FishTrader sets it to 0; any other type leaves
     /// the animator unchanged.
     /// </summary>
     public void DefineIndicator(ShipMerchantType merchantType)
     {
-        if (merchantType == ShipMerchantType.Merchant)
+        if (merchantType == ShipMerchantType.FloatingRestaurant)
         {
             merchantAnimator.Play("Animate");
             merchantAnimator.SetFloat("merchantType", 1);

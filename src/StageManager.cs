@@ -730,11 +730,11 @@ public class StageManager : MonoBehaviour
                 }
                 amountOfGoldForWinning = Mathf.FloorToInt(amountOfGoldForWinning * 1.5f);
 
-                // Only Collectible rewards grow on Hard; Design, Recipe and boss entries keep
+                // Only plain Material rewards grow on Hard; Design, Recipe and boss entries keep
                 // their base amount. E.g. 5 becomes 7 (floor of 7.5).
                 for (int i = 0; i < materialsForWinning.Count; i++)
                 {
-                    if (materialsForWinning[i].materialInfo.materialType == MaterialType.Collectible) 
+                    if (materialsForWinning[i].materialInfo.materialType == MaterialType.Material) 
                     {
                         materialsForWinning[i].amount = Mathf.FloorToInt(materialsForWinning[i].amount * 1.5f);                    
                     }                   
@@ -762,7 +762,7 @@ public class StageManager : MonoBehaviour
 
                 for (int i = 0; i < materialsForWinning.Count; i++)
                 {
-                    if (materialsForWinning[i].materialInfo.materialType == MaterialType.Collectible)
+                    if (materialsForWinning[i].materialInfo.materialType == MaterialType.Material)
                     {
                         materialsForWinning[i].amount = Mathf.FloorToInt(materialsForWinning[i].amount * 2f);
                     }

@@ -170,19 +170,19 @@ public class StageStatsManager : MonoBehaviour
     }
 
     // Increase Enemies Defeated Method
-    public void IncreaseEnemiesDefeated(int amount)
+    public void IncreaseEnemiesDefeated(int amount = 1)
     {
         enemiesDefeated += amount;
     }
 
     // Increase Elites Defeated Method
-    public void IncreaseElitesDefeated(int amount)
+    public void IncreaseElitesDefeated(int amount = 1)
     {
         elitesDefeated += amount;
     }
 
     // Increase Field Materials Defeated
-    public void IncreaseFieldMaterialsDefeated(int amount)
+    public void IncreaseFieldMaterialsDefeated(int amount = 1)
     {
         fieldMaterialDefeated += amount;
     }

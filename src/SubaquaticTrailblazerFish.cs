@@ -142,7 +142,7 @@ public class SubaquaticTrailblazerFish : MonoBehaviour
             GameObject spike = Instantiate(electricBouncingBallPrefab, spikeSpawnPoints[randomIndex].position, Quaternion.identity);
             spike.transform.localEulerAngles = new Vector3(0, 0, spikeSpawnPoints[randomIndex].localEulerAngles.z);
             BouncingBallProjectile projectileScript = spike.GetComponent<BouncingBallProjectile>();
-            projectileScript.DefineParameters(diveDamage, 0, critChance, (int)BouncingBallProjectile.AmountOfBalls.Two);
+            projectileScript.DefineParameters(diveDamage, 0, critChance, 2);
             projectileScript.skillID = skillID;
         }
     }

@@ -1312,12 +1312,12 @@ public class VillageManager : MonoBehaviour
     //TEMPORAL FIX FOR BREADED TILAPIA RECIPE
     private void CheckBreadedTilapia()
     {
-        // If stage 19 of PickerelPools is finished but BreadedTilapia is not discovered, the
+        // If stage 19 of PickerelPools (area 3) is finished but BreadedTilapia (recipe 12) is not discovered, the
         // recipe is granted on entering the village. The check runs before anything reads recipe
         // state.
-        if(SaveStateManager.instance.LoadStageState(StageList.PickerelPools, 19) == QuestState.Finished && SaveStateManager.instance.IsRecipeDiscovered(RecipeList.BreadedTilapia) == false)
+        if(SaveStateManager.instance.LoadStageState(3, 19) == (int)StageState.Completed && SaveStateManager.instance.IsRecipeDiscovered(12) == false)
         {
-            SaveStateManager.instance.DiscoverRecipe(RecipeList.BreadedTilapia);
+            SaveStateManager.instance.DiscoverRecipe(12);
         }
     }
 

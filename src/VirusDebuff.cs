@@ -49,7 +49,7 @@ public class VirusDebuff : StatusEffect
             if (target != null)
             {
                 virusAnimator.Play("Animation", 0, 0f);
-                target.DoDamageToEnemy(damage, 0f, Vector2.zero, false, damageHitEffect);
+                target.DoDamageToEnemy(damage, 0f, Vector2.zero, false, damageHitEffect, false);
                 currentAmountOfHits++;
             }
 

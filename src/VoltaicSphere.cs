@@ -68,7 +68,7 @@ public class VoltaicSphere : CharacterSkill
         }
 
         skillProjectile.DefineParameters(skillDamage, _critChance + critBonus, shouldCauseElectricDischarges, shouldCallLightningBolt,
-            timeBetweenDischarges, stunChance);
+            timeBetweenDischarges, stunChance, skillID);
 
         skillProjectile.transform.localEulerAngles = new Vector3(0f, 0f, Mathf.Atan2(direction.y, direction.x) * 180 / Mathf.PI);
         currentNumberOfUses--;

@@ -16,6 +16,7 @@ public class VoltaicSphereProjectile : PlayerProjectile, IReactiveSkill, IReactT
     public SoundEffectsManager soundEffectsManager;
 
     private int skillDamage;
+    private int skillID;
     private float stunChance;
 
     private float critChance;
@@ -42,11 +43,12 @@ public class VoltaicSphereProjectile : PlayerProjectile, IReactiveSkill, IReactT
     }
 
     public void DefineParameters(int damage, float _critChance, bool _shouldCauseElectricDischarges, bool _shouldCallLightningBolt,
-        float _timeBetweenDischarges, float _stunChance)
+        float _timeBetweenDischarges, float _stunChance, int _skillID)
     {
         reactionCollider.DefineSkillReagentType(ReactingSkillsType.Electric);
 
         skillDamage = damage;
+        skillID = _skillID;
 
         critChance = _critChance;
 
@@ -121,7 +123,7 @@ public class VoltaicSphereProjectile : PlayerProjectile, IReactiveSkill, IReactT
             skill.skillDamageCollider.SetStatusEffect(stunDebuff, stunChance);
         }
 
-        skill.skillDamageCollider.skillID = (int)SkillType.SULFUR_CHARGED_BOMB;
+        skill.skillDamageCollider.skillID = skillID;
     }
 
     protected void SpawnLightningBolt()
@@ -136,7 +138,7 @@ public class VoltaicSphereProjectile : PlayerProjectile, IReactiveSkill, IReactT
             shouldStun = true;
         }
         lightning.DefineParameters(skillDamage, critChance, true, shouldStun, stunChance);
-        lightning.skillDamageCollider.skillID = (int)SkillType.SULFUR_CHARGED_BOMB;
+        lightning.skillDamageCollider.skillID = skillID;
     }
 
     public Reagent GetSkillReagent()

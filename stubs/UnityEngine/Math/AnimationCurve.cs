@@ -1,0 +1,62 @@
+// Stand-in for Unity's AnimationCurve (not the real engine): keys with tangents, evaluated as Hermite curves.
+using System;
+
+namespace UnityEngine
+{
+    [Serializable]
+    public struct Keyframe
+    {
+        public float time;
+        public float value;
+        public float inTangent;
+        public float outTangent;
+
+        public Keyframe(float time, float value) { this.time = time; this.value = value; inTangent = 0f; outTangent = 0f; }
+        public Keyframe(float time, float value, float inTangent, float outTangent)
+        {
+            this.time = time; this.value = value; this.inTangent = inTangent; this.outTangent = outTangent;
+        }
+    }
+
+    [Serializable]
+    public class AnimationCurve
+    {
+        Keyframe[] curveKeys = new Keyframe[0];
+
+        public AnimationCurve() { }
+        public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
+
+        // The keys, kept sorted by time.
+        public Keyframe[] keys
+        {
+            get => curveKeys == null ? new Keyframe[0] : (Keyframe[])curveKeys.Clone();
+            set
+            {
+                curveKeys = value == null ? new Keyframe[0] : (Keyframe[])value.Clone();
+                Array.Sort(curveKeys, (a, b) => a.time.CompareTo(b.time));
+            }
+        }
+
+        // Before the first key and after the last the curve holds the end value (Unity's default clamp).
+        public float Evaluate(float time)
+        {
+            Keyframe[] k = curveKeys;
+            if (k == null || k.Length == 0) return 0f;
+            if (time <= k[0].time) return k[0].value;
+            if (time >= k[k.Length - 1].time) return k[k.Length - 1].value;
+            int i = 0;
+            while (time > k[i + 1].time) i++;
+            Keyframe a = k[i], b = k[i + 1];
+            float dt = b.time - a.time;
+            if (dt <= 0f) return b.value;
+            if (float.IsInfinity(a.outTangent) || float.IsInfinity(b.inTangent)) return a.value; // stepped key
+            float t = (time - a.time) / dt;
+            float t2 = t * t, t3 = t2 * t;
+            float h00 = 2f * t3 - 3f * t2 + 1f;
+            float h10 = t3 - 2f * t2 + t;
+            float h01 = -2f * t3 + 3f * t2;
+            float h11 = t3 - t2;
+            return h00 * a.value + h10 * dt * a.outTangent + h01 * b.value + h11 * dt * b.inTangent;
+        }
+    }
+}
