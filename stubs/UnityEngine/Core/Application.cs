@@ -25,6 +25,7 @@ namespace UnityEngine
         public static readonly List<string> OpenedUrls = new List<string>();
 
         public static void Quit() => isQuitting = true;
+        internal static void Reset() { isQuitting = false; OpenedUrls.Clear(); }
         public static void OpenURL(string url)
         {
             OpenedUrls.Add(url);

@@ -51,6 +51,19 @@ namespace UnityEngine
             SceneManagement.SceneManager.ProcessPendingLoad();
         }
 
+        /// <summary>For the host and tests: destroys every object, kept ones too, and clears what the loop holds.</summary>
+        public static void Reset()
+        {
+            foreach (GameObject go in GameObject.Live.ToArray()) if (go.transform.parent == null) DestroyNow(go);
+            coroutines.Clear();
+            invokes.Clear();
+            destroys.Clear();
+            Exceptions.Clear();
+            Time.timeScale = 1f;
+            Application.Reset();
+            SceneManagement.SceneManager.BuildScene = null;
+        }
+
         static IEnumerable<MonoBehaviour> Behaviours(bool startedOnly)
         {
             foreach (GameObject go in GameObject.Live.ToArray())

@@ -19,6 +19,12 @@ namespace UnityEngine.SceneManagement
 
         public static event Action<Scene, LoadSceneMode> sceneLoaded;
 
+        /// <summary>
+        /// For the host and tests, in place of scene files: builds the named scene's objects when it loads,
+        /// before sceneLoaded is raised.
+        /// </summary>
+        public static Action<string> BuildScene;
+
         public static Scene GetActiveScene() => active;
 
         public static void LoadScene(string sceneName) => pending = sceneName;
@@ -33,7 +39,13 @@ namespace UnityEngine.SceneManagement
                 if (go.transform.parent == null && !go.keptOnLoad) EngineLoop.DestroyNow(go);
             active = new Scene { name = sceneName };
             Debug.Log("Scene loaded: " + sceneName);
-            sceneLoaded?.Invoke(active, LoadSceneMode.Single);
+            BuildScene?.Invoke(sceneName);
+            if (sceneLoaded == null) return;
+            foreach (Action<Scene, LoadSceneMode> handler in sceneLoaded.GetInvocationList())
+            {
+                try { handler(active, LoadSceneMode.Single); }
+                catch (Exception ex) { Debug.LogException(ex); }
+            }
         }
 
         /// <summary>For the host and tests: names the scene that the objects they build belong to.</summary>
