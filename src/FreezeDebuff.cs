@@ -19,6 +19,8 @@ public class FreezeDebuff : StatusEffect
     {
         base.ApplyEffect(_target);
         target.ImmobilizeEnemy();
+        // Stopped where it stands, as a stun does: without this a walking enemy would coast on.
+        target.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
 
         // Animator speed 0 holds the pose, as StunDebuff does.
         Animator animator = target.GetComponent<Animator>();

@@ -24,6 +24,9 @@ public class GraphicsSettingsCategoryManager : SettingsCategoryManager
 
         LoadDisplayModeSetting();
 
+        // The resolution row needs its list too, or a first press in fullscreen finds none.
+        LoadResolutionSetting();
+
         LoadVSyncModeSetting();
 
         LoadPixelPerfectSetting();

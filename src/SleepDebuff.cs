@@ -22,6 +22,8 @@ public class SleepDebuff : StatusEffect
         base.ApplyEffect(_target);
         target.ImmobilizeEnemy();
         target.DisarmEnemy();
+        // Stopped where it stands, as a stun does: without this a walking enemy would coast on.
+        target.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
     }
 
     public override void RemoveEffect()

@@ -27,10 +27,14 @@ namespace Steamworks
             CallbackDispatcher.RunPending();
         }
 
+        /// <summary>Ends the session: registered callbacks are dropped, and the stats and achievements kept in
+        /// memory for this session are gone with it.</summary>
         public static void Shutdown()
         {
             initialized = false;
             CallbackDispatcher.ClearPending();
+            CallbackDispatcher.ClearRegistered();
+            SteamUserStats.Clear();
         }
     }
 
@@ -81,6 +85,11 @@ namespace Steamworks
         public static void ClearPending()
         {
             lock (pending) pending.Clear();
+        }
+
+        public static void ClearRegistered()
+        {
+            lock (registered) registered.Clear();
         }
 
         public static void RunPending()

@@ -56,6 +56,13 @@ namespace Steamworks
             return true;
         }
 
+        /// <summary>Forgets the session's stats and achievements (SteamAPI.Shutdown).</summary>
+        internal static void Clear()
+        {
+            lock (stats) stats.Clear();
+            lock (achievements) achievements.Clear();
+        }
+
         /// <summary>Stats are kept in memory only, so there is nothing to upload.</summary>
         public static bool StoreStats()
         {

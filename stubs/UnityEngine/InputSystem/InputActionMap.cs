@@ -13,7 +13,9 @@ namespace UnityEngine.InputSystem
             this.name = name;
         }
 
-        public string name { get; }
+        InputActionMap() { } // for an action asset read by Resources.Load (the map's name is set after)
+
+        public string name { get; private set; }
 
         public InputAction AddAction(string name, string binding = null)
         {
