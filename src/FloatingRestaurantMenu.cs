@@ -11,6 +11,9 @@ public class FloatingRestaurantMenu : MerchantMenu
     
     protected override void SetPurchaseableMaterials()
     {
+        // Rebuilt from scratch each call (after a purchase and on mode switches), as the base does.
+        purchaseableMaterials.Clear();
+
         for (int i = 0; i < materialsSoldByRestaurant.Count; i++)
         {
             if (materialsSoldByRestaurant[i].materialType == MaterialType.Recipe)

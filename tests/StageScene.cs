@@ -265,10 +265,11 @@ public class StageScene
             }
     }
 
-    /// <summary>The player walks onto a trigger: moves there and lets the physics step raise OnTriggerEnter2D.</summary>
+    /// <summary>The player walks onto a trigger: moves there and runs two frames, so a physics step raises OnTriggerEnter2D.</summary>
     public static void WalkTo(Character player, Vector3 position)
     {
         player.transform.position = position;
+        EngineLoop.Step(1f / 60f);
         EngineLoop.Step(1f / 60f);
     }
 }

@@ -1,0 +1,94 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class BossTests : GameTest
+{
+    static void Hit(Enemy enemy, int damage)
+    {
+        enemy.DoDamageToEnemy(damage, 0f, enemy.transform.position + Vector3.left, false, null, false);
+        Frames(1);
+    }
+
+    [Fact]
+    public void TheAreaBossComesAfterTheWavesAndItsDefeatIsSavedWithTheTraderUnlock()
+    {
+        StageScene stage = BossScene.BuildStage(waveEnemies: 1, spawnInterval: 0.5f);
+        BossScene.MakeAreaBossStage(stage, BossScene.MaleaglePrefab(health: 50));
+        BossScene.Enter();
+
+        Frames(40);
+        Maligoo waveEnemy = Object.FindObjectsOfType<Maligoo>().Single(e => !e.IsEnemyDead());
+        Hit(waveEnemy, 100);
+        Frames(70); // a second, then the warning
+        Assert.True(stage.ui.areaBossWarningUI.activeSelf);
+        Assert.True(stage.waves.areaBossSpawnCamera.activeSelf);
+        Assert.Empty(Object.FindObjectsOfType<Maleagle>());
+
+        Frames(260); // warning (3.2 s) and a second: the boss spawns at its point
+        Maleagle boss = Assert.Single(Object.FindObjectsOfType<Maleagle>());
+        Assert.Equal(stage.waves.areaBossSpawnPoint.position, boss.transform.position);
+        Assert.True(boss.IsStageLassBoss());
+        Assert.Equal(1, stage.ui.areabossHealthBarHolder.transform.childCount);
+        Frames(130); // its spawn animation (1 s), then a second: the camera returns
+        Assert.False(stage.waves.areaBossSpawnCamera.activeSelf);
+
+        Hit(boss, 100);
+        Assert.True(stage.waves.areaBossSpawnCamera.activeSelf); // the camera turns to the dying boss
+        Assert.False(stage.endChest.gameObject.activeSelf);
+        Vector3 bossPosition = boss.transform.position;
+        BossScene.AnimationEvent(boss, "DeathAnimationFinished");
+        Frames(1);
+
+        Assert.Empty(Object.FindObjectsOfType<Maleagle>());
+        Assert.True(stage.endChest.gameObject.activeSelf);
+        Assert.Equal(bossPosition, stage.endChest.transform.position);
+        Assert.True(stage.manager.IsLastBossDead());
+        Assert.True(SaveStateManager.instance.CheckIfBossIsDefeated(BossNames.Maleagle));
+        Assert.Equal(2, SaveStateManager.instance.LoadCurrentTraderLevel());
+        Frames(125); // the boss's death scene ends: the camera returns
+        Assert.False(stage.waves.areaBossSpawnCamera.activeSelf);
+        AssertNoScriptExceptions();
+    }
+
+    [Fact]
+    public void TheFirstGreatMaligmicDefeatFreesTheFarmerAndDropsTheGoldItSwallowed()
+    {
+        StageScene stage = BossScene.BuildStage(waveEnemies: 1, spawnInterval: 0.5f);
+        BossScene.MakeAreaBossStage(stage, BossScene.GreatMaligmicPrefab(health: 50));
+        BossScene.Enter();
+        GreatMaligmic boss = BossScene.SummonAreaBoss<GreatMaligmic>(stage);
+        Assert.Equal(-1, SaveStateManager.instance.LoadBuildingLevel(BuildingNames.Farm));
+        boss.IncreaseGoldCollected(150); // its suction swallowed gold pickups
+
+        Hit(boss, 100);
+        BossScene.AnimationEvent(boss, "SpawnAgrianaEvent");
+        Frames(1);
+        Assert.Equal(0, SaveStateManager.instance.LoadBuildingLevel(BuildingNames.Farm));
+        Assert.True(GameplayManager.instance.hasUnlockedExtraContent);
+        Assert.Single(Object.FindObjectsOfType<Transform>(), t => t.name == "AgrianaUnlockEvent(Clone)");
+        GoldCollectable coin = Assert.Single(Object.FindObjectsOfType<GoldCollectable>());
+        Assert.Equal(150, coin.goldAmount);
+        Assert.True(stage.endChest.gameObject.activeSelf);
+        AssertNoScriptExceptions();
+    }
+
+    [Fact]
+    public void TheFirstCroakingPeakDefeatOpensTheLaboratory()
+    {
+        StageScene stage = BossScene.BuildStage(waveEnemies: 1, spawnInterval: 0.5f);
+        BossScene.MakeAreaBossStage(stage, null);
+        CroakingPeak boss = BossScene.CroakingPeakOnStage(stage, health: 50);
+        BossScene.Enter();
+        Assert.Same(boss, BossScene.SummonAreaBoss<CroakingPeak>(stage));
+
+        Hit(boss, 100);
+        BossScene.AnimationEvent(boss, "DeathAnimationFinished");
+        Frames(1);
+        Assert.Equal(0, SaveStateManager.instance.LoadBuildingLevel(BuildingNames.Laboratory));
+        Assert.True(GameplayManager.instance.hasUnlockedExtraContent);
+        Assert.True(SaveStateManager.instance.CheckIfBossIsDefeated(BossNames.CroakingPeak));
+        Assert.True(stage.endChest.gameObject.activeSelf);
+        AssertNoScriptExceptions();
+    }
+}
