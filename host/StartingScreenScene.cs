@@ -57,7 +57,20 @@ public static class StartingScreenScene
         Make("SettingsManager", typeof(SettingsManager)).GetComponent<SettingsManager>().actions = MakeActions();
         Make("SteamStatsManager", typeof(SteamStatsManager));
         Make("MenuMusicManager", typeof(MenuMusicManager)).GetComponent<MenuMusicManager>().menuMusicRef = "event:/Music/MainMenu";
-        Make("GameplayManager", typeof(GameplayManager));
+        GameplayManager gameplay = Make("GameplayManager", typeof(GameplayManager)).GetComponent<GameplayManager>();
+        // One info asset per merchant type; their chances are loaded from the save at Start.
+        foreach (MerchantType type in Enum.GetValues(typeof(MerchantType)))
+        {
+            var info = ScriptableObject.CreateInstance<MerchantInfo>();
+            info.merchantType = type;
+            gameplay.merchantsInfo.Add(info);
+        }
+        foreach (ShipMerchantType type in Enum.GetValues(typeof(ShipMerchantType)))
+        {
+            var info = ScriptableObject.CreateInstance<ShipMerchantInfo>();
+            info.merchantType = type;
+            gameplay.shipMerchantsInfo.Add(info);
+        }
         Activate();
     }
 

@@ -662,9 +662,8 @@ public class ElixirSystemMenu : BuildingSubMenu
 
                 for (int i = 0; i < discoveredElixirs.Count - currentPage * amountPerPage; i++)
                 {
-                    // The slot receives whatever IsRecipeUnlocked returns as its locked flag,
-                    // while the first layout uses IsElixirUnlocked.
-                    bool isLocked = SaveStateManager.instance.IsRecipeUnlocked(discoveredElixirs[(i + currentPage * amountPerPage)].elixirID);
+                    // The slot receives the elixir's unlocked state, as in the first layout.
+                    bool isLocked = SaveStateManager.instance.IsElixirUnlocked(discoveredElixirs[(i + currentPage * amountPerPage)].elixirID);
                     elixirMenuSlots[i].SetElixir(discoveredElixirs[(i + currentPage * amountPerPage)], isLocked);
                 }
 
@@ -677,7 +676,7 @@ public class ElixirSystemMenu : BuildingSubMenu
             {
                 for (int i = 0; i < amountPerPage; i++)
                 {
-                    bool isLocked = SaveStateManager.instance.IsRecipeUnlocked(discoveredElixirs[(i + currentPage * amountPerPage)].elixirID);
+                    bool isLocked = SaveStateManager.instance.IsElixirUnlocked(discoveredElixirs[(i + currentPage * amountPerPage)].elixirID);
                     elixirMenuSlots[i].SetElixir(discoveredElixirs[(i + currentPage * amountPerPage)], isLocked);
                 }
             }
@@ -702,7 +701,7 @@ public class ElixirSystemMenu : BuildingSubMenu
 
             for (int i = 0; i < amountPerPage; i++)
             {
-                bool isLocked = SaveStateManager.instance.IsRecipeUnlocked(discoveredElixirs[(i + currentPage * amountPerPage)].elixirID);
+                bool isLocked = SaveStateManager.instance.IsElixirUnlocked(discoveredElixirs[(i + currentPage * amountPerPage)].elixirID);
                 elixirMenuSlots[i].SetElixir(discoveredElixirs[(i + currentPage * amountPerPage)], isLocked);
             }
 

@@ -1012,17 +1012,16 @@ public class GameplayUIManager : MonoBehaviour
             {
                 foreach (var skillsAutoSetting in autoSkillsSettings)
                 {
-                    // A key is applied only if it is a valid index into skillIndicators; keys 5
-                    // and 7 are taken out first and sent to the special and basic attack
-                    // indicators, so they are never used to index the list directly. Any other key
-                    // within range goes to the skill slot with that index.
-                    if ( skillsAutoSetting.Key <= skillIndicators.Count-1 )
+                    // Keys follow the saved list (GetSkillIndicators): the skill slots, then 5 for
+                    // the special and 6 for the basic attack, which go to their own indicators. Any
+                    // other key within range goes to the skill slot with that index.
+                    if ( skillsAutoSetting.Key <= skillIndicators.Count+1 )
                     {
                         if (skillsAutoSetting.Key == 5)
                         {
                             specialAttackIndicator.InitializeAutoSetting(skillsAutoSetting.Value);
                         }
-                        else if (skillsAutoSetting.Key == 7)
+                        else if (skillsAutoSetting.Key == 6)
                         {
                             basicAttackIndicator.InitializeAutoSetting(skillsAutoSetting.Value);
                         }

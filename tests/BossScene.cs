@@ -125,6 +125,35 @@ public static class BossScene
         return go;
     }
 
+    /// <summary>A Frogolem mini-boss as its prefab is: a wave enemy marked as a boss, with a ranged attack.</summary>
+    public static GameObject FrogolemMiniBossPrefab(int health)
+    {
+        GameObject go = EnemyTemplate("FrogolemMiniBoss", "Enemy");
+        go.AddComponent<EnemyDropSystem>().dropList = new List<DropInfo>();
+        go.GetComponent<EnemyDropSystem>().isBoss = true;
+        EnemyAttackManager ranged = go.AddComponent<EnemyAttackManager>();
+        FrogolemMiniBoss boss = go.AddComponent<FrogolemMiniBoss>();
+        boss.enemyBaseStats = Stats(health, 1f, true);
+        boss.isBoss = true;
+        boss.rangedAttackManager = ranged;
+        boss.crowdCollision = StartingScreenScene.Child(go, "CrowdCollision", typeof(CircleCollider2D)).GetComponent<CircleCollider2D>();
+        boss.soundEffectsManager = go.AddComponent<SoundEffectsManager>();
+        boss.deathEffect = Template("FrogolemDeathEffect");
+        return go;
+    }
+
+    /// <summary>The stage's mid-run chests, one per mini-boss wave, hidden until a mini-boss falls.</summary>
+    public static Chest AddStageChest(StageScene stage)
+    {
+        GameObject go = StartingScreenScene.Child(stage.manager.gameObject, "SkillChest" + stage.manager.stageChests.Count, typeof(CircleCollider2D));
+        go.GetComponent<CircleCollider2D>().isTrigger = true;
+        go.SetActive(false);
+        Chest chest = go.AddComponent<Chest>();
+        chest.chestType = ChestType.Skill;
+        stage.manager.stageChests.Add(go);
+        return chest;
+    }
+
     /// <summary>The GreatMaligmic area boss as its prefab is (its attacks are never chosen).</summary>
     public static GameObject GreatMaligmicPrefab(int health)
     {
@@ -218,15 +247,20 @@ public static class BossScene
         return unlock;
     }
 
-    /// <summary>One swing of the Sculptor's chisel landing at a spot: the thrust's damage collider, then one physics step.</summary>
-    public static void Swing(Vector3 position)
+    /// <summary>
+    /// The hero thrusts the chisel (its weapon effect prefab) at a spot once: press and release attack with the
+    /// pointer there; when the thrust's swing is over it goes, as its animation ends it.
+    /// </summary>
+    public static void Swing(StageScene stage, Vector3 spot)
     {
-        GameObject thrust = new GameObject("ChiselThrust");
-        thrust.transform.position = position;
-        thrust.AddComponent<BoxCollider2D>().isTrigger = true;
-        thrust.AddComponent<ChiselDamageCollider>().SetAttributes(10, 1f, 0f);
+        CharacterAttack attack = stage.Player.GetComponent<CharacterAttack>();
+        attack.currentWeapon.weaponEffect = HeroScene.ChiselThrust;
+        HeroScene.PointMouseAt(spot);
+        attack.OnAttack(HeroScene.Press());
         EngineLoop.Step(1f / 60f);
-        Object.Destroy(thrust);
+        EngineLoop.Step(1f / 60f);
+        attack.OnAttack(HeroScene.Release());
+        foreach (ChiselDamageCollider thrust in Object.FindObjectsOfType<ChiselDamageCollider>()) Object.Destroy(thrust.gameObject);
         EngineLoop.Step(1f / 60f);
     }
 

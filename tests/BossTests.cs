@@ -91,4 +91,26 @@ public class BossTests : GameTest
         Assert.True(stage.endChest.gameObject.activeSelf);
         AssertNoScriptExceptions();
     }
+
+    [Fact]
+    public void AMiniBossDropsTheWavesSkillChestAndItsTwinDropsNone()
+    {
+        StageScene stage = BossScene.BuildStage();
+        stage.waves.waves[0] = new WaveInfo { spawnInfo = new SpawnInfo { enemyPrefab = BossScene.FrogolemMiniBossPrefab(health: 40), amount = 2 }, timeBetweenSpawns = 0.5f };
+        Chest chest = BossScene.AddStageChest(stage);
+        BossScene.AddStageChest(stage);
+        BossScene.Enter();
+        Frames(70);
+        FrogolemMiniBoss[] frogolems = Object.FindObjectsOfType<FrogolemMiniBoss>();
+        Assert.Equal(2, frogolems.Length);
+
+        Hit(frogolems[1], 100); // the wave's second mini-boss is a twin: no chest of its own
+        Assert.False(chest.gameObject.activeSelf);
+        Hit(frogolems[0], 100);
+        Assert.True(chest.gameObject.activeSelf);
+        Assert.Equal(frogolems[0].transform.position, chest.transform.position);
+        Assert.False(stage.manager.stageChests[1].activeSelf);
+        Assert.Equal(2, StageStatsManager.instance.elitesDefeated);
+        AssertNoScriptExceptions();
+    }
 }

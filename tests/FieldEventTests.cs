@@ -67,4 +67,26 @@ public class FieldEventTests : GameTest
         Assert.Equal(OffScreenToo, spawned.transform.position);
         AssertNoScriptExceptions();
     }
+
+    [Fact]
+    public void TheHuntressBlessingKeepsAggressiveCreaturesFromSpawning()
+    {
+        StageScene stage = BossScene.BuildStage();
+        GameObject drop = BossScene.MaterialDropPrefab(BossScene.Material(21, "Fur"));
+        GameObject aggressive = BossScene.FieldEventPrefab("AngryApplecone", FieldEventType.Aggresive, drop);
+        GameObject applecone = BossScene.FieldEventPrefab("Applecone", FieldEventType.Passive, drop);
+        FieldEventManager fieldEvents = BossScene.AddFieldEvents(stage, (OffScreen, new[] { aggressive, applecone }));
+        FieldEventSpawner spawner = fieldEvents.transform.GetChild(0).GetComponent<FieldEventSpawner>();
+        spawner.fieldEvents[0] = new FieldEventSpawnInfo { fieldEventPrefab = aggressive, spawnChance = 1000f };
+        var huntress = ScriptableObject.CreateInstance<HuntressBlessingStatue>();
+        huntress.agressiveFieldMaterialSpawnChanceDecrease = 1f; // the statue the player set in the gallery
+        BlessingSystemManager.instance.currentStatues.Add(huntress);
+        BossScene.Enter();
+
+        Assert.Equal(0f, spawner.fieldEvents[0].spawnChance);
+        Frames(610); // the first spawn tick
+        FieldEvent spawned = Assert.Single(LiveFieldEvents());
+        Assert.Equal(FieldEventType.Passive, spawned.fieldEventType);
+        AssertNoScriptExceptions();
+    }
 }

@@ -5,10 +5,10 @@ using UnityEngine.InputSystem;
 
 public static class HeroScene
 {
-    /// <summary>Boots the persistent managers, chooses the hero and enters the stage (the hero spawns in Start).</summary>
+    /// <summary>Boots the persistent managers (unless the test already did), chooses the hero and enters the stage (the hero spawns in Start).</summary>
     public static StageScene Enter(string controlScheme = "Keyboard&Mouse", CharacterClass hero = CharacterClass.Sculptor)
     {
-        StartingScreenScene.BuildPersistentManagers();
+        if (GameplayManager.instance == null) StartingScreenScene.BuildPersistentManagers();
         StageScene.Choose(hero);
         GameplayManager.instance.lastScreenControlScheme = controlScheme;
         // No waves get in the way: the wave enemy waits 100 s.
@@ -32,6 +32,66 @@ public static class HeroScene
         EngineLoop.Step(1f / 60f);
         return Object.FindObjectOfType<Maligoo>();
     }
+
+    /// <summary>A Sculptor active skill: places a shield idol (Characters/Sculptor/ShieldIdol) on a 5 s cooldown.</summary>
+    public static CharacterSkill ProtectionIdolSkill => Object.Instantiate(Resources.Load<CharacterSkill>("Characters/Sculptor/ProtectionIdol"));
+
+    /// <summary>As the scene's HUD has them: skill slots, special and basic attack can go auto; skill slots swap.</summary>
+    public static void MakeSlotsAutoToggable(GameplayUIManager ui)
+    {
+        foreach (ActionIndicator slot in ui.skillIndicators) slot.isAutoToggable = slot.isSwapable = true;
+        ui.specialAttackIndicator.isAutoToggable = true;
+        ui.basicAttackIndicator.isAutoToggable = true;
+    }
+
+    /// <summary>
+    /// The level-up window's parts as the stage canvas holds them: four offer holders with their skill-tree
+    /// slots, the filler rewards (gold, instant heal), its texts; and the skill tooltip it shares with the HUD (and the passive skills' tooltip).
+    /// </summary>
+    public static LevelUpUIManager BuildLevelUpPanel(GameplayUIManager ui)
+    {
+        AddTooltip(ui);
+        LevelUpUIManager panel = ui.levelUpUIManager;
+        panel.soundEffectsManager = ui.soundEffectsManager;
+        panel.skillIndicators = ui.skillIndicators;
+        panel.passiveSkillUIManager = ui.passiveSkillsUIManager;
+        panel.levelString = ui.experienceUIManager.levelString = new UnityEngine.Localization.LocalizedString("Gameplay", "Level");
+        panel.chooseLocalizedString = new UnityEngine.Localization.LocalizedString("Gameplay", "Choose");
+        panel.removeLocalizedString = new UnityEngine.Localization.LocalizedString("Gameplay", "Remove");
+        panel.goldSkillScriptable = Filler<GoldSkill>(SkillType.GoldSkill, "GoldReward");
+        panel.instantHealScriptable = Filler<InstantHealSkill>(SkillType.InstantHealSkill, "InstantHeal");
+        for (int i = 0; i < 4; i++)
+        {
+            LevelUpChosenSkillUIHolder holder = StageScene.Part<LevelUpChosenSkillUIHolder>(panel.gameObject, "Offer" + i);
+            holder.uiManager = panel;
+            holder.holderIndex = i;
+            panel.chosenSkillsHolders.Add(holder);
+            panel.skillTreeInfoHolders.Add(StageScene.Part<SkillTreeInfoUIHolder>(panel.gameObject, "SkillTreeInfo" + i));
+        }
+        return panel;
+    }
+
+    /// <summary>The active-skill tooltip of the HUD (the pause menu shows the same one), the passive skills' tooltip, and the icon a dragged skill shows.</summary>
+    public static void AddTooltip(GameplayUIManager ui)
+    {
+        if (ui.tooltip != null) return;
+        ui.tooltip = StageScene.Part<ActiveSkillTooltip>(ui.gameObject, "ActiveSkillTooltip");
+        ui.pauseMenuManager.tooltip = ui.tooltip;
+        ui.pauseMenuManager.passiveSkillUIManager = ui.passiveSkillsUIManager;
+        ui.passiveSkillsUIManager.tooltip = StageScene.Part<PassiveSkillTooltip>(ui.passiveSkillsUIManager.gameObject, "PassiveSkillTooltip");
+        ui.swapSkillIndicator = StageScene.Part<SwapSkillIndicator>(ui.gameObject, "SwapSkillIndicator");
+    }
+
+    static T Filler<T>(SkillType type, string key) where T : CharacterSkill
+    {
+        T skill = ScriptableObject.CreateInstance<T>();
+        skill.skillType = type;
+        skill.skillNameLocalizedString = new UnityEngine.Localization.LocalizedString("Skills", key);
+        skill.levelDescriptionsLocalizedStrings.Add(new UnityEngine.Localization.LocalizedString("Skills", key + "_Description"));
+        return skill;
+    }
+
+    public static bool Playing(this Character hero, string state) => hero.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName(state);
 
     public static int Health(Enemy enemy) => enemy.GetComponent<EnemyHealthManager>().currentHealth;
 

@@ -42,4 +42,34 @@ public class VillageLabTests : GameTest
         Assert.Equal(0, Save.LoadSelectedElixirs()[0]);
         AssertNoScriptExceptions();
     }
+
+    [Fact]
+    public void ElixirPagesShowEachElixirsOwnBrewedState()
+    {
+        StartingScreenScene.BuildPersistentManagers();
+        Save.SaveBuildingLevel(BuildingNames.Laboratory, 2);
+        Save.SetTutorialStatus(TutorialTypes.VillageUpgrade, true);
+        Save.SetTutorialStatus(TutorialTypes.ElixirSystem, true);
+        for (int id = 3; id <= 10; id++) Save.DiscoverElixir(id);
+        Save.UnlockElixir(10); // brewed; no food recipe 10 is unlocked
+        VillageScene village = VillageScene.Create();
+        VillageMenus.AddTooltips(village);
+        Laboratory lab = village.AddBuilding<Laboratory>(BuildingNames.Laboratory);
+        var elixirs = new Elixir[11];
+        for (int id = 0; id < elixirs.Length; id++) elixirs[id] = VillageMenus.Elixir(village, id, (3, 1));
+        lab.elixirSystemSubMenu = VillageMenus.BuildElixirMenu(village, elixirs);
+        village.Activate();
+        EngineLoop.Step(1f / 60f);
+        EngineLoop.Step(1f / 60f);
+
+        VillageMenus.OpenSubMenu(village, 0);
+        village.manager.OnTurnPageRight(VillageScene.Performed());
+        ElixirMenuSlot first = lab.elixirSystemSubMenu.elixirMenuSlots[0];
+        Assert.Same(elixirs[10], first.elixir);
+        Assert.False(first.isLocked);
+        village.manager.OnTurnPageLeft(VillageScene.Performed());
+        Assert.Same(elixirs[0], first.elixir);
+        Assert.True(first.isLocked);
+        AssertNoScriptExceptions();
+    }
 }

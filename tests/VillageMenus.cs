@@ -221,6 +221,7 @@ public static class VillageMenus
     public static void MerchantVisits(MerchantType type)
     {
         GameplayManager gm = GameplayManager.instance;
+        gm.merchantsInfo.Clear();
         foreach (MerchantType t in new[] { MerchantType.Merchant, MerchantType.Trader, MerchantType.Dealer })
         {
             var info = ScriptableObject.CreateInstance<MerchantInfo>();
@@ -237,6 +238,7 @@ public static class VillageMenus
     public static void ShipMerchantVisits(ShipMerchantType type)
     {
         GameplayManager gm = GameplayManager.instance;
+        gm.shipMerchantsInfo.Clear();
         foreach (ShipMerchantType t in new[] { ShipMerchantType.FloatingRestaurant, ShipMerchantType.FishTrader })
         {
             var info = ScriptableObject.CreateInstance<ShipMerchantInfo>();

@@ -25,7 +25,14 @@ namespace UnityEngine
         public static readonly List<string> OpenedUrls = new List<string>();
 
         public static void Quit() => isQuitting = true;
-        internal static void Reset() { isQuitting = false; OpenedUrls.Clear(); }
+        internal static void Reset()
+        {
+            isQuitting = false;
+            OpenedUrls.Clear();
+            targetFrameRate = -1;
+            QualitySettings.vSyncCount = 1;
+            Screen.SetResolution(1920, 1080, FullScreenMode.FullScreenWindow);
+        }
         public static void OpenURL(string url)
         {
             OpenedUrls.Add(url);

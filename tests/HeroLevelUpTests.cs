@@ -1,0 +1,84 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using static HeroScene;
+
+public class HeroLevelUpTests : GameTest
+{
+    static (StageScene, LevelUpUIManager) LevelUp()
+    {
+        StageScene stage = Enter();
+        LevelUpUIManager panel = BuildLevelUpPanel(stage.ui);
+        stage.Part<CharacterSkillManager>().characterSkills.Add(ProtectionIdolSkill);
+
+        // Enough experience for level 2: the game pauses for the level-up effect, whose animation then opens the choice.
+        stage.Player.IncreaseExperience(10, false);
+        Frames(2);
+        Assert.True(stage.Part<CharacterStatus>().isLevelingUp);
+        Assert.Equal(0f, Time.timeScale);
+        Assert.Equal("Level 2", stage.ui.experienceUIManager.levelText.text);
+        stage.Player.FinishLevelUpAnimation();
+        Frames(1);
+        panel.FinishShowing();
+        return (stage, panel);
+    }
+
+    static int[] OfferedIDs(LevelUpUIManager panel) => panel.chosenSkillsHolders.Select(h => h.GetSkillInfo().skillID).ToArray();
+
+    [Fact]
+    public void LevelingUpOffersThePoolsSkillAndChoosingItFillsASlotAndResumes()
+    {
+        (StageScene stage, LevelUpUIManager panel) = LevelUp();
+        Character hero = stage.Player;
+        Assert.Equal("UI", hero.GetPlayerInput().currentActionMap.name);
+
+        // The pool's one skill first, then filler rewards (gold or a heal) in the other three holders.
+        Assert.Equal(10, panel.chosenSkillsHolders[0].GetSkillInfo().skillID);
+        Assert.Equal("ProtectionIdol - Level 1", panel.skillNameText.text);
+        Assert.All(panel.chosenSkillsHolders.Skip(1), h => Assert.Contains(h.GetSkillInfo().skillType, new[] { SkillType.GoldSkill, SkillType.InstantHealSkill }));
+
+        hero.OnSelectUI(Press());
+        Assert.False(hero.IsActiveSkillSlotEmpty(0));
+        Assert.Equal(10, stage.ui.skillIndicators[0].GetSkillID());
+
+        panel.FinishHiding();
+        Frames(2);
+        Assert.False(stage.Part<CharacterStatus>().isLevelingUp);
+        Assert.False(panel.gameObject.activeSelf);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal("Player", hero.GetPlayerInput().currentActionMap.name);
+        AssertNoScriptExceptions();
+    }
+
+    [Fact]
+    public void TownHallRemoveTakesASkillOutOfThePoolAndRerollDrawsNewOffers()
+    {
+        StartingScreenScene.BuildPersistentManagers();
+        SaveStateManager.instance.UnlockRerollSystem();
+        SaveStateManager.instance.SaveStatBuffInfo(StatName.RerollCount, 1);
+        SaveStateManager.instance.UnlockRemoveSystem();
+        SaveStateManager.instance.SaveStatBuffInfo(StatName.RemoveCount, 1);
+        (StageScene stage, LevelUpUIManager panel) = LevelUp();
+        Character hero = stage.Player;
+        Assert.True(panel.rerollButton.activeSelf);
+        Assert.True(panel.removeButton.activeSelf);
+
+        // Remove (right page key), then select: the offer is struck out and leaves the hero's pool.
+        hero.OnTurnPageRightUI(Press());
+        hero.OnSelectUI(Press());
+        Assert.True(panel.chosenSkillsHolders[0].isRemoved);
+        Assert.DoesNotContain(stage.Part<CharacterSkillManager>().characterSkills, s => s.skillID == 10);
+        Assert.Equal("0", panel.removeAmountText.text);
+        hero.OnSelectUI(Press());
+        Assert.True(stage.Part<CharacterStatus>().isLevelingUp);
+
+        // Reroll (left page key): four new offers, all fillers now that the pool is empty; no rerolls left.
+        hero.OnTurnPageLeftUI(Press());
+        Assert.DoesNotContain(10, OfferedIDs(panel));
+        Assert.False(panel.chosenSkillsHolders[0].isRemoved);
+        Assert.Equal("0", panel.rerollAmountText.text);
+        hero.OnTurnPageLeftUI(Press());
+        Assert.Equal("0", panel.rerollAmountText.text);
+        AssertNoScriptExceptions();
+    }
+}
