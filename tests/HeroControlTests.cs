@@ -27,7 +27,7 @@ public class HeroControlTests : GameTest
         // Dodge: a burst at the dodge speed for the dodge's duration, then the dodge cools down.
         hero.OnDash(Press());
         Assert.True(status.isDashing);
-        Assert.True(hero.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Dodge"));
+        Assert.True(hero.Playing("Dodge"));
         Frames(15);
         Assert.False(status.isDashing);
         Assert.True(skills.dodgeSkill.isInCooldown);
@@ -54,7 +54,7 @@ public class HeroControlTests : GameTest
         attack.OnAttack(Press());
         Frames(2);
         Assert.Equal(90, Health(enemy));
-        Assert.True(hero.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Attack1"));
+        Assert.True(hero.Playing("Attack1"));
         Assert.True(attack.currentWeapon.IsWeaponOnCooldown());
 
         // Still held: the next thrust comes once the 0.8 s cooldown has passed (the hit enemy was knocked back).

@@ -6,6 +6,9 @@ using UnityEngine.Localization;
 
 public static class KitCraftScene
 {
+    /// <summary>An animation event: the animator calls the named method on the object's scripts.</summary>
+    public static void AnimationEvent(Component target, string method) => target.gameObject.SendMessage(method);
+
     /// <summary>The Farmer's Carrodrill: an active skill that plants a carrot seed (a crop weapon with uses).</summary>
     public static Carrodrill Carrodrill(int weaponUses)
     {
@@ -14,6 +17,8 @@ public static class KitCraftScene
         skill.skillType = SkillType.Active;
         skill.skillCooldown = 5f;
         skill.maxLevel = 1;
+        skill.skillNameLocalizedString = new LocalizedString("Skills", "Carrodrill");
+        skill.tooltipDescriptionsLocalizedStrings.Add(new LocalizedString("Skills", "Carrodrill_Description_1"));
         skill.seedPrefab = SeedPrefab(CropWeapon(skill.skillID, weaponUses));
         return skill;
     }
@@ -30,6 +35,7 @@ public static class KitCraftScene
         weapon.plantingSkillID = plantingSkillID;
         weapon.cropWeaponID = 1;
         weapon.weaponUses = uses;
+        weapon.miniIcon = new Sprite();
         return weapon;
     }
 
@@ -68,5 +74,54 @@ public static class KitCraftScene
         WateringCanWaterBurst swipe = go.AddComponent<WateringCanWaterBurst>();
         swipe.damageCollider = colliderObject.AddComponent<WateringCanDamageCollider>();
         return go;
+    }
+
+    /// <summary>The spear the Blacksmith forges: a thrust ahead of the firing point, 10 durability spent a thrust.</summary>
+    public static Spear Spear(int durability)
+    {
+        var spear = ScriptableObject.CreateInstance<Spear>();
+        spear.weaponName = "Spear";
+        spear.weaponLocalizedName = new LocalizedString("Weapons", "Spear");
+        spear.tooltipLocalizedDescriptions.Add(new LocalizedString("Weapons", "Spear_Description_1"));
+        spear.weaponLevel = 1;
+        spear.maxLevel = 5;
+        spear.weaponDamage = 15;
+        spear.weaponAttackSpeed = 1f;
+        spear.forgeableWeaponID = 1 + (int)ForgeableWeaponType.Spear;
+        spear.weaponType = ForgeableWeaponType.Spear;
+        spear.weaponDurability = durability;
+        spear.weaponEffect = SpearThrustPrefab();
+        return spear;
+    }
+
+    public static GameObject SpearThrustPrefab()
+    {
+        GameObject go = KitScene.Prefab("SpearThrust", typeof(Animator), typeof(SoundEffectsManager), typeof(BoxCollider2D));
+        go.GetComponent<BoxCollider2D>().isTrigger = true;
+        SpearThrust thrust = go.AddComponent<SpearThrust>();
+        thrust.animator = go.GetComponent<Animator>();
+        thrust.soundEffectsManager = go.GetComponent<SoundEffectsManager>();
+        thrust.damageCollider = go.AddComponent<ForgedWeaponDamageCollider>();
+        thrust.pointCollider = StartingScreenScene.Child(go, "Point", typeof(BoxCollider2D)).AddComponent<ForgedWeaponDamageCollider>();
+        return go;
+    }
+
+    /// <summary>The Alchemist's Chemist Refuge: an active skill that raises a wall and adds mercury to the concoction.</summary>
+    public static ChemistRefuge ChemistRefuge()
+    {
+        var skill = ScriptableObject.CreateInstance<ChemistRefuge>();
+        skill.skillID = 60;
+        skill.skillType = SkillType.Active;
+        skill.skillCooldown = 1f;
+        skill.skillDamage = 5;
+        skill.maxLevel = 1;
+        skill.skillDuration = 5f;
+        skill.damageIntervals = 1f;
+        skill.skillNameLocalizedString = new LocalizedString("Skills", "ChemistRefuge");
+        skill.tooltipDescriptionsLocalizedStrings.Add(new LocalizedString("Skills", "ChemistRefuge_Description_1"));
+        GameObject wall = KitScene.Prefab("ChemistRefugeWall", typeof(Animator));
+        wall.AddComponent<ChemistRefugeWall>().animator = wall.GetComponent<Animator>();
+        skill.skillPrefab = wall;
+        return skill;
     }
 }

@@ -59,9 +59,12 @@ namespace UnityEngine
             invokes.Clear();
             destroys.Clear();
             Exceptions.Clear();
-            Time.timeScale = 1f;
+            Time.Reset();
+            fixedAccumulator = 0f;
             Application.Reset();
             SceneManagement.SceneManager.BuildScene = null;
+            InputSystem.Mouse.ResetDevices();
+            EventSystems.EventSystem.current = null;
         }
 
         static IEnumerable<MonoBehaviour> Behaviours(bool startedOnly)

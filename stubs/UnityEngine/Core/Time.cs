@@ -15,6 +15,14 @@ namespace UnityEngine
         public static float realtimeSinceStartup => unscaledTime;
         public static int frameCount { get; private set; }
 
+        internal static void Reset()
+        {
+            timeScale = 1f;
+            time = unscaledTime = 0f;
+            scaledDelta = unscaledDelta = 0f;
+            frameCount = 0;
+        }
+
         internal static void Advance(float dt)
         {
             unscaledDelta = dt;

@@ -12,6 +12,13 @@ namespace UnityEngine.InputSystem
         public Vector2Control position { get; } = new Vector2Control();
 
         public void MakeCurrent() => current = this;
+
+        /// <summary>For EngineLoop.Reset: a fresh mouse and no gamepad, as at a new launch.</summary>
+        internal static void ResetDevices()
+        {
+            current = new Mouse();
+            Gamepad.ResetCurrent();
+        }
     }
 
     /// <summary>A gamepad; none is current until one is made current.</summary>
@@ -20,6 +27,7 @@ namespace UnityEngine.InputSystem
         public static Gamepad current { get; private set; }
 
         public void MakeCurrent() => current = this;
+        internal static void ResetCurrent() => current = null;
     }
 }
 
