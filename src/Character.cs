@@ -293,9 +293,8 @@ public class Character : MonoBehaviour
                 // to 0.5 stores 0.6 and keeps 0.2 aside.
                 if(currentStats.blockChance > 0.6f)
                 {
-                    // This replaces, not adds to, the stored overflow, so it is right only when
-                    // the new total counts all earlier overflow.
-                    currentExceededBlockChance = currentStats.blockChance - 0.6f;
+                    // Adds to the overflow already stored, which the capped chance does not count.
+                    currentExceededBlockChance += currentStats.blockChance - 0.6f;
                     currentStats.blockChance = 0.6f;
                 }
                 GameplayUIManager.instance.UpdateStatPanel(statToIncrease, currentStats.blockChance);
@@ -392,13 +391,13 @@ public class Character : MonoBehaviour
                 if(currentExceededBlockChance > 0)
                 {
                     // With 0.2 stored and a decrease of 0.3, excessAmount is 0.1, so blockChance
-                    // drops by 0.1 and the stored overflow is reduced by 0.1.
+                    // drops by 0.1 and the stored overflow is used up.
                     float excessAmount = amount - currentExceededBlockChance;
 
                     if(excessAmount >= 0)
                     {
                         currentStats.blockChance -= excessAmount;
-                        currentExceededBlockChance -= excessAmount;
+                        currentExceededBlockChance = 0;
                     }
                     else
                     {
@@ -1063,15 +1062,14 @@ public class Character : MonoBehaviour
         switch (chestType)
         {
             case ChestType.Skill:
-                // Skill chest gold is added at once, before the player picks from the window.
-                goldManager.IncreaseGold(goldAmount, true);
-
                 // Get random skills
                 CharacterSkill specialSkill = skillManager.GetSkillForChest();
 
                 // If there is still a skill to give
                 if(specialSkill != null)
                 {
+                    // Skill chest gold is added here; the material window (else) adds it itself.
+                    goldManager.IncreaseGold(goldAmount, true);
                     // Show window that the player can choose only one out of four skills, and gold
                     GameplayUIManager.instance.ShowSkillChestUI(specialSkill, goldAmount, this);
                 }

@@ -38,11 +38,17 @@ public class FoodSystemManager : MonoBehaviour
             }
         }
 
-        // Character effects are applied only after the whole list is built; weapon effects are
-        // applied separately through ApplyFoodEffectToWeapon.
+        // Character effects are applied only after the whole list is built; weapon effects go
+        // to the weapon the character starts with here, and to later weapons through
+        // ApplyFoodEffectToWeapon.
         for (int i = 0; i < currentFoodRecipes.Count; i++)
         {
             currentFoodRecipes[i].ApplyFoodEffectToCharacter();
+        }
+        Weapon weapon = StageManager.instance.player.GetCurrentWeapon();
+        if (weapon != null)
+        {
+            ApplyFoodEffectToWeapon(weapon);
         }
         isInitialized = true;
     }

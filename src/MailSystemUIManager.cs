@@ -104,36 +104,28 @@ public class MailSystemUIManager : MenuUIOptionManager
 
     /// <summary>
     /// This is used after marking an item read, to decide whether the village-wide new-mail marker
-    /// can be hidden. It queries the save for the selected tab only.
+    /// can be hidden. It queries the save for every tab, as the mailbox's own check at Start does,
+    /// so the marker stays while any tab still has unread mail.
     /// </summary>
     private bool CheckIfThereIsNewMailLeft()
     {
-        switch (currentMenuSelected)
-        {
-            case MailType.News:
                 for (int i = 0; i < news.Count; i++)
                 {
                     if (!SaveStateManager.instance.IsNewsRead(news[i].id))
                         return true;
                 }
-                break;
 
-            case MailType.Letter:
                 for (int i = 0; i < letters.Count; i++)
                 {
                     if (!SaveStateManager.instance.IsLetterRead(letters[i].id))
                         return true;
                 }
-                break;
 
-            case MailType.Secret:
                 for (int i = 0; i < secrets.Count; i++)
                 {
                     if (!SaveStateManager.instance.IsSecretRead(secrets[i].id))
                         return true;
                 }
-                break;
-        }
 
         return false;
     }
@@ -586,8 +578,8 @@ public class MailSystemUIManager : MenuUIOptionManager
                             SaveStateManager.instance.MarkNewsAsRead(news[i + (currentPage * amountPerPage)].id);
                             news[i + (currentPage * amountPerPage)].isUnread = false;
                             unreadMailIndicators[i].SetActive(false);
-                            // The village new-mail marker is hidden only once the current tab has
-                            // no unread items. Unread items in other tabs are not checked here.
+                            // The village new-mail marker is hidden only once no tab has unread
+                            // items left.
                             if (!CheckIfThereIsNewMailLeft())
                             {
                                 villageManager.HideNewMail();

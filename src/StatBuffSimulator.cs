@@ -35,6 +35,7 @@ public class StatBuffSimulator : MonoBehaviour
 
 	public void Initialize()
 	{
+		maxHealthIncrease = Mathf.RoundToInt(SaveStateManager.instance.LoadBuffInfo(StatName.MaxHealth));
 		weaponDamageIncrease = SaveStateManager.instance.LoadBuffInfo(StatName.WeaponDamage);
 		critChanceIncrease = SaveStateManager.instance.LoadBuffInfo(StatName.CriticalChance);
 		attackSpeedIncrease = SaveStateManager.instance.LoadBuffInfo(StatName.AttackSpeed);

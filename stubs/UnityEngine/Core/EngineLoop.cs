@@ -60,6 +60,7 @@ namespace UnityEngine
             destroys.Clear();
             Exceptions.Clear();
             Time.Reset();
+            Random.Reseed(0);
             fixedAccumulator = 0f;
             Application.Reset();
             SceneManagement.SceneManager.BuildScene = null;

@@ -3,7 +3,10 @@ namespace UnityEngine
 {
     public static class Random
     {
-        static readonly System.Random generator = new System.Random();
+        static System.Random generator = new System.Random();
+
+        /// <summary>For EngineLoop.Reset: each test launch draws the same sequence, whatever ran before it.</summary>
+        internal static void Reseed(int seed) => generator = new System.Random(seed);
 
         // A float in [0, 1], both ends included (as Unity's).
         static float Unit() => (float)(generator.Next() / (double)(int.MaxValue - 1));

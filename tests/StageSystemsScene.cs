@@ -1,0 +1,126 @@
+// Test data and setup for the village systems inside a stage (food, elixirs, blessings, permanent buffs).
+// The game's three databases ship empty in src/Resources (the real ID -> asset mapping is unknown), so a test puts
+// its own recipes, elixirs and statues into the loaded database assets in code, and Clear() empties them again.
+using System.Collections.Generic;
+using UnityEngine;
+
+public static class StageSystemsScene
+{
+    static SaveStateManager Save => SaveStateManager.instance;
+
+    public static FoodRecipeDatabase Foods => Resources.Load<FoodRecipeDatabase>("FoodSystem/FoodRecipeDatabase");
+    public static ElixirDatabase Elixirs => Resources.Load<ElixirDatabase>("ElixirSystem/ElixirDatabase");
+    public static BlessingStatueDatabase Statues => Resources.Load<BlessingStatueDatabase>("BlessingSystem/BlessingStatueDatabase");
+
+    /// <summary>Empties the databases again (Resources keeps its loaded assets for the whole session).</summary>
+    public static void Clear()
+    {
+        Foods.foodRecipes.Clear();
+        Elixirs.elixirs.Clear();
+        Statues.blessingStatues.Clear();
+    }
+
+    /// <summary>A recipe of kind T with the next ID in the food database.</summary>
+    public static T Recipe<T>() where T : FoodRecipe
+    {
+        T recipe = ScriptableObject.CreateInstance<T>();
+        recipe.foodRecipeID = Foods.foodRecipes.Count;
+        Foods.foodRecipes.Add(recipe);
+        return recipe;
+    }
+
+    /// <summary>An elixir with the next ID in the elixir database, holding the given skills.</summary>
+    public static Elixir Elixir(params ElixirSkill[] skills)
+    {
+        Elixir elixir = ScriptableObject.CreateInstance<Elixir>();
+        elixir.elixirID = Elixirs.elixirs.Count;
+        elixir.elixirSkills.AddRange(skills);
+        Elixirs.elixirs.Add(elixir);
+        return elixir;
+    }
+
+    /// <summary>A statue of kind T with the next ID in the statue database.</summary>
+    public static T Statue<T>() where T : BlessingStatue
+    {
+        T statue = ScriptableObject.CreateInstance<T>();
+        statue.blessingStatueID = Statues.blessingStatues.Count;
+        Statues.blessingStatues.Add(statue);
+        return statue;
+    }
+
+    public static StatBuff Buff(StatName stat, float strength)
+    {
+        StatBuff buff = ScriptableObject.CreateInstance<StatBuff>();
+        buff.effectName = stat + "Buff";
+        buff.affectedStat = stat;
+        buff.effectStrength = strength;
+        return buff;
+    }
+
+    /// <summary>The HUD's passive-skill row prefab (kept out of play under an inactive holder), which a learned passive clones.</summary>
+    public static void GivePassiveSkillRow(GameplayUIManager ui)
+    {
+        var holder = new GameObject("PassiveSkillUIPrefab");
+        holder.SetActive(false);
+        PassiveSkillUI row = StageScene.Part<PassiveSkillUI>(holder, "PassiveSkillUI");
+        ui.passiveSkillsUIManager.passiveSkillUIPrefab = row.gameObject;
+        ui.passiveSkillsUIManager.passiveSkillsPanel = ui.passiveSkillsUIManager.transform;
+    }
+
+    /// <summary>As the restaurant's menu does on close: one plate per recipe (null = empty plate), saved.</summary>
+    public static void PlateRecipes(params FoodRecipe[] plates)
+    {
+        Save.UnlockFoodSystem();
+        Save.SaveAmountOfUnlockedFoodSlots(plates.Length);
+        var slots = new List<FoodSystemSlot>();
+        foreach (FoodRecipe recipe in plates)
+        {
+            FoodSystemSlot slot = new GameObject("Plate").AddComponent<FoodSystemSlot>();
+            slot.foodRecipe = recipe;
+            slots.Add(slot);
+        }
+        Save.SaveSelectedFoodRecipesState(slots);
+    }
+
+    /// <summary>As the laboratory's menu does on close.</summary>
+    public static void ShelveElixirs(params Elixir[] elixirs)
+    {
+        Save.UnlockElixirSystem();
+        Save.SaveAmountOfUnlockedElixirSlots(elixirs.Length);
+        var slots = new List<ElixirSystemSlot>();
+        foreach (Elixir elixir in elixirs)
+        {
+            ElixirSystemSlot slot = new GameObject("Shelf").AddComponent<ElixirSystemSlot>();
+            slot.elixir = elixir;
+            slots.Add(slot);
+        }
+        Save.SaveSelectedElixirsState(slots);
+    }
+
+    /// <summary>As the gallery's menu does on close; GameplayManager.Start then loads them (the next frame).</summary>
+    public static void DisplayStatues(params BlessingStatue[] statues)
+    {
+        Save.UnlockBlessingSystem();
+        Save.SaveAmountOfUnlockedStatuesSlots(statues.Length);
+        var slots = new List<BlessingSystemSlot>();
+        foreach (BlessingStatue statue in statues)
+        {
+            BlessingSystemSlot slot = new GameObject("Pedestal").AddComponent<BlessingSystemSlot>();
+            slot.blessingStatue = statue;
+            slots.Add(slot);
+        }
+        Save.SaveSelectedBlessingStatuesState(slots);
+    }
+
+    /// <summary>
+    /// The persistent managers, then <paramref name="village"/> (what the village left in the save), then a Sculptor's
+    /// stage entered (the persistent managers' Start runs first in that frame, as they were made first).
+    /// </summary>
+    public static StageScene EnterStage(System.Action village = null, int waveEnemies = 2)
+    {
+        StartingScreenScene.BuildPersistentManagers();
+        village?.Invoke();
+        StageScene.Choose(CharacterClass.Sculptor);
+        return StageScene.Enter(waveEnemies: waveEnemies);
+    }
+}
