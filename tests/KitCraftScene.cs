@@ -106,22 +106,6 @@ public static class KitCraftScene
         return go;
     }
 
-    /// <summary>The Alchemist's Chemist Refuge: an active skill that raises a wall and adds mercury to the concoction.</summary>
-    public static ChemistRefuge ChemistRefuge()
-    {
-        var skill = ScriptableObject.CreateInstance<ChemistRefuge>();
-        skill.skillID = 60;
-        skill.skillType = SkillType.Active;
-        skill.skillCooldown = 1f;
-        skill.skillDamage = 5;
-        skill.maxLevel = 1;
-        skill.skillDuration = 5f;
-        skill.damageIntervals = 1f;
-        skill.skillNameLocalizedString = new LocalizedString("Skills", "ChemistRefuge");
-        skill.tooltipDescriptionsLocalizedStrings.Add(new LocalizedString("Skills", "ChemistRefuge_Description_1"));
-        GameObject wall = KitScene.Prefab("ChemistRefugeWall", typeof(Animator));
-        wall.AddComponent<ChemistRefugeWall>().animator = wall.GetComponent<Animator>();
-        skill.skillPrefab = wall;
-        return skill;
-    }
+    /// <summary>The Alchemist's Chemist Refuge (shipped in his pool): an active skill that raises a wall and adds mercury to the concoction.</summary>
+    public static ChemistRefuge ChemistRefuge() => Object.Instantiate(Resources.Load<ChemistRefuge>("CharacterData/Alchemist/ChemistRefuge"));
 }

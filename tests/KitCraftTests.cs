@@ -97,12 +97,12 @@ public class KitCraftTests : GameTest
         alchemist.GetSkill(KitCraftScene.ChemistRefuge());
         ConcoctUI concoct = Object.FindObjectOfType<ConcoctUI>();
 
-        // Each Chemist Refuge adds a mercury to the next reagent holder (1 s cooldown between casts).
+        // Each Chemist Refuge adds a mercury to the next reagent holder (5 s cooldown between casts).
         for (int i = 0; i < 3; i++)
         {
             skills.OnSkill1(Press());
             skills.FinishSkillAnimation();
-            Frames(70);
+            Frames(310);
         }
         Assert.All(concoct.reagentHolders, h => Assert.Equal(Reagent.Mercury, h.currentReagent));
         Assert.Equal(3, Object.FindObjectsOfType<ChemistRefugeWall>().Length);

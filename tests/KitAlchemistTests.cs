@@ -1,0 +1,123 @@
+// Job 46, the Alchemist's kit as shipped: an Alchemist run entered as the game does (the hero spawned from
+// Characters/Alchemist, his weapon, special and skill pool from CharacterData/Alchemist), his vial thrown at an
+// enemy, skills taken at level-up from his pool filling the concoct's holders, the concoct, and the reactions
+// between his own skills.
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using static HeroScene;
+
+public class KitAlchemistTests : GameTest
+{
+    static StageScene EnterAsAlchemist()
+    {
+        StageScene stage = Enter(hero: CharacterClass.Alchemist);
+        stage.Player.currentStats.critChance = 0f;
+        return stage;
+    }
+
+    /// <summary>Levels the hero up and takes the offer named <paramref name="skillName"/> from the level-up window.</summary>
+    static void TakeAtLevelUp(StageScene stage, LevelUpUIManager panel, string skillName)
+    {
+        Character hero = stage.Player;
+        for (int tries = 0; tries < 20; tries++)
+        {
+            hero.IncreaseExperience(0, true); // an experience gem that gives a level
+            EngineLoop.Step(1f / 60f);
+            hero.FinishLevelUpAnimation();
+            EngineLoop.Step(1f / 60f);
+            panel.FinishShowing();
+            LevelUpChosenSkillUIHolder offer = panel.chosenSkillsHolders.FirstOrDefault(h => h.GetSkillInfo().skillName == skillName)
+                ?? panel.chosenSkillsHolders[0];
+            bool wanted = offer.GetSkillInfo().skillName == skillName;
+            offer.SelectSkill();
+            hero.OnSelectUI(Press());
+            panel.FinishHiding();
+            EngineLoop.Step(1f / 60f);
+            EngineLoop.Step(1f / 60f);
+            if (wanted) return;
+        }
+        Assert.Fail(skillName + " was never offered");
+    }
+
+    /// <summary>The key of an active skill slot (1 to 5), as PlayerInput calls it.</summary>
+    static void PressSkill(CharacterSkillManager skills, int slot)
+    {
+        System.Action<UnityEngine.InputSystem.InputAction.CallbackContext>[] keys = { skills.OnSkill1, skills.OnSkill2, skills.OnSkill3, skills.OnSkill4, skills.OnSkill5 };
+        keys[slot](Press());
+    }
+
+    [Fact]
+    public void TheVialThrownAtTheCursorBurstsOnTheEnemy()
+    {
+        StageScene stage = EnterAsAlchemist();
+        Character hero = stage.Player;
+        var attack = stage.Part<CharacterAttack>();
+        Enemy enemy = stage.SpawnEnemy(hero.transform.position + new Vector3(2f, 0f, 0f));
+        PointMouseAt(enemy.transform.position);
+        Frames(1);
+
+        attack.OnAttack(Press());
+        Frames(1);
+        attack.OnAttack(Release());
+        Assert.Single(Object.FindObjectsOfType<VialProjectile>());
+        Frames(40); // the vial flies 0.5 s, then bursts where it lands
+
+        AssertNoScriptExceptions();
+        Assert.Empty(Object.FindObjectsOfType<VialProjectile>());
+        Assert.Single(Object.FindObjectsOfType<VialExplosionCollider>());
+        Assert.Equal(90, Health(enemy));
+    }
+
+    [Fact]
+    public void SkillsTakenAtLevelUpFillTheConcoctThatMixesThemAndReactOnTheEnemy()
+    {
+        StageScene stage = EnterAsAlchemist();
+        Alchemist alchemist = Assert.IsType<Alchemist>(stage.Player);
+        LevelUpUIManager panel = BuildLevelUpPanel(stage.ui);
+        StageSystemsScene.GivePassiveSkillRow(stage.ui);
+        stage.ui.passiveSkillsUIManager.levelLocalizedLabel = new UnityEngine.Localization.LocalizedString("Gameplay", "Level");
+        TakeAtLevelUp(stage, panel, "Noxious Miasma");
+        TakeAtLevelUp(stage, panel, "Incendiary Compound");
+        TakeAtLevelUp(stage, panel, "Malady Intensifier");
+        var skills = stage.Part<CharacterSkillManager>();
+        int miasma = skills.GetActiveSkills().FindIndex(s => s != null && s.skillName == "Noxious Miasma");
+        int fire = skills.GetActiveSkills().FindIndex(s => s != null && s.skillName == "Incendiary Compound");
+        ConcoctUI concoct = Object.FindObjectOfType<ConcoctUI>();
+        Enemy enemy = stage.SpawnEnemy(alchemist.transform.position + new Vector3(2f, 0f, 0f), 1000);
+        PointMouseAt(enemy.transform.position);
+        Frames(1);
+
+        // The miasma flask leaves a poison cloud on the enemy, and its mercury goes in the first holder.
+        PressSkill(skills, miasma);
+        skills.FinishSkillAnimation();
+        Frames(40);
+        Assert.True(enemy.IsAffectedByStatusEffect("Poison"));
+
+        // The incendiary flask lands in the cloud: fire meets poison and the burning area explodes, burning and
+        // poisoning the enemy, whose burn and poison (with Malady Intensifier) ignite it.
+        PressSkill(skills, fire);
+        skills.FinishSkillAnimation();
+        Frames(40);
+        var stats = Assert.IsType<AlchemistStageStatsManager>(StageStatsManager.instance);
+        Assert.Equal(1, stats.reactionsCaused);
+        Assert.Single(Object.FindObjectsOfType<BurstAttack>());
+        Assert.True(enemy.IsAffectedByStatusEffect("Burn"));
+        Assert.True(enemy.IsAffectedByStatusEffect("Ignite"));
+
+        // Another miasma after its cooldown: mercury, sulfur, mercury is the energetic water.
+        Frames(300);
+        PressSkill(skills, miasma);
+        skills.FinishSkillAnimation();
+        Assert.Equal(new[] { Reagent.Mercury, Reagent.Sulfur, Reagent.Mercury }, concoct.reagentHolders.Select(h => h.currentReagent));
+        alchemist.OnSpecialSkill(Press());
+        alchemist.SendMessage("CheckConcoctEffect");
+        alchemist.SendMessage("ApplyConcoctEffect");
+        alchemist.SendMessage("ConcoctAnimationFinished");
+
+        AssertNoScriptExceptions();
+        Assert.True(alchemist.Playing("ConcoctSuccess"));
+        Assert.All(concoct.reagentHolders, h => Assert.Equal(Reagent.None, h.currentReagent));
+        Assert.NotNull(alchemist.GetComponent<CharacterStatusEffectManager>().GetApplyedStatusEffect("MovementSpeed"));
+    }
+}
