@@ -16,28 +16,31 @@ public class KitAlchemistTests : GameTest
         return stage;
     }
 
-    /// <summary>Levels the hero up and takes the offer named <paramref name="skillName"/> from the level-up window.</summary>
-    static void TakeAtLevelUp(StageScene stage, LevelUpUIManager panel, string skillName)
+    /// <summary>
+    /// Levels the hero up until each named skill has been offered and taken from the level-up window; at a level
+    /// that offers none of them he takes another offer.
+    /// </summary>
+    static void TakeAtLevelUps(StageScene stage, LevelUpUIManager panel, params string[] skillNames)
     {
         Character hero = stage.Player;
-        for (int tries = 0; tries < 20; tries++)
+        var wanted = new System.Collections.Generic.List<string>(skillNames);
+        for (int level = 0; level < 30 && wanted.Count > 0; level++)
         {
             hero.IncreaseExperience(0, true); // an experience gem that gives a level
             EngineLoop.Step(1f / 60f);
             hero.FinishLevelUpAnimation();
             EngineLoop.Step(1f / 60f);
             panel.FinishShowing();
-            LevelUpChosenSkillUIHolder offer = panel.chosenSkillsHolders.FirstOrDefault(h => h.GetSkillInfo().skillName == skillName)
-                ?? panel.chosenSkillsHolders[0];
-            bool wanted = offer.GetSkillInfo().skillName == skillName;
+            LevelUpChosenSkillUIHolder offer = panel.chosenSkillsHolders.FirstOrDefault(h => wanted.Contains(h.GetSkillInfo().skillName))
+                ?? panel.chosenSkillsHolders.First(h => !skillNames.Contains(h.GetSkillInfo().skillName));
+            wanted.Remove(offer.GetSkillInfo().skillName);
             offer.SelectSkill();
             hero.OnSelectUI(Press());
             panel.FinishHiding();
             EngineLoop.Step(1f / 60f);
             EngineLoop.Step(1f / 60f);
-            if (wanted) return;
         }
-        Assert.Fail(skillName + " was never offered");
+        Assert.Empty(wanted);
     }
 
     /// <summary>The key of an active skill slot (1 to 5), as PlayerInput calls it.</summary>
@@ -77,9 +80,7 @@ public class KitAlchemistTests : GameTest
         LevelUpUIManager panel = BuildLevelUpPanel(stage.ui);
         StageSystemsScene.GivePassiveSkillRow(stage.ui);
         stage.ui.passiveSkillsUIManager.levelLocalizedLabel = new UnityEngine.Localization.LocalizedString("Gameplay", "Level");
-        TakeAtLevelUp(stage, panel, "Noxious Miasma");
-        TakeAtLevelUp(stage, panel, "Incendiary Compound");
-        TakeAtLevelUp(stage, panel, "Malady Intensifier");
+        TakeAtLevelUps(stage, panel, "Noxious Miasma", "Incendiary Compound", "Malady Intensifier");
         var skills = stage.Part<CharacterSkillManager>();
         int miasma = skills.GetActiveSkills().FindIndex(s => s != null && s.skillName == "Noxious Miasma");
         int fire = skills.GetActiveSkills().FindIndex(s => s != null && s.skillName == "Incendiary Compound");
