@@ -39,13 +39,6 @@ public class AreaSelectionIndicator : MonoBehaviour, IPointerEnterHandler, IPoin
             lockedSpriteAnimator = lockedSprite.GetComponent<Animator>();
         }
 
-        // A saved value of -1 means nothing was stored, so the state set in the inspector is kept.
-        int savedState = SaveStateManager.instance.LoadAreaState(areaIndex);
-        if(savedState != -1)
-        {
-            state = (StageState)savedState;
-        }
-        
         // Locked and Secret are handled the same here; only Hinted gives its paths the Hidden
         // state.
         switch(state)
@@ -145,6 +138,13 @@ public class AreaSelectionIndicator : MonoBehaviour, IPointerEnterHandler, IPoin
     public void SetIndex(int index)
     {
         areaIndex = index;
+
+        // A saved value of -1 means nothing was stored, so the state set in the inspector is kept.
+        int savedState = SaveStateManager.instance.LoadAreaState(areaIndex);
+        if(savedState != -1)
+        {
+            state = (StageState)savedState;
+        }
     }
 
     //When the mouse hovers over, select the area

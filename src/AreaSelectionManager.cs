@@ -60,9 +60,15 @@ public class AreaSelectionManager : MonoBehaviour
         // -1 tells SetSelectedArea that this is the first selection.
         currentIndex = -1;
 
+        // Every area loads its saved state before any Initialize runs, since a completed area
+        // counts the states of the areas it reveals.
         for (int i = 0; i < areas.Count; i++)
         {
             areas[i].SetIndex(i);
+        }
+
+        for (int i = 0; i < areas.Count; i++)
+        {
             areas[i].Initialize();
 
             // The area the player last entered is selected again on return; otherwise the first
@@ -104,6 +110,7 @@ public class AreaSelectionManager : MonoBehaviour
 
             GameplayManager.instance.hasCompletedStage = false;
             GameplayManager.instance.hasCompletedArea = false;
+            GameplayManager.instance.hasCompletedSecretLastStage = false;
         }
         else
         {

@@ -47,7 +47,7 @@ public class ChiselDamageCollider : WeaponDamageCollider
 
             // Status effects are tried both before and after the damage, in that order.
             TryToApplyStatus(enemy);
-            enemy.DoDamageToEnemy(damage, knockbackStrength, transform.position, isCrit, weaponHitEffect, shouldHitEffectRotate);
+            enemy.DoDamageToEnemy(damage, knockbackStrength, transform.position, isCrit, weaponHitEffect, shouldHitEffectRotate, skillID);
             TryToApplyStatusAfterDamage(enemy);
         }
         else if(collision.CompareTag("Statue"))

@@ -37,6 +37,8 @@ public class GameSettingsCategoryManager : SettingsCategoryManager
 
         LoadLeftStickDeadzoneSetting();
 
+        LoadMinAimDeadzoneSetting();
+
         LoadSkillAutoBetweenRunsSetting();
 
         LoadDodgeDirectionSetting();

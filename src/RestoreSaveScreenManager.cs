@@ -1035,7 +1035,7 @@ public class RestoreSaveScreenManager : MenuUIOptionManager
     {
         isConfirmationPanelActive = false;
         confirmationPanel.SetActive(false);
-        currentIndex = selectedCategoryIndex;
+        currentIndex = selectedCategoryIndex % amountPerPage;
         SetSelectedOption(currentIndex);
     }
 

@@ -897,6 +897,10 @@ public class SaveStateManager : MonoBehaviour
     }
     public int CheckUnlockedCharactersAmount()
     {
+        if (!saveState.savedPlayerData.ContainsKey("Characters"))
+        {
+            return 0;
+        }
         return saveState.savedPlayerData["Characters"].Count;
     }
     public void SaveSelectedBlessingStatuesState(List<BlessingSystemSlot> blessingStatueSlots)

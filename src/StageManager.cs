@@ -444,6 +444,7 @@ public class StageManager : MonoBehaviour
         {
             SaveStateManager.instance.SaveStageCompleteCharacterState(GameplayManager.instance.GetChosenAreaIndex(), GameplayManager.instance.GetChosenStageIndex(),
                                                       player.characterClass, GameplayManager.instance.GetCurrentDifficultySetting());
+            SteamStatsManager.instance.SetStageWinStat(GameplayManager.instance.GetChosenStage());
             BlessingSystemManager.instance.ReactToStageEnd(true);
             WoodcuttingSystemManager.instance.GatherMaterialsAfterRun();
             FishingSystemManager.instance.GatherMaterialsAfterRun();

@@ -94,6 +94,43 @@ public class AreaSelectionTests : GameTest
         AssertNoScriptExceptions();
     }
 
+    [Fact] // job 16: a secret last-stage win is told once; the next area win of the run reveals as usual
+    public void AreaWinAfterASecretWinRevealsTheNextArea()
+    {
+        StartingScreenScene.BuildPersistentManagers();
+        GameplayManager.instance.SetChosenArea(MapScene.AreaName, 1);
+        GameplayManager.instance.hasCompletedArea = true;
+        GameplayManager.instance.hasCompletedSecretLastStage = true;
+        GameplayManager.instance.secretAreaIndexToOpen = 0;
+        AreaSelectionScene.Areas scene = null;
+        UnityEngine.SceneManagement.SceneManager.BuildScene = name => scene = AreaSelectionScene.Build();
+        scene = AreaSelectionScene.Build();
+        Frames(200);
+        Assert.Equal((int)StageState.Revealed, SaveStateManager.instance.LoadAreaState(3));
+
+        GameplayManager.instance.completedStageExitIndex = 0;
+        GameplayManager.instance.hasCompletedArea = true;
+        UnityEngine.SceneManagement.SceneManager.LoadScene("AreaSelection");
+        Frames(200);
+
+        Assert.Equal((int)StageState.Revealed, SaveStateManager.instance.LoadAreaState(2));
+        Assert.True(scene.areas[2].gameObject.activeSelf);
+        AssertNoScriptExceptions();
+    }
+
+    [Fact] // job 16: a completed area whose exit is saved revealed stays completed on a visit
+    public void CompletedAreaStaysCompletedOnAVisit()
+    {
+        StartingScreenScene.BuildPersistentManagers();
+        SaveStateManager.instance.SaveAreaState(1, StageState.Completed);
+        SaveStateManager.instance.SaveAreaState(2, StageState.Revealed);
+        AreaSelectionScene.Build();
+        Frames(10);
+
+        Assert.Equal((int)StageState.Completed, SaveStateManager.instance.LoadAreaState(1));
+        AssertNoScriptExceptions();
+    }
+
     [Fact] // job 17
     public void VisitorNoticeOpensTheWayToTheVillage()
     {

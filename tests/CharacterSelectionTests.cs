@@ -46,6 +46,22 @@ public class CharacterSelectionTests : GameTest
         AssertNoScriptExceptions();
     }
 
+    [Fact] // job 26: a new game (only the Chef) once Steam's stats have arrived
+    public void ANewGameOpensTheScreenAfterSteamStatsArrive()
+    {
+        CrossCuttingScene.Boot();
+        Frames(2);
+        Gameplay.SetChosenArea(MapScene.AreaName, MapScene.AreaIndex);
+        Gameplay.SetChosenStage("Grasslands_1", 0, StageBuff.None);
+        CharacterSelectionScene.Screen screen = null;
+        UnityEngine.SceneManagement.SceneManager.BuildScene = name => screen = CharacterSelectionScene.Build();
+        UnityEngine.SceneManagement.SceneManager.LoadScene("CharacterSelectionScreen");
+        Frames(3);
+        Assert.Equal(CharacterClass.Chef, Gameplay.GetChosenClass());
+        Assert.Equal("Chef", screen.parts.nameText.text);
+        AssertNoScriptExceptions();
+    }
+
     [Fact] // job 27
     public void HeroesUnlockedInTheSaveShowUnlocked()
     {

@@ -54,6 +54,7 @@ public class HeroControlTests : GameTest
         attack.OnAttack(Press());
         Frames(2);
         Assert.Equal(90, Health(enemy));
+        Assert.Equal("10", stage.manager.stageStatsManager.GetStageStatsUI().transform.Find("weaponDamageText").GetComponent<TMPro.TextMeshProUGUI>().text);
         Assert.True(hero.Playing("Attack1"));
         Assert.True(attack.currentWeapon.IsWeaponOnCooldown());
 

@@ -87,6 +87,8 @@ public class MenuTests : GameTest
         menu.OnSubmit(Performed()); // Confirm
         Assert.False(menu.confirmationPanel.activeSelf);
         Assert.Equal("Saved File Altered", menu.notificationPanel.notificationText.text);
+        menu.MoveCursorUp();        // the cursor moves on within the page
+        Assert.Equal("MountainMid", menu.options[0].optionText.text);
 
         menu.OnCancel(Performed());
         Assert.True(Application.isQuitting);

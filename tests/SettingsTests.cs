@@ -100,12 +100,16 @@ public class SettingsTests : GameTest
         Down(s, 5);                 // left stick deadzone
         Click(s, 1, times: 8);      // + eight times from 0.2 stops at 0.9
         Assert.Equal("0.9", s.game.leftStickDeadzoneText.text);
+        Down(s, 1);                 // minimum aim deadzone
+        Click(s, 1);
+        string minAim = s.game.rightStickDeadzoneText.text;
 
         s = Restart();
         Assert.False(SettingsManager.instance.LoadScreenShakeSetting());
         Assert.Equal(0.9f, SettingsManager.instance.LoadLeftStickDeadzoneSetting(), 3);
         Assert.Equal(1, MenuScenes.SelectedChoice(s.game.innerOptions[0]));
         Assert.Equal("0.9", s.game.leftStickDeadzoneText.text);
+        Assert.Equal(minAim, s.game.rightStickDeadzoneText.text);
         AssertNoScriptExceptions();
     }
 

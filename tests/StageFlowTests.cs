@@ -87,6 +87,8 @@ public class StageFlowTests : GameTest
         Assert.Equal(25, SaveStateManager.instance.LoadGoldAmount());
         Assert.Equal((int)DifficultySetting.Normal,
             SaveStateManager.instance.LoadStageCompleteCharacterState(StageScene.AreaIndex, StageScene.StageIndex)[(int)CharacterClass.Sculptor]);
+        Steamworks.SteamUserStats.GetStat(GameplayManager.instance.GetChosenStage() + "_TotalWins", out int stageWins);
+        Assert.Equal(1, stageWins); // the stats screen's win count
 
         SceneManager.BuildScene = name => { StartingScreenScene.BuildCameraAndCanvas(); StartingScreenScene.Activate(); };
         stage.Player.OnSelectUI(Performed());

@@ -22,6 +22,22 @@ public class SteamTests : GameTest
     }
 
     [Fact]
+    public void SteamAndItsAchievementsLastAcrossSceneLoads()
+    {
+        Boot();
+        Frames(2);
+        GameplayManager.instance.IncreaseGoldAmount(20000);
+
+        UnityEngine.SceneManagement.SceneManager.BuildScene = name => { StartingScreenScene.BuildCameraAndCanvas(); StartingScreenScene.Activate(); };
+        UnityEngine.SceneManagement.SceneManager.LoadScene("AreaSelection");
+        Frames(2);
+
+        Assert.True(SteamManager.Initialized);
+        Assert.True(Achieved("Gold_Counting_20000"));
+        AssertNoScriptExceptions();
+    }
+
+    [Fact]
     public void StatsScreenShowsTheWinsSteamCounted()
     {
         Boot();
