@@ -9,7 +9,8 @@ public class HeroLevelUpTests : GameTest
     {
         StageScene stage = Enter();
         LevelUpUIManager panel = BuildLevelUpPanel(stage.ui);
-        stage.Part<CharacterSkillManager>().characterSkills.Add(ProtectionIdolSkill);
+        // The shipped pool, down to its Protection Idol (as after the other skills were taken at their max level).
+        stage.Part<CharacterSkillManager>().characterSkills.RemoveAll(s => s.skillID != 10);
 
         // Enough experience for level 2: the game pauses for the level-up effect, whose animation then opens the choice.
         stage.Player.IncreaseExperience(10, false);

@@ -1,5 +1,5 @@
 // Builds what the class kits (job 46) run through: a stage with the chosen hero spawned from its prefab asset
-// (StageScene), and the kit's own prefabs (statues, trees, vials...) made as inactive templates in code, as the
+// (StageScene), and the kit's own prefabs (trees, vials...) made as inactive templates in code, as the
 // game's prefab assets would hold them.
 using System;
 using System.Collections.Generic;
@@ -26,37 +26,6 @@ public static class KitScene
         var holder = new GameObject(name + "Asset");
         holder.SetActive(false);
         return StartingScreenScene.Child(holder, name, components);
-    }
-
-    /// <summary>A sculpt impact: the debris blast with its three level colliders.</summary>
-    public static GameObject SculptImpactPrefab()
-    {
-        GameObject go = Prefab("SculptImpact", typeof(Animator));
-        SculptImpact impact = go.AddComponent<SculptImpact>();
-        impact.animator = go.GetComponent<Animator>();
-        impact.skillDamageColliderLevel1 = StartingScreenScene.Child(go, "Level1", typeof(SculptImpactDamageCollider)).GetComponent<SculptImpactDamageCollider>();
-        impact.skillDamageColliderLevel2 = StartingScreenScene.Child(go, "Level2", typeof(SculptImpactDamageCollider)).GetComponent<SculptImpactDamageCollider>();
-        impact.skillDamageColliderLevel3 = StartingScreenScene.Child(go, "Level3", typeof(SculptImpactDamageCollider)).GetComponent<SculptImpactDamageCollider>();
-        return go;
-    }
-
-    /// <summary>Fills a statue's shared parts: completion indicator (one sprite per sculpt count), animator, hit effect, impact.</summary>
-    public static T Statue<T>(GameObject go) where T : SculptorStatue
-    {
-        go.tag = "Statue";
-        T statue = go.AddComponent<T>();
-        statue.animator = go.GetComponent<Animator>() ?? go.AddComponent<Animator>();
-        statue.completionUI = StartingScreenScene.Child(go, "CompletionUI", typeof(SpriteRenderer), typeof(StatueCompletionUI)).GetComponent<StatueCompletionUI>();
-        statue.completionUI.spriteRenderer = statue.completionUI.GetComponent<SpriteRenderer>();
-        for (int i = 0; i < 6; i++)
-        {
-            statue.completionUI.threeHitHolderSprites.Add(null);
-            statue.completionUI.fiveHitHolderSprites.Add(null);
-        }
-        statue.sculptHitEffectSpawnPoint = StartingScreenScene.Child(go, "HitEffectPoint").transform;
-        statue.sculptHitEffect = Prefab("SculptHitEffect");
-        statue.impactPrefab = SculptImpactPrefab();
-        return statue;
     }
 
     /// <summary>The seamstress's ground needle: it holds its first thread, which trails back to her.</summary>

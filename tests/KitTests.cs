@@ -10,13 +10,8 @@ public class KitTests : GameTest
     public void SculptorPlacesABearStatueAndTheChiselCarvesIt()
     {
         StageScene stage = KitScene.EnterStage(CharacterClass.Sculptor);
-        var bearClaw = ScriptableObject.CreateInstance<BearClaw>();
-        bearClaw.skillType = SkillType.Active;
-        bearClaw.numberOfUses = 2;
-        bearClaw.sculptsNeededToComplete = 3;
-        GameObject bearPrefab = KitScene.Prefab("BearStatue");
-        KitScene.Statue<BearStatue>(bearPrefab).soundEffectsManager = bearPrefab.AddComponent<SoundEffectsManager>();
-        bearClaw.statuePrefab = bearPrefab;
+        // The pool's Bear Claw (two uses, a statue carved in three sculpts), as the hero's skill manager copied it.
+        var bearClaw = (BearClaw)stage.Player.GetComponent<CharacterSkillManager>().characterSkills.Find(s => s is BearClaw);
 
         bearClaw.ApplySkillEffect(new Vector3(1f, 0f, 0f), Vector3.right, stage.Player.transform, 0f);
         BearStatue statue = Object.FindObjectOfType<BearStatue>();

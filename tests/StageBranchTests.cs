@@ -257,6 +257,7 @@ public class StageBranchTests : GameTest
         });
         LevelUpUIManager panel = BuildLevelUpPanel(stage.ui);
         panel.materialSkillScriptable = MaterialFiller();
+        stage.Player.GetComponent<CharacterSkillManager>().characterSkills.Clear(); // every pool skill already taken at its max level
         stage.Player.IncreaseExperience(10, false);
         Frames(2);
         stage.Player.FinishLevelUpAnimation();
