@@ -94,6 +94,7 @@ public class KitSculptorTests : GameTest
     {
         StageScene stage = KitScene.EnterStage(CharacterClass.Sculptor);
         LevelUpUIManager panel = BuildLevelUpPanel(stage.ui);
+        StageSystemsScene.GivePassiveSkillRow(stage.ui);
         Character hero = stage.Player;
         var skills = stage.Part<CharacterSkillManager>();
         hero.currentStats.critChance = 0f;
@@ -125,5 +126,21 @@ public class KitSculptorTests : GameTest
         Assert.Same(statue.transform, impact.transform.parent);
         Assert.Equal(40, impact.skillDamageColliderLevel1.damage); // four times the chisel's 10
         AssertNoScriptExceptions();
+    }
+
+    [Fact]
+    public void WoodMasteryTakenFromThePoolStrengthensTheSpecialAndTheWoodStatueSkills()
+    {
+        StageScene stage = KitScene.EnterStage(CharacterClass.Sculptor);
+        var skills = stage.Part<CharacterSkillManager>();
+        StageSystemsScene.GivePassiveSkillRow(stage.ui);
+        // Two offers taken (copies of the pool's skills, as level-ups offer them): the bear, then Wood Mastery, which
+        // finds the special by its class (the angel skill) and the bear by its ID: 10% more damage each.
+        skills.AddNewSkill(UnityEngine.Object.Instantiate(skills.characterSkills.Find(s => s is BearClaw)));
+        skills.AddNewSkill(UnityEngine.Object.Instantiate(skills.characterSkills.Find(s => s is WoodMastery)));
+
+        AssertNoScriptExceptions();
+        Assert.Equal(11, skills.GetSpecialSkill().skillDamage);
+        Assert.Equal(11, skills.GetActiveSkills()[0].skillDamage);
     }
 }

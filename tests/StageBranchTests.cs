@@ -114,10 +114,7 @@ public class StageBranchTests : GameTest
         StageScene stage = StageBranchScene.Enter();
         ChestUIManager window = stage.ChestWindow();
         CharacterSkillManager skills = stage.Part<CharacterSkillManager>();
-        CharacterSkill idol = ProtectionIdolSkill;
-        idol.tooltipDescriptionsLocalizedStrings = Enumerable.Range(1, 5) // the tooltip of each of its 5 levels
-            .Select(i => new UnityEngine.Localization.LocalizedString("Skills", "ProtectionIdol_Description_" + i)).ToList();
-        skills.characterSkills.Add(idol);
+        CharacterSkill idol = skills.characterSkills.Find(s => s.skillID == 10); // the pool's Protection Idol
         skills.AddNewSkill(Object.Instantiate(idol));
         Chest chest = SkillChest(new Vector3(2f, 0f, 0f), 20);
 
