@@ -13,8 +13,7 @@ public class KitCraftTests : GameTest
         Farmer farmer = Assert.IsType<Farmer>(stage.Player);
         var attack = farmer.GetComponent<FarmerCharacterAttack>();
         var skills = farmer.GetComponent<CharacterSkillManager>();
-        ((WateringCan)skills.GetSpecialSkill()).waterSwipePrefab = KitCraftScene.WaterSwipePrefab();
-        farmer.GetSkill(KitCraftScene.Carrodrill(weaponUses: 6));
+        farmer.GetSkill(KitCraftScene.Carrodrill);
         FarmerStockSpecialUI basket = Object.FindObjectOfType<FarmerStockSpecialUI>();
         PointMouseAt(new Vector3(10f, 0f, 0f));
 

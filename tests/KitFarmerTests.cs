@@ -1,0 +1,94 @@
+// Job 46, the Farmer's kit as shipped (CharacterData/Farmer, CharacterObjects/Farmer): a run entered as character
+// selection leaves it, his planting skills offered at level-up from his shipped pool, seeds watered by his can,
+// crops harvested into weapons that hit enemies (tagged "Enemy" as the game's enemy prefabs are).
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using static HeroScene;
+
+public class KitFarmerTests : GameTest
+{
+    /// <summary>The planting skills whose crop is a weapon (the pumpkin gives a buff, the banana tree shoots by itself).</summary>
+    static bool GrowsAWeapon(CharacterSkill skill) =>
+        skill is Carrodrill || skill is Broccammer || skill is ChillingMint || skill is CorntlingGun ||
+        skill is EarthyThyme || skill is SoothingSage || skill is Waterbombelon;
+
+    /// <summary>One level-up: the level-up window opens on the pool's offers; the first wanted offer (else the first) is chosen.</summary>
+    static CharacterSkill LevelUp(Character hero, LevelUpUIManager panel, System.Func<CharacterSkill, bool> wanted)
+    {
+        hero.IncreaseExperience(0, true);
+        Frames(2);
+        hero.FinishLevelUpAnimation();
+        Frames(1);
+        panel.FinishShowing();
+        int pick = System.Math.Max(0, panel.chosenSkillsHolders.FindIndex(h => wanted(h.GetSkillInfo())));
+        CharacterSkill offered = panel.chosenSkillsHolders[pick].GetSkillInfo();
+        panel.SelectSkill(pick);
+        hero.OnSelectUI(Press());
+        panel.FinishHiding();
+        Frames(2);
+        return wanted(offered) ? offered : null;
+    }
+
+    /// <summary>Presses the skill key of the slot that holds the skill.</summary>
+    static void UseSkill(StageScene stage, int skillID)
+    {
+        int slot = stage.ui.skillIndicators.FindIndex(i => i.GetSkillID() == skillID);
+        var skills = stage.Part<CharacterSkillManager>();
+        switch (slot)
+        {
+            case 0: skills.OnSkill1(Press()); break;
+            case 1: skills.OnSkill2(Press()); break;
+            case 2: skills.OnSkill3(Press()); break;
+            case 3: skills.OnSkill4(Press()); break;
+            default: skills.OnSkill5(Press()); break;
+        }
+    }
+
+    [Fact]
+    public void APlantingSkillTakenAtLevelUpGrowsACropWateredByTheCanIntoAWeaponThatHitsEnemies()
+    {
+        StageScene stage = KitScene.EnterStage(CharacterClass.Farmer);
+        Farmer farmer = Assert.IsType<Farmer>(stage.Player);
+        var attack = farmer.GetComponent<FarmerCharacterAttack>();
+        LevelUpUIManager panel = BuildLevelUpPanel(stage.ui);
+        StageSystemsScene.GivePassiveSkillRow(stage.ui);
+        SettingsManager.instance.SaveDamageNumbersSetting(false); // the player's setting: the test enemy has no damage pop-up
+        Assert.Equal(17, farmer.GetComponent<CharacterSkillManager>().characterSkills.Count);
+
+        CharacterSkill planting = null;
+        for (int level = 0; level < 5 && planting == null; level++) planting = LevelUp(farmer, panel, GrowsAWeapon);
+        Assert.NotNull(planting);
+
+        StageScene.WalkTo(farmer, Vector3.zero);
+        PointMouseAt(new Vector3(10f, 0f, 0f));
+        Enemy enemy = stage.SpawnEnemy(new Vector3(1.2f, 0f, 0f));
+        UseSkill(stage, planting.skillID); // the seed is planted at the firing point, just beyond the harvesting radius
+        Seed seed = Object.FindObjectOfType<Seed>();
+        Assert.NotNull(seed);
+
+        // Three swipes of the can (its three uses) water the seed to a grown crop and hurt the enemy beside it.
+        for (int i = 0; i < 3; i++)
+        {
+            farmer.OnSpecialSkill(Press());
+            Frames(2);
+            KitCraftScene.AnimationEvent(Object.FindObjectOfType<WateringCanWaterBurst>(), "DestroyObject"); // the swipe ends
+            Frames(1);
+        }
+        Assert.True(seed.IsCropFullyGrown());
+        Assert.True(Health(enemy) < 100);
+
+        // Walking onto it harvests it: its crop is the weapon in hand, and it hits the enemy.
+        CropWeapon crop = seed.cropWeapon;
+        StageScene.WalkTo(farmer, seed.transform.position);
+        Assert.Same(crop, attack.currentWeapon);
+        PointMouseAt(enemy.transform.position);
+        int before = Health(enemy);
+        attack.OnAttack(Press());
+        Frames(30);
+        attack.OnAttack(Release());
+        Frames(30);
+        Assert.True(Health(enemy) < before);
+        AssertNoScriptExceptions();
+    }
+}
