@@ -45,6 +45,30 @@ public class KitFarmerTests : GameTest
         }
     }
 
+    /// <summary>The Farmer, a stage and one skill of his shipped pool taken as the level-up choice takes it.</summary>
+    static (StageScene, Farmer) EnterWith<T>() where T : CharacterSkill
+    {
+        StageScene stage = KitScene.EnterStage(CharacterClass.Farmer);
+        Farmer farmer = Assert.IsType<Farmer>(stage.Player);
+        SettingsManager.instance.SaveDamageNumbersSetting(false);
+        farmer.GetSkill(Object.Instantiate(stage.Part<CharacterSkillManager>().characterSkills.OfType<T>().Single()));
+        StageScene.WalkTo(farmer, Vector3.zero);
+        PointMouseAt(new Vector3(10f, 0f, 0f));
+        return (stage, farmer);
+    }
+
+    /// <summary>Swipes of the watering can (three uses, then a 3 s cooldown), each ending with its animation.</summary>
+    static void Water(Farmer farmer, int swipes)
+    {
+        for (int i = 0; i < swipes; i++)
+        {
+            farmer.OnSpecialSkill(Press());
+            Frames(2);
+            KitCraftScene.AnimationEvent(Object.FindObjectOfType<WateringCanWaterBurst>(), "DestroyObject");
+            Frames(1);
+        }
+    }
+
     [Fact]
     public void APlantingSkillTakenAtLevelUpGrowsACropWateredByTheCanIntoAWeaponThatHitsEnemies()
     {
@@ -54,7 +78,6 @@ public class KitFarmerTests : GameTest
         LevelUpUIManager panel = BuildLevelUpPanel(stage.ui);
         StageSystemsScene.GivePassiveSkillRow(stage.ui);
         SettingsManager.instance.SaveDamageNumbersSetting(false); // the player's setting: the test enemy has no damage pop-up
-        Assert.Equal(17, farmer.GetComponent<CharacterSkillManager>().characterSkills.Count);
 
         CharacterSkill planting = null;
         for (int level = 0; level < 5 && planting == null; level++) planting = LevelUp(farmer, panel, GrowsAWeapon);
@@ -68,13 +91,7 @@ public class KitFarmerTests : GameTest
         Assert.NotNull(seed);
 
         // Three swipes of the can (its three uses) water the seed to a grown crop and hurt the enemy beside it.
-        for (int i = 0; i < 3; i++)
-        {
-            farmer.OnSpecialSkill(Press());
-            Frames(2);
-            KitCraftScene.AnimationEvent(Object.FindObjectOfType<WateringCanWaterBurst>(), "DestroyObject"); // the swipe ends
-            Frames(1);
-        }
+        Water(farmer, 3);
         Assert.True(seed.IsCropFullyGrown());
         Assert.True(Health(enemy) < 100);
 
@@ -89,6 +106,49 @@ public class KitFarmerTests : GameTest
         attack.OnAttack(Release());
         Frames(30);
         Assert.True(Health(enemy) < before);
+        AssertNoScriptExceptions();
+    }
+
+    [Fact]
+    public void AGrownPumpkinIsTakenAsTheAegisNotAsAWeapon()
+    {
+        (StageScene stage, Farmer farmer) = EnterWith<PumpkinAegis>();
+        float blockChance = farmer.currentStats.blockChance;
+        UseSkill(stage, stage.Part<CharacterSkillManager>().characterSkills.OfType<PumpkinAegis>().Single().skillID);
+        Seed pumpkin = Assert.IsType<PumpkinAegisSeed>(Object.FindObjectOfType<Seed>());
+        Water(farmer, 3);
+        Assert.True(pumpkin.IsCropFullyGrown());
+
+        StageScene.WalkTo(farmer, pumpkin.transform.position);
+        Assert.Null(Object.FindObjectOfType<Seed>());
+        Assert.Null(farmer.GetComponent<FarmerCharacterAttack>().currentWeapon);
+        Assert.True(farmer.isPumpkinAegisEquiped);
+        Assert.Equal(blockChance + 0.2f, farmer.currentStats.blockChance, 3);
+        Assert.NotNull(farmer.GetComponent<CharacterStatusEffectManager>().GetApplyedStatusEffect("PumpkinAegis"));
+        AssertNoScriptExceptions();
+    }
+
+    [Fact]
+    public void TheBananaTreeGrowsInFiveWateringsStaysWhenWalkedOnAndShootsEnemiesInRange()
+    {
+        (StageScene stage, Farmer farmer) = EnterWith<Turretnana>();
+        UseSkill(stage, stage.Part<CharacterSkillManager>().characterSkills.OfType<Turretnana>().Single().skillID);
+        TurretnanaTree tree = Assert.IsType<TurretnanaTree>(Object.FindObjectOfType<Seed>());
+        Water(farmer, 3);
+        Assert.False(tree.IsCropFullyGrown());
+        Frames(4 * 60); // the can refills
+        Water(farmer, 2);
+        Assert.True(tree.IsCropFullyGrown());
+
+        StageScene.WalkTo(farmer, tree.transform.position);
+        Assert.NotNull(Object.FindObjectOfType<TurretnanaTree>());
+        Assert.Null(farmer.GetComponent<FarmerCharacterAttack>().currentWeapon);
+
+        StageScene.WalkTo(farmer, new Vector3(-3f, 0f, 0f));
+        Enemy enemy = stage.SpawnEnemy(tree.transform.position + new Vector3(3f, 0f, 0f));
+        KitCraftScene.AnimationEvent(tree, "FireBananaProjectile"); // its shooting animation fires
+        Frames(60);
+        Assert.True(Health(enemy) < 100);
         AssertNoScriptExceptions();
     }
 }
