@@ -434,6 +434,15 @@ public class Seamstress : Character
         }
     }
 
+    public override void OnSpecialSkill(InputAction.CallbackContext context)
+    {
+        base.OnSpecialSkill(context);
+        if (context.performed)
+        {
+            skillManager.UseSpecialSkill(false);
+        }
+    }
+
     public void LearnStaticEnergy()
     {
         staticEnergyLearned = true;

@@ -144,37 +144,6 @@ public static class KitBranchScene
         return facility;
     }
 
-    /// <summary>
-    /// The seamstress's ground needle whose thread is the object cutters and shocks touch: the thread's own box
-    /// (tagged ConnectingThread) and, under it, the damage box that a cut or a shock switches on.
-    /// </summary>
-    public static GameObject CuttableNeedlePrefab()
-    {
-        GameObject go = KitScene.Prefab("GroundNeedle");
-        GroundNeedle needle = go.AddComponent<GroundNeedle>();
-        needle.connectingThreadsOriginPoint = StartingScreenScene.Child(go, "ThreadOrigin").transform;
-        GameObject threadObject = StartingScreenScene.Child(go, "Thread", typeof(SpriteRenderer), typeof(Animator), typeof(SoundEffectsManager), typeof(BoxCollider2D));
-        threadObject.tag = "ConnectingThread";
-        ConnectingThread thread = threadObject.AddComponent<ConnectingThread>();
-        thread.spriteRenderer = threadObject.GetComponent<SpriteRenderer>();
-        thread.animator = threadObject.GetComponent<Animator>();
-        thread.soundEffectsManager = threadObject.GetComponent<SoundEffectsManager>();
-        thread.threadCollider = threadObject.GetComponent<BoxCollider2D>();
-        thread.threadCollider.isTrigger = true;
-        thread.threadCollider.size = new Vector2(1f, 0.2f);
-        GameObject damage = StartingScreenScene.Child(threadObject, "DamageCollider", typeof(BoxCollider2D));
-        thread.damageCollider = damage.GetComponent<BoxCollider2D>();
-        thread.damageCollider.isTrigger = true;
-        thread.damageCollider.size = new Vector2(1f, 0.2f);
-        thread.damageCollider.enabled = false;
-        thread.skillDamageCollider = damage.AddComponent<SkillDamageCollider>();
-        thread.timeToDisappear = 30f;
-        thread.DefineOriginPoint(needle.connectingThreadsOriginPoint, 0f);
-        thread.groundNeedles.Add(needle);
-        needle.threads.Add(thread);
-        return go;
-    }
-
     /// <summary>A Cutting Excellence cut: a trigger that cuts the threads it touches.</summary>
     public static CuttingExcellenceSkillCollider Cut(Vector3 position, int damage)
     {

@@ -176,7 +176,6 @@ public class KitBranchTests : GameTest
     {
         StageScene stage = KitScene.EnterStage(CharacterClass.Seamstress);
         Seamstress seamstress = Assert.IsType<Seamstress>(stage.Player);
-        seamstress.groundNeedlePrefab = KitBranchScene.CuttableNeedlePrefab();
         var dash = new UnityEngine.InputSystem.InputAction.CallbackContext(UnityEngine.InputSystem.InputActionPhase.Performed, 0f);
         seamstress.transform.position = new Vector3(-3f, 0f, 0f);
         seamstress.OnDash(dash);

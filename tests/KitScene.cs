@@ -58,24 +58,4 @@ public static class KitScene
         statue.impactPrefab = SculptImpactPrefab();
         return statue;
     }
-
-    /// <summary>The seamstress's ground needle: it holds its first thread, which trails back to her.</summary>
-    public static GameObject GroundNeedlePrefab()
-    {
-        GameObject go = Prefab("GroundNeedle");
-        GroundNeedle needle = go.AddComponent<GroundNeedle>();
-        needle.connectingThreadsOriginPoint = StartingScreenScene.Child(go, "ThreadOrigin").transform;
-        GameObject threadObject = StartingScreenScene.Child(go, "Thread", typeof(SpriteRenderer), typeof(Animator), typeof(SoundEffectsManager));
-        ConnectingThread thread = threadObject.AddComponent<ConnectingThread>();
-        thread.spriteRenderer = threadObject.GetComponent<SpriteRenderer>();
-        thread.animator = threadObject.GetComponent<Animator>();
-        thread.soundEffectsManager = threadObject.GetComponent<SoundEffectsManager>();
-        thread.threadCollider = StartingScreenScene.Child(threadObject, "ThreadCollider", typeof(BoxCollider2D)).GetComponent<BoxCollider2D>();
-        thread.damageCollider = StartingScreenScene.Child(threadObject, "DamageCollider", typeof(BoxCollider2D)).GetComponent<BoxCollider2D>();
-        thread.timeToDisappear = 30f;
-        thread.DefineOriginPoint(needle.connectingThreadsOriginPoint, 0f);
-        thread.groundNeedles.Add(needle);
-        needle.threads.Add(thread);
-        return go;
-    }
 }

@@ -39,7 +39,6 @@ public class KitTests : GameTest
     {
         StageScene stage = KitScene.EnterStage(CharacterClass.Seamstress);
         Seamstress seamstress = Assert.IsType<Seamstress>(stage.Player);
-        seamstress.groundNeedlePrefab = KitScene.GroundNeedlePrefab();
         var dash = new UnityEngine.InputSystem.InputAction.CallbackContext(UnityEngine.InputSystem.InputActionPhase.Performed, 0f);
 
         seamstress.OnDash(dash);
