@@ -144,16 +144,16 @@ public static class KitBranchScene
         return facility;
     }
 
-    /// <summary>A Cutting Excellence cut: a trigger that cuts the threads it touches.</summary>
-    public static CuttingExcellenceSkillCollider Cut(Vector3 position, int damage)
+    /// <summary>
+    /// A Cutting Excellence cut: the shipped scissors summoned over the seamstress as the skill does, following her
+    /// and pointing where she aims; their blades cut the threads they touch.
+    /// </summary>
+    public static CuttingExcellenceAttack Cut(Seamstress seamstress, int damage)
     {
-        GameObject go = StartingScreenScene.Make("Cut", typeof(CircleCollider2D));
-        go.transform.position = position;
-        go.GetComponent<CircleCollider2D>().isTrigger = true;
-        go.GetComponent<CircleCollider2D>().radius = 0.2f;
-        CuttingExcellenceSkillCollider cut = go.AddComponent<CuttingExcellenceSkillCollider>();
-        cut.SetAttributes(damage, 0f, 0f, EnemyScene.MakeHitEffectPrefab(), true);
-        cut.DefineThreadCutParameters(false, 0f, 0);
-        return cut;
+        GameObject go = Object.Instantiate(Resources.Load<GameObject>("CharacterObjects/Seamstress/CuttingExcellenceAttack"),
+            seamstress.transform.position + new Vector3(0f, 0.16f, 0f), Quaternion.identity);
+        CuttingExcellenceAttack scissors = go.GetComponent<CuttingExcellenceAttack>();
+        scissors.DefineParameters(damage, 0f, 0f, seamstress.transform, false, 1);
+        return scissors;
     }
 }

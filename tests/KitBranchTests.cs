@@ -183,15 +183,15 @@ public class KitBranchTests : GameTest
         seamstress.transform.position = new Vector3(3f, 0f, 0f);
         seamstress.OnDash(dash);
         Frames(30);
-        seamstress.transform.position = new Vector3(3f, 4f, 0f); // her own thread now runs up, away from the cut
+        seamstress.transform.position = new Vector3(2.6f, 1f, 0f); // above the second needle: her own thread runs steeply down to it
         Frames(2);
         GroundNeedle[] needles = Object.FindObjectsOfType<GroundNeedle>();
         ConnectingThread between = System.Array.Find(needles, n => n.threads.Count == 2).threads[1];
         Maligoo enemy = KitBranchScene.StandingEnemies(100, new Vector3(1f, 0f, 0f))[0];
 
-        KitBranchScene.Cut(new Vector3(-1f, 0f, 0f), damage: 10);
-        StartingScreenScene.Activate();
-        Frames(3);
+        HeroScene.PointMouseAt(new Vector3(0.1f, -3.17f, 0f)); // the scissors point down-left, across the thread between the needles
+        KitBranchScene.Cut(seamstress, damage: 10);
+        Frames(4); // the scissors turn to her aim on their first frame
         Assert.True(between.animator.GetCurrentAnimatorStateInfo(0).IsName("Cut"));
         Assert.Equal(80, Health(enemy)); // the cut thread hits for twice the cut's damage
         KitCraftScene.AnimationEvent(between, "CutAnimationFinished");
