@@ -132,14 +132,16 @@ public class KitSeamstressTests : GameTest
         }
         Assert.Equal(2, taken.Count);
 
-        // Each, cast from its slot at an enemy a step ahead, hurts it.
+        // Each, cast from its slot at an enemy a step ahead (somewhere new, away from what the other one left), hurts it.
         var slots = new System.Action<UnityEngine.InputSystem.InputAction.CallbackContext>[] { skills.OnSkill1, skills.OnSkill2, skills.OnSkill3, skills.OnSkill4, skills.OnSkill5 };
+        float x = 0f;
         foreach (CharacterSkill skill in taken)
         {
             int slot = stage.ui.GetSkillIndicatorIndex(skill.skillID);
             Assert.InRange(slot, 0, 4);
-            seamstress.transform.position = Vector3.zero;
-            Enemy enemy = Spawn(stage, new Vector3(1f, 0f, 0f));
+            seamstress.transform.position = new Vector3(x, 0f, 0f);
+            Enemy enemy = Spawn(stage, new Vector3(x + 1f, 0f, 0f));
+            x += 15f;
             PointMouseAt(enemy.transform.position);
             slots[slot](Press());
             skills.FinishSkillAnimation();
@@ -174,5 +176,36 @@ public class KitSeamstressTests : GameTest
         Assert.Equal(2, Object.FindObjectsOfType<GroundNeedle>().Length);
         Assert.True(skills.GetDodgeSkill().IsInCooldown());
         Assert.Equal(2, ((SeamstressStageStatsManager)StageStatsManager.instance).groundNeedlesCreated);
+    }
+
+    [Fact]
+    public void ShockingThreadsWaitsForAThreadInReachThenShocksHersAndTheEnemyOnIt()
+    {
+        StageScene stage = EnterRun();
+        Seamstress seamstress = (Seamstress)stage.Player;
+        var skills = stage.Part<CharacterSkillManager>();
+        CharacterSkill shocking = Object.Instantiate(skills.skillPool.skillList.Single(s => s is ShockingThreads));
+        seamstress.GetSkill(shocking);
+        PointMouseAt(new Vector3(5f, 0f, 0f));
+
+        // No thread near her: the cast does nothing and spends no cooldown.
+        skills.OnSkill1(Press());
+        Assert.False(skills.GetSkillByID(shocking.skillID).IsInCooldown());
+
+        seamstress.transform.position = Vector3.zero;
+        seamstress.OnDash(Press());
+        Frames(20);
+        seamstress.transform.position = new Vector3(3f, 0f, 0f);
+        Frames(2);
+        Enemy enemy = Spawn(stage, new Vector3(1.5f, 0f, 0f)); // on her thread
+        skills.FinishSkillAnimation();
+        skills.OnSkill1(Press());
+        Frames(5);
+
+        AssertNoScriptExceptions();
+        ConnectingThread thread = Assert.Single(seamstress.currentConnectingThreads);
+        Assert.True(thread.animator.GetCurrentAnimatorStateInfo(0).IsName("Shock"));
+        Assert.Equal(100 - shocking.skillDamage, Health(enemy));
+        Assert.True(skills.GetSkillByID(shocking.skillID).IsInCooldown());
     }
 }
