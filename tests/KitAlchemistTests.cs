@@ -121,4 +121,30 @@ public class KitAlchemistTests : GameTest
         Assert.All(concoct.reagentHolders, h => Assert.Equal(Reagent.None, h.currentReagent));
         Assert.NotNull(alchemist.GetComponent<CharacterStatusEffectManager>().GetApplyedStatusEffect("MovementSpeed"));
     }
+
+    [Fact]
+    public void ForbiddenExperimentStrengthensEverySkillBlocksAHeartAndAddsCinnabar()
+    {
+        StageScene stage = EnterAsAlchemist();
+        Alchemist alchemist = Assert.IsType<Alchemist>(stage.Player);
+        var skills = stage.Part<CharacterSkillManager>();
+        alchemist.GetSkill(Object.Instantiate(Resources.Load<CharacterSkill>("CharacterData/Alchemist/ForbiddenExperiment")));
+
+        // The skill-damage bonus reaches the special and the dodge too, each shown on its own indicator.
+        skills.OnSkill1(Press());
+        skills.FinishSkillAnimation();
+
+        AssertNoScriptExceptions();
+        Assert.True(alchemist.Playing("ForbiddenExperiment"));
+        Assert.Equal(16, skills.GetSpecialSkill().skillDamage); // 15 + 10 %
+        Assert.Equal(16, stage.ui.specialAttackIndicator.skillDamage);
+        Assert.True(skills.GetActiveSkills()[0].IsInCooldown());
+        Assert.Equal(Reagent.Cinnabar, Object.FindObjectOfType<ConcoctUI>().reagentHolders[0].currentReagent);
+        Assert.Equal(1, Assert.IsType<AlchemistStageStatsManager>(StageStatsManager.instance).forbiddenExperimentsAmount);
+        // One of his five hearts is blocked: a heal cannot fill it.
+        var health = alchemist.GetComponent<CharacterHealthManager>();
+        Assert.Equal(4, health.GetCurrentHealth());
+        alchemist.HealCharacter(1);
+        Assert.Equal(4, health.GetCurrentHealth());
+    }
 }
