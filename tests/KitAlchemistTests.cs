@@ -16,6 +16,14 @@ public class KitAlchemistTests : GameTest
         return stage;
     }
 
+    /// <summary>The level-up window and the HUD's passive-skill row (with its level label) that a learned passive clones.</summary>
+    static LevelUpUIManager LevelUpPanel(StageScene stage)
+    {
+        StageSystemsScene.GivePassiveSkillRow(stage.ui);
+        stage.ui.passiveSkillsUIManager.levelLocalizedLabel = new UnityEngine.Localization.LocalizedString("Gameplay", "Level");
+        return BuildLevelUpPanel(stage.ui);
+    }
+
     /// <summary>
     /// Levels the hero up until each named skill has been offered and taken from the level-up window; at a level
     /// that offers none of them he takes another offer.
@@ -77,9 +85,7 @@ public class KitAlchemistTests : GameTest
     {
         StageScene stage = EnterAsAlchemist();
         Alchemist alchemist = Assert.IsType<Alchemist>(stage.Player);
-        LevelUpUIManager panel = BuildLevelUpPanel(stage.ui);
-        StageSystemsScene.GivePassiveSkillRow(stage.ui);
-        stage.ui.passiveSkillsUIManager.levelLocalizedLabel = new UnityEngine.Localization.LocalizedString("Gameplay", "Level");
+        LevelUpUIManager panel = LevelUpPanel(stage);
         TakeAtLevelUps(stage, panel, "Noxious Miasma", "Incendiary Compound", "Malady Intensifier");
         var skills = stage.Part<CharacterSkillManager>();
         int miasma = skills.GetActiveSkills().FindIndex(s => s != null && s.skillName == "Noxious Miasma");
@@ -123,28 +129,53 @@ public class KitAlchemistTests : GameTest
     }
 
     [Fact]
+    public void AlchemistBeltGivesTheIncendiaryCompoundTwoThrowsBeforeItsCooldown()
+    {
+        StageScene stage = EnterAsAlchemist();
+        LevelUpUIManager panel = LevelUpPanel(stage);
+        TakeAtLevelUps(stage, panel, "Incendiary Compound", "Alchemist Belt");
+        var skills = stage.Part<CharacterSkillManager>();
+        int slot = skills.GetActiveSkills().FindIndex(s => s != null && s.skillName == "Incendiary Compound");
+        CharacterSkill flasks = skills.GetActiveSkills()[slot];
+        Assert.Equal(2, flasks.GetCurrentNumberOfUses());
+
+        PressSkill(skills, slot);
+        skills.FinishSkillAnimation();
+        Assert.False(flasks.IsInCooldown());
+        PressSkill(skills, slot);
+        skills.FinishSkillAnimation();
+
+        AssertNoScriptExceptions();
+        Assert.True(flasks.IsInCooldown());
+        Assert.Equal(2, Object.FindObjectsOfType<IncendiaryCompoundFlask>().Length);
+        Assert.Equal(2, flasks.GetCurrentNumberOfUses());
+    }
+
+    [Fact]
     public void ForbiddenExperimentStrengthensEverySkillBlocksAHeartAndAddsCinnabar()
     {
         StageScene stage = EnterAsAlchemist();
         Alchemist alchemist = Assert.IsType<Alchemist>(stage.Player);
+        TakeAtLevelUps(stage, LevelUpPanel(stage), "Forbidden Experiment");
         var skills = stage.Part<CharacterSkillManager>();
-        alchemist.GetSkill(Object.Instantiate(Resources.Load<CharacterSkill>("CharacterData/Alchemist/ForbiddenExperiment")));
+        int slot = skills.GetActiveSkills().FindIndex(s => s != null && s.skillName == "Forbidden Experiment");
+        int health = alchemist.GetComponent<CharacterHealthManager>().GetCurrentHealth();
 
         // The skill-damage bonus reaches the special and the dodge too, each shown on its own indicator.
-        skills.OnSkill1(Press());
+        PressSkill(skills, slot);
         skills.FinishSkillAnimation();
 
         AssertNoScriptExceptions();
         Assert.True(alchemist.Playing("ForbiddenExperiment"));
         Assert.Equal(16, skills.GetSpecialSkill().skillDamage); // 15 + 10 %
         Assert.Equal(16, stage.ui.specialAttackIndicator.skillDamage);
-        Assert.True(skills.GetActiveSkills()[0].IsInCooldown());
+        Assert.True(skills.GetActiveSkills()[slot].IsInCooldown());
         Assert.Equal(Reagent.Cinnabar, Object.FindObjectOfType<ConcoctUI>().reagentHolders[0].currentReagent);
         Assert.Equal(1, Assert.IsType<AlchemistStageStatsManager>(StageStatsManager.instance).forbiddenExperimentsAmount);
-        // One of his five hearts is blocked: a heal cannot fill it.
-        var health = alchemist.GetComponent<CharacterHealthManager>();
-        Assert.Equal(4, health.GetCurrentHealth());
+        // One of his hearts is blocked: a heal cannot fill it again.
+        var hearts = alchemist.GetComponent<CharacterHealthManager>();
+        Assert.Equal(health - 1, hearts.GetCurrentHealth());
         alchemist.HealCharacter(1);
-        Assert.Equal(4, health.GetCurrentHealth());
+        Assert.Equal(health - 1, hearts.GetCurrentHealth());
     }
 }
