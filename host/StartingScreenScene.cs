@@ -134,6 +134,7 @@ public static class StartingScreenScene
         {
             GameObject optionObject = Child(manager.startMenu, labels[i], typeof(TextMeshProUGUI), typeof(LocalizeStringEvent));
             optionObject.GetComponent<TextMeshProUGUI>().text = labels[i];
+            optionObject.transform.localPosition = new Vector3(0f, -i, 0f); // the menu's rows, one under the other
             UIOption option = optionObject.AddComponent<UIOption>();
             option.menuManager = manager;
             option.optionIndex = i;
