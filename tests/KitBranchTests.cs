@@ -156,13 +156,13 @@ public class KitBranchTests : GameTest
         Maligoo enemy = KitBranchScene.StandingEnemies(100, new Vector3(-8f, 0f, 0f))[0];
 
         enemy.ApplyStatusEffect(Object.Instantiate(chef.choppedDebuff));
-        enemy.ApplyStatusEffect(KitBranchScene.HarmlessDebuff<StatusEffect>("Spiced", 0f));
-        enemy.ApplyStatusEffect(EnemyScene.Effect<RoastedDebuff>());
+        enemy.ApplyStatusEffect(KitChefScene.Spiced);
+        enemy.ApplyStatusEffect(KitChefScene.Roasted);
         Assert.Equal(1, ServeCheckManager.instance.GetAmountOfStacks());
         Assert.True(ServeCheckManager.instance.IsSavouryServe());
-        enemy.ApplyStatusEffect(EnemyScene.Effect<CandiedDebuff>());
-        enemy.ApplyStatusEffect(EnemyScene.Effect<FrostedDebuff>()); // chopped, candied, frosted: sweet
-        enemy.ApplyStatusEffect(EnemyScene.Effect<RoastedDebuff>()); // savoury again: already counted
+        enemy.ApplyStatusEffect(KitChefScene.Candied);
+        enemy.ApplyStatusEffect(KitChefScene.Frosted); // chopped, candied, frosted: sweet
+        enemy.ApplyStatusEffect(KitChefScene.Roasted); // savoury again: already counted
 
         AssertNoScriptExceptions();
         Assert.Equal(2, ServeCheckManager.instance.GetAmountOfStacks());

@@ -7,6 +7,12 @@ using UnityEngine.InputSystem;
 
 public static class KitChefScene
 {
+    /// <summary>The ingredient debuffs his skills apply (CharacterData/Chef), as the game loads them.</summary>
+    public static StatusEffect Spiced => Resources.Load<StatusEffect>("CharacterData/Chef/SpicedDebuff");
+    public static RoastedDebuff Roasted => Resources.Load<RoastedDebuff>("CharacterData/Chef/RoastedDebuff");
+    public static CandiedDebuff Candied => Resources.Load<CandiedDebuff>("CharacterData/Chef/CandiedDebuff");
+    public static FrostedDebuff Frosted => Resources.Load<FrostedDebuff>("CharacterData/Chef/FrostedDebuff");
+
     static InputAction.CallbackContext Press() => new InputAction.CallbackContext(InputActionPhase.Performed, null);
 
     /// <summary>

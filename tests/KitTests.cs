@@ -68,8 +68,6 @@ public class KitTests : GameTest
     {
         StageScene stage = KitScene.EnterStage(CharacterClass.Chef);
         Chef chef = Assert.IsType<Chef>(stage.Player);
-        var spiced = EnemyScene.Effect<StatusEffect>();
-        spiced.effectName = "Spiced";
         var enemies = new List<Maligoo>();
         for (int i = 0; i < 20; i++) enemies.Add(EnemyScene.MakeMaligoo(100, 0f, new Vector3(-8f, i, 0f)));
         StartingScreenScene.Activate();
@@ -79,8 +77,8 @@ public class KitTests : GameTest
         foreach (Maligoo enemy in enemies)
         {
             enemy.ApplyStatusEffect(Object.Instantiate(chef.choppedDebuff));
-            enemy.ApplyStatusEffect(Object.Instantiate(spiced));
-            enemy.ApplyStatusEffect(EnemyScene.Effect<RoastedDebuff>());
+            enemy.ApplyStatusEffect(KitChefScene.Spiced);
+            enemy.ApplyStatusEffect(KitChefScene.Roasted);
         }
         ServableAmountUI counter = Object.FindObjectOfType<ServableAmountUI>();
         Assert.Equal("20", counter.amountText.text);
