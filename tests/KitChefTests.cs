@@ -8,7 +8,7 @@ using static HeroScene;
 
 public class KitChefTests : GameTest
 {
-    const int SrirachaMeteorID = 13, CakeFiestaID = 3;
+    const int SrirachaMeteorID = 13, CakeFiestaID = 3, MiseEnPlaceID = 15;
 
     [Fact]
     public void TheChefsKnifeAndSkillsPrepareEnemiesAndServeStrikesWithTheirStacks()
@@ -67,5 +67,23 @@ public class KitChefTests : GameTest
         Assert.True(stage.ui.chestUIManager.gameObject.activeSelf);
         Assert.Equal(new[] { 1, 2 }, new[] { SrirachaMeteorID, CakeFiestaID }.Select(id => skills.GetSkillByID(id).GetCurrentLevel()).OrderBy(l => l));
         AssertNoScriptExceptions();
+    }
+
+    [Fact]
+    public void MiseEnPlaceTakenAtLevelUpCutsServesCooldownOnTheSpecialIndicatorAndTheWindowCloses()
+    {
+        StageScene stage = Enter(hero: CharacterClass.Chef);
+        LevelUpUIManager panel = BuildLevelUpPanel(stage.ui);
+        StageSystemsScene.GivePassiveSkillRow(stage.ui);
+        CharacterSkill serve = stage.Part<CharacterSkillManager>().GetSpecialSkill();
+
+        Assert.IsType<MiseEnPlace>(KitChefScene.TakeAtLevelUp(stage, panel, MiseEnPlaceID));
+
+        // The skill-cooldown stat (+10%) and the passive's own 10% cut both reach Serve: 8 s, 7.2 s, 6.48 s.
+        AssertNoScriptExceptions();
+        Assert.Equal(6.48f, serve.skillCooldown, 3);
+        Assert.Equal(7.2f, stage.ui.specialAttackIndicator.skillCooldown, 3);
+        Assert.False(stage.Part<CharacterStatus>().isLevelingUp);
+        Assert.Equal(1f, Time.timeScale);
     }
 }
