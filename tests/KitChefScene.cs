@@ -18,7 +18,7 @@ public static class KitChefScene
     /// <summary>
     /// One level-up: the hero gains a level, its effect's animation opens the choice, and the offer with the
     /// skill's ID is taken (the offers are rerolled, as the town hall allows, until the skill is among them).
-    /// Returns how many offers were drawn before it came.
+    /// Returns the offer taken.
     /// </summary>
     public static CharacterSkill TakeAtLevelUp(StageScene stage, LevelUpUIManager panel, int skillID)
     {

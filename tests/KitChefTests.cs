@@ -28,6 +28,17 @@ public class KitChefTests : GameTest
         Assert.Equal(SrirachaMeteorID, stage.ui.skillIndicators[0].GetSkillID());
         Assert.Equal(CakeFiestaID, stage.ui.skillIndicators[1].GetSkillID());
 
+        // A skill chest levels up one of the two (which then acts at level 2 below).
+        ChestUIManager window = stage.ChestWindow();
+        Chest chest = StageBranchScene.SkillChest(chef.transform.position + new Vector3(-2f, 0f, 0f), 0);
+        StageScene.WalkTo(chef, chest.transform.position);
+        Assert.True(window.gameObject.activeSelf);
+        Assert.Equal(new[] { 1, 2 }, new[] { SrirachaMeteorID, CakeFiestaID }.Select(id => skills.GetSkillByID(id).GetCurrentLevel()).OrderBy(l => l));
+        window.FinishShowing();
+        chef.OnSelectUI(Press());
+        window.FinishHiding();
+        Assert.Equal(1f, Time.timeScale);
+
         Maligoo[] pack = KitChefScene.Pack(stage, 10, chef.transform.position + new Vector3(1.2f, 0f, 0f), 1000);
         Assert.Equal(10, pack.Length);
         PointMouseAt(pack[0].transform.position);
@@ -60,12 +71,6 @@ public class KitChefTests : GameTest
         int serveDamage = skills.GetSpecialSkill().skillDamage;
         Assert.All(pack.Zip(before), p => Assert.Equal(p.Second - serveDamage, Health(p.First)));
 
-        // A skill chest levels up one of the skills he took.
-        Chest chest = StageBranchScene.SkillChest(chef.transform.position + new Vector3(-2f, 0f, 0f), 0);
-        stage.ChestWindow();
-        StageScene.WalkTo(chef, chest.transform.position);
-        Assert.True(stage.ui.chestUIManager.gameObject.activeSelf);
-        Assert.Equal(new[] { 1, 2 }, new[] { SrirachaMeteorID, CakeFiestaID }.Select(id => skills.GetSkillByID(id).GetCurrentLevel()).OrderBy(l => l));
         AssertNoScriptExceptions();
     }
 
