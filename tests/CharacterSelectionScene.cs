@@ -83,9 +83,9 @@ public static class CharacterSelectionScene
     /// <summary>
     /// The village systems overlay (job 30): the menu with its two categories, food (kitchen grid of two cells, two
     /// plates) and blessings (gallery of two cells, two displays), both as shown inside this screen.
-    /// <paramref name="recipes"/> is the scene's recipe database.
+    /// The menus' databases are the shipped assets the game's managers load.
     /// </summary>
-    public static void BuildVillageSystems(Screen screen, FoodRecipeDatabase recipes)
+    public static void BuildVillageSystems(Screen screen)
     {
         GameObject canvas = screen.parts.canvas;
         GameObject menuObject = StartingScreenScene.Child(canvas, "VillageSystemsMenu", typeof(Animator), typeof(VillageSystemsMenu));
@@ -107,7 +107,7 @@ public static class CharacterSelectionScene
         food.isInsideCharacterSelectionScreen = true;
         food.notificationPanel = screen.parts.notificationPanel;
         food.soundEffectsManager = screen.parts.sounds;
-        food.foodRecipeDatabase = recipes;
+        food.foodRecipeDatabase = Resources.Load<FoodRecipeDatabase>("FoodSystem/FoodRecipeDatabase");
         GameObject newRecipe = StartingScreenScene.Child(food.gameObject, "NewRecipeMenu", typeof(Animator), typeof(NewRecipeMenu));
         food.newRecipeMenu = newRecipe.GetComponent<NewRecipeMenu>();
         food.newRecipeMenu.animator = newRecipe.GetComponent<Animator>();
@@ -139,7 +139,7 @@ public static class CharacterSelectionScene
         blessings.isInsideCharacterSelectionScreen = true;
         blessings.notificationPanel = screen.parts.notificationPanel;
         blessings.soundEffectsManager = screen.parts.sounds;
-        blessings.blessingStatueDatabase = ScriptableObject.CreateInstance<BlessingStatueDatabase>();
+        blessings.blessingStatueDatabase = Resources.Load<BlessingStatueDatabase>("BlessingSystem/BlessingStatueDatabase");
         GameObject newStatue = StartingScreenScene.Child(blessings.gameObject, "NewStatueMenu", typeof(Animator), typeof(NewStatueMenu));
         blessings.newStatueMenu = newStatue.GetComponent<NewStatueMenu>();
         blessings.newStatueMenu.animator = newStatue.GetComponent<Animator>();

@@ -129,18 +129,6 @@ public class CharacterSelectionTests : GameTest
         AssertNoScriptExceptions();
     }
 
-    static FoodRecipeDatabase OneRecipe()
-    {
-        FoodRecipe recipe = ScriptableObject.CreateInstance<FoodRecipe>();
-        recipe.foodRecipeID = 0;
-        recipe.foodRecipeSprite = new Sprite();
-        recipe.localizedRecipeName = MapScene.Text("BreadedTilapia");
-        recipe.localizedRecipeDescription = MapScene.Text("BreadedTilapiaDescription");
-        FoodRecipeDatabase database = ScriptableObject.CreateInstance<FoodRecipeDatabase>();
-        database.foodRecipes.Add(recipe);
-        return database;
-    }
-
     [Fact] // job 30
     public void VillageSystemsOverlayPutsACookedRecipeOnAPlate()
     {
@@ -149,7 +137,7 @@ public class CharacterSelectionTests : GameTest
             Save.UnlockFoodSystem();
             Save.DiscoverRecipe(0);
             Save.UnlockRecipe(0);
-        }, s => CharacterSelectionScene.BuildVillageSystems(s, OneRecipe()));
+        }, s => CharacterSelectionScene.BuildVillageSystems(s));
         VillageSystemsMenu menu = screen.manager.villageSystemsMenu;
         Assert.True(screen.manager.villageSystemsMenuButton.activeSelf);
 
@@ -178,7 +166,7 @@ public class CharacterSelectionTests : GameTest
     [Fact] // job 30: hidden until food or blessings are unlocked
     public void VillageSystemsOverlayIsHiddenWhileNoSystemIsUnlocked()
     {
-        CharacterSelectionScene.Screen screen = Enter(villageSystems: s => CharacterSelectionScene.BuildVillageSystems(s, OneRecipe()));
+        CharacterSelectionScene.Screen screen = Enter(villageSystems: s => CharacterSelectionScene.BuildVillageSystems(s));
         Assert.False(screen.manager.villageSystemsMenuButton.activeSelf);
 
         screen.manager.OnOpenVillageSystemsMenu(MapScene.Performed());

@@ -78,9 +78,8 @@ public class FieldEventTests : GameTest
         FieldEventManager fieldEvents = BossScene.AddFieldEvents(stage, (OffScreen, new[] { aggressive, applecone }));
         FieldEventSpawner spawner = fieldEvents.transform.GetChild(0).GetComponent<FieldEventSpawner>();
         spawner.fieldEvents[0] = new FieldEventSpawnInfo { fieldEventPrefab = aggressive, spawnChance = 1000f };
-        var huntress = ScriptableObject.CreateInstance<HuntressBlessingStatue>();
-        huntress.agressiveFieldMaterialSpawnChanceDecrease = 1f; // the statue the player set in the gallery
-        BlessingSystemManager.instance.currentStatues.Add(huntress);
+        // The statue the player set in the gallery.
+        BlessingSystemManager.instance.currentStatues.Add(StageSystemsScene.Statue<HuntressBlessingStatue>());
         BossScene.Enter();
 
         Assert.Equal(0f, spawner.fieldEvents[0].spawnChance);

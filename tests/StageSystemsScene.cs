@@ -1,7 +1,7 @@
 // Test data and setup for the village systems inside a stage (food, elixirs, blessings, permanent buffs).
-// The game's three databases ship empty in src/Resources (the real ID -> asset mapping is unknown), so a test puts
-// its own recipes, elixirs and statues into the loaded database assets in code, and Clear() empties them again.
+// The recipes, elixirs and statues are the shipped entries of the game's three databases in src/Resources.
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 public static class StageSystemsScene
@@ -12,41 +12,14 @@ public static class StageSystemsScene
     public static ElixirDatabase Elixirs => Resources.Load<ElixirDatabase>("ElixirSystem/ElixirDatabase");
     public static BlessingStatueDatabase Statues => Resources.Load<BlessingStatueDatabase>("BlessingSystem/BlessingStatueDatabase");
 
-    /// <summary>Empties the databases again (Resources keeps its loaded assets for the whole session).</summary>
-    public static void Clear()
-    {
-        Foods.foodRecipes.Clear();
-        Elixirs.elixirs.Clear();
-        Statues.blessingStatues.Clear();
-    }
+    /// <summary>The shipped recipe of kind T.</summary>
+    public static T Recipe<T>() where T : FoodRecipe => Foods.foodRecipes.OfType<T>().Single();
 
-    /// <summary>A recipe of kind T with the next ID in the food database.</summary>
-    public static T Recipe<T>() where T : FoodRecipe
-    {
-        T recipe = ScriptableObject.CreateInstance<T>();
-        recipe.foodRecipeID = Foods.foodRecipes.Count;
-        Foods.foodRecipes.Add(recipe);
-        return recipe;
-    }
+    /// <summary>The shipped elixir holding the elixir skill of kind T.</summary>
+    public static Elixir ElixirWith<T>() where T : ElixirSkill => Elixirs.elixirs.Single(e => e.elixirSkills.OfType<T>().Any());
 
-    /// <summary>An elixir with the next ID in the elixir database, holding the given skills.</summary>
-    public static Elixir Elixir(params ElixirSkill[] skills)
-    {
-        Elixir elixir = ScriptableObject.CreateInstance<Elixir>();
-        elixir.elixirID = Elixirs.elixirs.Count;
-        elixir.elixirSkills.AddRange(skills);
-        Elixirs.elixirs.Add(elixir);
-        return elixir;
-    }
-
-    /// <summary>A statue of kind T with the next ID in the statue database.</summary>
-    public static T Statue<T>() where T : BlessingStatue
-    {
-        T statue = ScriptableObject.CreateInstance<T>();
-        statue.blessingStatueID = Statues.blessingStatues.Count;
-        Statues.blessingStatues.Add(statue);
-        return statue;
-    }
+    /// <summary>The shipped statue of kind T.</summary>
+    public static T Statue<T>() where T : BlessingStatue => Statues.blessingStatues.OfType<T>().Single();
 
     public static StatBuff Buff(StatName stat, float strength)
     {
@@ -65,6 +38,18 @@ public static class StageSystemsScene
         PassiveSkillUI row = StageScene.Part<PassiveSkillUI>(holder, "PassiveSkillUI");
         ui.passiveSkillsUIManager.passiveSkillUIPrefab = row.gameObject;
         ui.passiveSkillsUIManager.passiveSkillsPanel = ui.passiveSkillsUIManager.transform;
+    }
+
+    /// <summary>Skill indicator slots 5-7 after the HUD's five: a skill damage change updates the special's (5) and the
+    /// dodge's (7) slot as a Skill indicator (CharacterSkill.IncreaseSkillDamage), which five slots lack (see the README).</summary>
+    public static void GiveSpecialAndDodgeSkillSlots(GameplayUIManager ui)
+    {
+        for (int i = ui.skillIndicators.Count; i < 8; i++)
+        {
+            ActionIndicator slot = StageScene.Part<ActionIndicator>(ui.gameObject, "SkillIndicator" + i);
+            slot.indicatorIndex = i;
+            ui.skillIndicators.Add(slot);
+        }
     }
 
     /// <summary>As the restaurant's menu does on close: one plate per recipe (null = empty plate), saved.</summary>

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.Localization;
@@ -10,19 +11,10 @@ public class StageSystemsTests : GameTest
 {
     static SaveStateManager Save => SaveStateManager.instance;
 
-    public override void Dispose()
-    {
-        Clear();
-        base.Dispose();
-    }
-
     [Fact] // job 50 (in stage)
     public void PlatedRecipesFromTheSaveReachTheRunAndTheHerosWeapon()
     {
         var welington = Recipe<BloodlustWelington>();
-        welington.bleedingDebuff = ScriptableObject.CreateInstance<BleedingDebuff>();
-        welington.bleedingDebuff.effectName = "Bleeding";
-        welington.bleedChance = 0.4f;
         var trout = Recipe<MintyTrout>();   // cooked but not plated
 
         StageScene stage = EnterStage(() => PlateRecipes(null, welington));
@@ -34,7 +26,7 @@ public class StageSystemsTests : GameTest
         StatusEffect bleed = Assert.Single(weapon.afterDamageStatusEffects);
         Assert.Equal("Bleeding", bleed.effectName);
         Assert.NotSame(welington.bleedingDebuff, bleed);
-        Assert.Equal(weapon.isRangedWeapon ? 0.2f : 0.4f, weapon.chancesToApplyStatusAfterDamage[0]);
+        Assert.Equal(weapon.isRangedWeapon ? welington.bleedChance / 2 : welington.bleedChance, weapon.chancesToApplyStatusAfterDamage[0]);
         AssertNoScriptExceptions();
     }
 
@@ -42,38 +34,29 @@ public class StageSystemsTests : GameTest
     public void APlatedRecipeReactsWhenTheHeroIsHurt()
     {
         var salad = Recipe<MushroomSalad>();
-        salad.mushroomSaladBuff = Buff(StatName.CriticalChance, 0.25f);
         StageScene stage = EnterStage(() => PlateRecipes(salad));
-        float crit = stage.Player.currentStats.critChance;
+        float block = stage.Player.currentStats.blockChance;
 
         stage.Player.DoDamageToCharacter(1, stage.Player.transform.position + Vector3.left);
 
-        Assert.Equal(crit + 0.25f, stage.Player.currentStats.critChance, 4);
+        Assert.Equal(block + salad.mushroomSaladBuff.effectStrength, stage.Player.currentStats.blockChance, 4);
         AssertNoScriptExceptions();
     }
 
     [Fact] // job 61 (in stage)
     public void AShelvedElixirJoinsTheLevelUpPoolAndWorksOnceLearned()
     {
-        var bastion = ScriptableObject.CreateInstance<PatientBastion>();
-        bastion.skillID = 900;
-        bastion.skillType = SkillType.Passive;
-        bastion.skillNameLocalizedString = new LocalizedString("Skills", "PatientBastion");
-        bastion.tooltipDescriptionsLocalizedStrings.Add(new LocalizedString("Skills", "PatientBastion_Description_1"));
-        bastion.timeToBuff = 1f;
-        bastion.weaponDamageBuff = Buff(StatName.WeaponDamage, 1f);
-        // (Its second buff is for skill damage in the game; here it raises experience gain, since a skill damage
-        // change also reaches the dodge skill's HUD slot 7, which the test-built HUD (5 skill slots) lacks.)
-        bastion.skillDamageBuff = Buff(StatName.ExperienceGain, 1f);
-        Elixir elixir = Elixir(bastion);
+        Elixir elixir = ElixirWith<PatientBastion>();
+        PatientBastion bastion = elixir.elixirSkills.OfType<PatientBastion>().Single();
 
         StageScene stage = EnterStage(() => ShelveElixirs(elixir), waveEnemies: 1);
         Assert.Equal(new[] { elixir }, ElixirSystemManager.instance.currentElixirs);
-        CharacterSkill offered = Assert.Single(stage.Player.GetComponent<CharacterSkillManager>().characterSkills, s => s.skillID == 900);
+        CharacterSkill offered = Assert.Single(stage.Player.GetComponent<CharacterSkillManager>().characterSkills, s => s.skillID == bastion.skillID);
         Assert.NotSame(bastion, offered);
 
         // Chosen at a level-up, it works while the hero stands still: after a second, a weapon damage buff.
         GivePassiveSkillRow(stage.ui);
+        GiveSpecialAndDodgeSkillSlots(stage.ui);
         int damage = stage.Player.GetCurrentWeapon().weaponDamage;
         stage.Player.GetSkill(offered);
         Frames(70);
@@ -84,9 +67,7 @@ public class StageSystemsTests : GameTest
     [Fact] // job 51 (in stage): wave blessing
     public void DisplayedStatuesFromTheSaveSpeedUpTheWaves()
     {
-        var idol = Statue<IdolOfSpeedBlessingStatue>();
-        idol.decreasesTimeBetweenSpawnsAmount = 0.5f;
-        Statue<GodOfRelaxationBlessingStatue>().increasesTimeBetweenSpawnsAmount = 5f;   // sculpted, not displayed
+        var idol = Statue<IdolOfSpeedBlessingStatue>();   // the relaxation statue is sculpted, not displayed
 
         StageScene stage = EnterStage(() => DisplayStatues(null, idol));
 
@@ -100,12 +81,11 @@ public class StageSystemsTests : GameTest
     {
         var rain = Statue<MakeItRainStatue>();
         var allure = Statue<AllureOfCommerceBlessingStatue>();
-        allure.merchantsChanceIncrease = 1f;
         StageScene stage = EnterStage(() =>
         {
             DisplayStatues(rain, allure);
             Save.SaveUnlockedMerchant(MerchantType.Merchant);
-            Save.SaveMerchantChance(0f);   // only the blessing can bring a visit
+            Save.SaveMerchantChance(1f - allure.merchantsChanceIncrease);   // the blessing makes the visit certain
         });
         var info = ScriptableObject.CreateInstance<MerchantInfo>();
         info.merchantType = MerchantType.Merchant;
@@ -128,7 +108,6 @@ public class StageSystemsTests : GameTest
     public void TheCoinLoverStatueTurnsTheMapsRolledBuffIntoGold()
     {
         var coinLover = Statue<CoinLoverBlessingStatue>();
-        coinLover.goldBuffChanceIncrease = 1f;
         StartingScreenScene.BuildPersistentManagers();
         DisplayStatues(coinLover);
         // A save where a completed stage always rolls a buff, but neither kind has any weight of its own.

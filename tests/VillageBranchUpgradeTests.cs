@@ -87,7 +87,7 @@ public class VillageBranchUpgradeTests : GameTest
     {
         VillageScene village = Enter(BuildingNames.Restaurant, 2);
         Restaurant restaurant = village.AddBuilding<Restaurant>(BuildingNames.Restaurant);
-        FoodSystemMenu food = restaurant.foodSystemSubMenu = FoodMenu(village, Recipe(village, 0, (0, 1)), Recipe(village, 1, (0, 1)));
+        FoodSystemMenu food = restaurant.foodSystemSubMenu = FoodMenu(village);
         restaurant.foodSystemTutorialPrefab = village.TutorialPrefab("FoodTutorial");
         Open(village);
         Assert.Null(restaurant.buildingSubMenu);
@@ -120,7 +120,7 @@ public class VillageBranchUpgradeTests : GameTest
     {
         VillageScene village = Enter(BuildingNames.SculptorsGallery, 4);
         SculptorGallery gallery = village.AddBuilding<SculptorGallery>(BuildingNames.SculptorsGallery);
-        BlessingSystemMenu menu = gallery.blessingSystemSubMenu = BlessingMenu(village, Statue(village, 0, (0, 1)), Statue(village, 1, (0, 1)));
+        BlessingSystemMenu menu = gallery.blessingSystemSubMenu = BlessingMenu(village);
         gallery.blessingSystemTutorialPrefab = village.TutorialPrefab("BlessingTutorial");
         Open(village);
 
@@ -302,9 +302,8 @@ public class VillageBranchUpgradeTests : GameTest
         VillageMenus.AddTooltips(village);
         Laboratory lab = village.AddBuilding<Laboratory>(BuildingNames.Laboratory);
         lab.selectorBox = lab.gameObject.AddComponent<BoxCollider2D>();
-        Elixir first = VillageMenus.Elixir(village, 0, (3, 1));
-        ElixirSystemMenu menu = lab.elixirSystemSubMenu = VillageMenus.BuildElixirMenu(village,
-            first, VillageMenus.Elixir(village, 1, (3, 1)), VillageMenus.Elixir(village, 2, (3, 1)), VillageMenus.Elixir(village, 3, (3, 1)));
+        ElixirSystemMenu menu = lab.elixirSystemSubMenu = VillageMenus.BuildElixirMenu(village);
+        Elixir first = menu.elixirDatabase.elixirs[0];
         lab.elixirSystemTutorialPrefab = village.TutorialPrefab("ElixirTutorial");
         var letter = ScriptableObject.CreateInstance<Letter>();
         letter.id = 24;

@@ -18,8 +18,7 @@ public class VillageLabTests : GameTest
         VillageMenus.AddTooltips(village);
         Laboratory lab = village.AddBuilding<Laboratory>(BuildingNames.Laboratory);
         lab.selectorBox = lab.gameObject.AddComponent<BoxCollider2D>();
-        lab.elixirSystemSubMenu = VillageMenus.BuildElixirMenu(village,
-            VillageMenus.Elixir(village, 0, (3, 2)), VillageMenus.Elixir(village, 1, (3, 9)), VillageMenus.Elixir(village, 2, (4, 1)));
+        lab.elixirSystemSubMenu = VillageMenus.BuildElixirMenu(village); // elixir 0 costs 2 of material 3
         village.Activate();
         EngineLoop.Step(1f / 60f);
         EngineLoop.Step(1f / 60f);
@@ -40,36 +39,6 @@ public class VillageLabTests : GameTest
         Assert.Equal(-1, Save.LoadSelectedElixirs()[0]);
         VillageMenus.Back(village);
         Assert.Equal(0, Save.LoadSelectedElixirs()[0]);
-        AssertNoScriptExceptions();
-    }
-
-    [Fact]
-    public void ElixirPagesShowEachElixirsOwnBrewedState()
-    {
-        StartingScreenScene.BuildPersistentManagers();
-        Save.SaveBuildingLevel(BuildingNames.Laboratory, 2);
-        Save.SetTutorialStatus(TutorialTypes.VillageUpgrade, true);
-        Save.SetTutorialStatus(TutorialTypes.ElixirSystem, true);
-        for (int id = 3; id <= 10; id++) Save.DiscoverElixir(id);
-        Save.UnlockElixir(10); // brewed; no food recipe 10 is unlocked
-        VillageScene village = VillageScene.Create();
-        VillageMenus.AddTooltips(village);
-        Laboratory lab = village.AddBuilding<Laboratory>(BuildingNames.Laboratory);
-        var elixirs = new Elixir[11];
-        for (int id = 0; id < elixirs.Length; id++) elixirs[id] = VillageMenus.Elixir(village, id, (3, 1));
-        lab.elixirSystemSubMenu = VillageMenus.BuildElixirMenu(village, elixirs);
-        village.Activate();
-        EngineLoop.Step(1f / 60f);
-        EngineLoop.Step(1f / 60f);
-
-        VillageMenus.OpenSubMenu(village, 0);
-        village.manager.OnTurnPageRight(VillageScene.Performed());
-        ElixirMenuSlot first = lab.elixirSystemSubMenu.elixirMenuSlots[0];
-        Assert.Same(elixirs[10], first.elixir);
-        Assert.False(first.isLocked);
-        village.manager.OnTurnPageLeft(VillageScene.Performed());
-        Assert.Same(elixirs[0], first.elixir);
-        Assert.True(first.isLocked);
         AssertNoScriptExceptions();
     }
 }

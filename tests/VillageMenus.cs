@@ -142,27 +142,13 @@ public static class VillageMenus
     public static List<CollectedMaterialInfo> Cost(VillageScene v, int materialID, int amount) =>
         new List<CollectedMaterialInfo> { new CollectedMaterialInfo { materialInfo = v.materials.materials[materialID], amount = amount } };
 
-    /// <summary>An elixir whose concoction costs the given materials; its skills panel is a small prefab.</summary>
-    public static Elixir Elixir(VillageScene v, int id, params (int materialID, int amount)[] cost)
-    {
-        var elixir = ScriptableObject.CreateInstance<Elixir>();
-        elixir.name = "Elixir" + id;
-        elixir.elixirID = id;
-        elixir.elixirName = new LocalizedString("Elixirs", "Elixir" + id);
-        foreach (var (material, amount) in cost)
-            elixir.materialsNeededToConcoct.Add(new UpgradeMaterialInfo { materialInfo = v.materials.materials[material], amount = amount });
-        elixir.elixirSkillsPrefab = Child(v.prefabs, "ElixirSkills" + id, typeof(ElixirSkillInfoManager));
-        return elixir;
-    }
-
-    /// <summary>The laboratory's elixir menu: 10 grid slots, 3 equip slots, the brew panel, and a database of
-    /// the given elixirs (listed by their id).</summary>
-    public static ElixirSystemMenu BuildElixirMenu(VillageScene v, params Elixir[] elixirs)
+    /// <summary>The laboratory's elixir menu: 10 grid slots, 3 equip slots, the brew panel, and the shipped elixir
+    /// database ElixirSystemManager loads.</summary>
+    public static ElixirSystemMenu BuildElixirMenu(VillageScene v)
     {
         ElixirSystemMenu menu = v.AddSubMenu<ElixirSystemMenu>("ElixirMenu");
         GameObject go = menu.gameObject;
-        menu.elixirDatabase = ScriptableObject.CreateInstance<ElixirDatabase>();
-        menu.elixirDatabase.elixirs.AddRange(elixirs);
+        menu.elixirDatabase = Resources.Load<ElixirDatabase>("ElixirSystem/ElixirDatabase");
         menu.soundEffectsManager = go.AddComponent<SoundEffectsManager>();
         for (int i = 0; i < 10; i++)
         {

@@ -80,23 +80,12 @@ public static class VillageSystemsScene
 
     // ---- Restaurant: the kitchen (10 cells in two rows of 5) and 3 plates ----
 
-    public static FoodRecipe Recipe(VillageScene v, int id, params (int id, int amount)[] cost)
-    {
-        FoodRecipe recipe = ScriptableObject.CreateInstance<FoodRecipe>();
-        recipe.foodRecipeID = id;
-        recipe.name = recipe.foodRecipeName = "Recipe" + id;
-        recipe.localizedRecipeName = Key("Recipe" + id);
-        recipe.localizedRecipeDescription = Key("Recipe" + id + "Description");
-        recipe.materialsNeededToCook = Cost(v, cost);
-        return recipe;
-    }
-
-    public static FoodSystemMenu FoodMenu(VillageScene v, params FoodRecipe[] recipes)
+    /// <summary>The kitchen, whose database is the shipped asset FoodSystemManager loads.</summary>
+    public static FoodSystemMenu FoodMenu(VillageScene v)
     {
         FoodSystemMenu food = v.AddSubMenu<FoodSystemMenu>("FoodSystemMenu");
         food.soundEffectsManager = v.manager.soundEffectsManager;
-        food.foodRecipeDatabase = ScriptableObject.CreateInstance<FoodRecipeDatabase>();
-        food.foodRecipeDatabase.foodRecipes.AddRange(recipes);
+        food.foodRecipeDatabase = Resources.Load<FoodRecipeDatabase>("FoodSystem/FoodRecipeDatabase");
         GameObject panel = Child(food.gameObject, "NewRecipeMenu", typeof(Animator), typeof(NewRecipeMenu));
         food.newRecipeMenu = panel.GetComponent<NewRecipeMenu>();
         food.newRecipeMenu.animator = panel.GetComponent<Animator>();
@@ -136,23 +125,12 @@ public static class VillageSystemsScene
 
     // ---- Sculptor's gallery: 10 gallery cells and 3 displays ----
 
-    public static BlessingStatue Statue(VillageScene v, int id, params (int id, int amount)[] cost)
-    {
-        BlessingStatue statue = ScriptableObject.CreateInstance<BlessingStatue>();
-        statue.blessingStatueID = id;
-        statue.name = statue.statueName = "Statue" + id;
-        statue.localizedStatueName = Key("Statue" + id);
-        statue.localizedStatueDescription = Key("Statue" + id + "Description");
-        statue.materialsNeededToCarve = Cost(v, cost);
-        return statue;
-    }
-
-    public static BlessingSystemMenu BlessingMenu(VillageScene v, params BlessingStatue[] statues)
+    /// <summary>The gallery, whose database is the shipped asset BlessingSystemManager loads.</summary>
+    public static BlessingSystemMenu BlessingMenu(VillageScene v)
     {
         BlessingSystemMenu menu = v.AddSubMenu<BlessingSystemMenu>("BlessingSystemMenu");
         menu.soundEffectsManager = v.manager.soundEffectsManager;
-        menu.blessingStatueDatabase = ScriptableObject.CreateInstance<BlessingStatueDatabase>();
-        menu.blessingStatueDatabase.blessingStatues.AddRange(statues);
+        menu.blessingStatueDatabase = Resources.Load<BlessingStatueDatabase>("BlessingSystem/BlessingStatueDatabase");
         GameObject panel = Child(menu.gameObject, "NewStatueMenu", typeof(Animator), typeof(NewStatueMenu));
         menu.newStatueMenu = panel.GetComponent<NewStatueMenu>();
         menu.newStatueMenu.animator = panel.GetComponent<Animator>();

@@ -15,7 +15,7 @@ public class VillageSystemsTests : GameTest
     {
         VillageScene village = Enter(BuildingNames.Restaurant, 3); // level 3: food system, recipes 0 and 1, one plate
         Restaurant restaurant = village.AddBuilding<Restaurant>(BuildingNames.Restaurant);
-        FoodSystemMenu food = restaurant.foodSystemSubMenu = FoodMenu(village, Recipe(village, 0, (0, 3)), Recipe(village, 1, (1, 2)));
+        FoodSystemMenu food = restaurant.foodSystemSubMenu = FoodMenu(village); // recipe 0 costs 3 of material 0, recipe 1 2 of material 1
         Save.SaveMaterialInfo(0, 5);
         Open(village);
 
@@ -49,7 +49,7 @@ public class VillageSystemsTests : GameTest
     {
         VillageScene village = Enter(BuildingNames.SculptorsGallery, 5); // level 5: blessings, statues 0 and 1, one display
         SculptorGallery gallery = village.AddBuilding<SculptorGallery>(BuildingNames.SculptorsGallery);
-        BlessingSystemMenu menu = gallery.blessingSystemSubMenu = BlessingMenu(village, Statue(village, 0, (2, 4)), Statue(village, 1, (3, 1)));
+        BlessingSystemMenu menu = gallery.blessingSystemSubMenu = BlessingMenu(village); // statue 0 costs 4 of material 2
         Save.SaveMaterialInfo(2, 4);
         Open(village);
 

@@ -66,6 +66,7 @@ namespace UnityEngine
             SceneManagement.SceneManager.BuildScene = null;
             InputSystem.Mouse.ResetDevices();
             EventSystems.EventSystem.current = null;
+            Resources.Reset();
         }
 
         static IEnumerable<MonoBehaviour> Behaviours(bool startedOnly)
