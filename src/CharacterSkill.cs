@@ -343,7 +343,7 @@ public class CharacterSkill : ScriptableObject
         skillDamage += Mathf.FloorToInt(baseSkillDamage * amount);
         // Temporary buffs are left out of the next-level value so the stat panel is not inflated.
         if(!isTempBuff) skillDamageWithoutTempBuffs = skillDamage;
-        GameplayUIManager.instance.UpdateIndicatorSkillDamage( GameplayIndicatorType.Skill, skillDamage, skillSlotIndex );
+        GameplayUIManager.instance.UpdateIndicatorSkillDamage( skillType == SkillType.SpecialSkill ? GameplayIndicatorType.SpecialAttack : skillType == SkillType.DodgeSkill ? GameplayIndicatorType.Dodge : GameplayIndicatorType.Skill, skillDamage, skillSlotIndex );
     }
 
     public virtual void DecreaseSkillDamage ( float amount)
@@ -351,7 +351,7 @@ public class CharacterSkill : ScriptableObject
         // Does not update skillDamageWithoutTempBuffs, so it is meant to undo a temporary increase
         // of the same amount.
         skillDamage -= Mathf.FloorToInt( baseSkillDamage * amount );
-        GameplayUIManager.instance.UpdateIndicatorSkillDamage( GameplayIndicatorType.Skill, skillDamage, skillSlotIndex );
+        GameplayUIManager.instance.UpdateIndicatorSkillDamage( skillType == SkillType.SpecialSkill ? GameplayIndicatorType.SpecialAttack : skillType == SkillType.DodgeSkill ? GameplayIndicatorType.Dodge : GameplayIndicatorType.Skill, skillDamage, skillSlotIndex );
     }
 
     public virtual void IncreaseSkillCooldownReduction ( float amount, bool isTempBuff = false )

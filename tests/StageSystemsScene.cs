@@ -40,18 +40,6 @@ public static class StageSystemsScene
         ui.passiveSkillsUIManager.passiveSkillsPanel = ui.passiveSkillsUIManager.transform;
     }
 
-    /// <summary>Skill indicator slots 5-7 after the HUD's five: a skill damage change updates the special's (5) and the
-    /// dodge's (7) slot as a Skill indicator (CharacterSkill.IncreaseSkillDamage), which five slots lack (see the README).</summary>
-    public static void GiveSpecialAndDodgeSkillSlots(GameplayUIManager ui)
-    {
-        for (int i = ui.skillIndicators.Count; i < 8; i++)
-        {
-            ActionIndicator slot = StageScene.Part<ActionIndicator>(ui.gameObject, "SkillIndicator" + i);
-            slot.indicatorIndex = i;
-            ui.skillIndicators.Add(slot);
-        }
-    }
-
     /// <summary>As the restaurant's menu does on close: one plate per recipe (null = empty plate), saved.</summary>
     public static void PlateRecipes(params FoodRecipe[] plates)
     {

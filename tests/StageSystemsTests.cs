@@ -56,7 +56,6 @@ public class StageSystemsTests : GameTest
 
         // Chosen at a level-up, it works while the hero stands still: after a second, a weapon damage buff.
         GivePassiveSkillRow(stage.ui);
-        GiveSpecialAndDodgeSkillSlots(stage.ui);
         int damage = stage.Player.GetCurrentWeapon().weaponDamage;
         stage.Player.GetSkill(offered);
         Frames(70);
