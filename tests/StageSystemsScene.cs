@@ -21,15 +21,6 @@ public static class StageSystemsScene
     /// <summary>The shipped statue of kind T.</summary>
     public static T Statue<T>() where T : BlessingStatue => Statues.blessingStatues.OfType<T>().Single();
 
-    public static StatBuff Buff(StatName stat, float strength)
-    {
-        StatBuff buff = ScriptableObject.CreateInstance<StatBuff>();
-        buff.effectName = stat + "Buff";
-        buff.affectedStat = stat;
-        buff.effectStrength = strength;
-        return buff;
-    }
-
     /// <summary>The HUD's passive-skill row prefab (kept out of play under an inactive holder), which a learned passive clones.</summary>
     public static void GivePassiveSkillRow(GameplayUIManager ui)
     {

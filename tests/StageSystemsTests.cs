@@ -1,7 +1,6 @@
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
-using UnityEngine.Localization;
 using Xunit;
 using static StageSystemsScene;
 
