@@ -360,13 +360,13 @@ public class CharacterSkill : ScriptableObject
         // summing to 1 or more leave a cooldown of zero or less.
         skillCooldown -= baseSkillCooldown * amount;
         if(!isTempBuff) skillCooldownWithoutTempBuffs = skillCooldown;
-        GameplayUIManager.instance.UpdateIndicatorSkillCooldown( skillType == SkillType.SpecialSkill ? GameplayIndicatorType.SpecialAttack : GameplayIndicatorType.Skill, skillCooldown, skillSlotIndex );
+        GameplayUIManager.instance.UpdateIndicatorSkillCooldown( skillType == SkillType.SpecialSkill ? GameplayIndicatorType.SpecialAttack : skillType == SkillType.DodgeSkill ? GameplayIndicatorType.Dodge : GameplayIndicatorType.Skill, skillCooldown, skillSlotIndex );
     }
 
     public virtual void DecreaseSkillCooldownReduction ( float amount )
     {
         skillCooldown += baseSkillCooldown * amount;
-        GameplayUIManager.instance.UpdateIndicatorSkillCooldown( GameplayIndicatorType.Skill, skillCooldown, skillSlotIndex );
+        GameplayUIManager.instance.UpdateIndicatorSkillCooldown( skillType == SkillType.SpecialSkill ? GameplayIndicatorType.SpecialAttack : skillType == SkillType.DodgeSkill ? GameplayIndicatorType.Dodge : GameplayIndicatorType.Skill, skillCooldown, skillSlotIndex );
     }
 
     public virtual string GetLevelDescription ( int index )
