@@ -1,0 +1,185 @@
+// Jobs 35, 36, 44 and 46 for the Lumberjack: a run entered as the game enters it (the hero spawned by StageManager
+// from Characters/Lumberjack with his shipped kit), his special Water Slide, Stump Smash and a second skill taken
+// at level-up from his shipped skill pool acting on his trees and on enemies, and his death opening the fail screen.
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using static HeroScene;
+
+public class KitLumberjackTests : GameTest
+{
+    const int StumpSmashID = 10, ChoppingWhirlwindID = 11;
+
+    static Lumberjack Enter(out StageScene stage)
+    {
+        stage = KitScene.EnterStage(CharacterClass.Lumberjack);
+        stage.Player.currentStats.critChance = 0f; // hits land at their plain damage
+        return Assert.IsType<Lumberjack>(stage.Player);
+    }
+
+    /// <summary>
+    /// A wave enemy placed at a spot by the wave manager: a Maligoo prefab tagged "Enemy", with the damage number a
+    /// hit with a hit effect shows, as the game's enemy prefabs carry them. It lives one frame later.
+    /// </summary>
+    static Enemy EnemyAt(StageScene stage, Vector3 spot)
+    {
+        GameObject prefab = StageScene.MakeEnemyPrefab("Target", 100, false);
+        prefab.tag = "Enemy";
+        GameObject popUp = KitScene.Prefab("DamagePopUp", typeof(Animator), typeof(DamagePopUp));
+        popUp.GetComponent<DamagePopUp>().damageText = StartingScreenScene.Child(popUp, "Text", typeof(TMPro.TextMeshPro)).GetComponent<TMPro.TextMeshPro>();
+        prefab.GetComponent<Maligoo>().damagePopUpPrefab = popUp;
+        stage.waves.SpawnNewEnemyAtLocation(prefab, spot);
+        Frames(1);
+        return Object.FindObjectsOfType<Maligoo>().OrderBy(e => Vector3.Distance(e.transform.position, spot)).First();
+    }
+
+    /// <summary>His spawner's standing trees, the first moved to each given spot and the rest far off.</summary>
+    static LumberjackTree[] TreesAt(params Vector3[] spots)
+    {
+        LumberjackTree[] trees = Object.FindObjectsOfType<LumberjackTree>();
+        for (int i = 0; i < trees.Length; i++)
+            trees[i].transform.position = i < spots.Length ? spots[i] : new Vector3(-20f, 20f + i, 0f);
+        return trees.Take(spots.Length).ToArray();
+    }
+
+    static bool Fell(LumberjackTree tree) => tree.animator.GetCurrentAnimatorStateInfo(0).IsName("Fall");
+
+    /// <summary>
+    /// Levels up until the offers (drawn from his skill pool) have given each wanted skill: a wanted offer is taken,
+    /// else a passive one (no slot used), else the first. Each offer is reached with the stick and taken with select.
+    /// </summary>
+    static void TakeAtLevelUps(StageScene stage, LevelUpUIManager panel, params int[] wanted)
+    {
+        Character hero = stage.Player;
+        var skills = stage.Part<CharacterSkillManager>();
+        for (int level = 0; level < 20 && !wanted.All(skills.CheckIfSkillIsAlreadyObtained); level++)
+        {
+            hero.IncreaseExperience(0, true);
+            Frames(2);
+            hero.FinishLevelUpAnimation();
+            Frames(1);
+            panel.FinishShowing();
+            CharacterSkill[] offers = panel.chosenSkillsHolders.Select(h => h.GetSkillInfo()).ToArray();
+            int pick = System.Array.FindIndex(offers, s => wanted.Contains(s.skillID) && !skills.CheckIfSkillIsAlreadyObtained(s.skillID));
+            if (pick < 0) pick = System.Math.Max(0, System.Array.FindIndex(offers, s => s.skillType == SkillType.Passive));
+            for (int i = 0; i < pick; i++)
+            {
+                hero.OnNavigateUI(MapScene.Stick(1f, 0f));
+                hero.OnNavigateUI(MapScene.Stick(0f, 0f));
+            }
+            hero.OnSelectUI(Press());
+            panel.FinishHiding();
+            Frames(2);
+        }
+        Assert.All(wanted, id => Assert.True(skills.CheckIfSkillIsAlreadyObtained(id)));
+    }
+
+    /// <summary>The 1-based skill key (OnSkill1..5) of the slot that holds the skill.</summary>
+    static int SlotOf(StageScene stage, int skillID) =>
+        stage.Part<CharacterSkillManager>().GetActiveSkills().FindIndex(s => s != null && s.skillID == skillID);
+
+    static void PressSkill(CharacterSkillManager skills, int slot, bool press)
+    {
+        var context = press ? Press() : Release();
+        switch (slot)
+        {
+            case 0: skills.OnSkill1(context); break;
+            case 1: skills.OnSkill2(context); break;
+            case 2: skills.OnSkill3(context); break;
+            case 3: skills.OnSkill4(context); break;
+            default: skills.OnSkill5(context); break;
+        }
+    }
+
+    [Fact]
+    public void WaterSlideSendsTheHatchetThroughAnEnemyToThePointerWhereItBursts()
+    {
+        Lumberjack lumberjack = Enter(out StageScene stage);
+        TreesAt();
+        Hatchet hatchet = lumberjack.GetHatchet();
+        hatchet.transform.position = Vector3.zero;
+        Enemy enemy = EnemyAt(stage, new Vector3(1.5f, 0f, 0f));
+        Vector3 spot = new Vector3(3f, 0f, 0f);
+
+        PointMouseAt(spot);
+        lumberjack.OnSpecialSkill(Press());
+        Assert.NotNull(GameObject.Find("WaterSlideIndicator(Clone)"));
+        Assert.False(hatchet.CanUseSkill(true)); // sliding
+        Frames(120); // 3 units at slide speed 2
+
+        AssertNoScriptExceptions();
+        Assert.True(Vector3.Distance(hatchet.transform.position, spot) < 0.1f);
+        Assert.Equal(90, Health(enemy)); // the slide's 10
+        Assert.Null(GameObject.Find("WaterSlideIndicator(Clone)"));
+        WaterPillar burst = Object.FindObjectsOfType<WaterPillar>().Single();
+        Assert.Equal(30, burst.skillDamageCollider.damage); // three times the slide's 10
+        Assert.True(lumberjack.GetComponent<CharacterSkillManager>().GetSpecialSkill().IsInCooldown());
+    }
+
+    [Fact]
+    public void StumpSmashAndChoppingWhirlwindTakenAtLevelUpFellTreesAndHitEnemies()
+    {
+        Lumberjack lumberjack = Enter(out StageScene stage);
+        LevelUpUIManager panel = BuildLevelUpPanel(stage.ui);
+        StageSystemsScene.GivePassiveSkillRow(stage.ui);
+        stage.ui.passiveSkillsUIManager.levelLocalizedLabel = panel.levelString;
+        TakeAtLevelUps(stage, panel, StumpSmashID, ChoppingWhirlwindID);
+        var skills = stage.Part<CharacterSkillManager>();
+        Vector3 landing = new Vector3(2f, 0f, 0f), spinSpot = new Vector3(-4f, 0f, 0f);
+        LumberjackTree[] trees = TreesAt(landing + new Vector3(0.3f, 0.3f, 0f), spinSpot + new Vector3(0.5f, 0f, 0f));
+        lumberjack.GetHatchet().transform.position = new Vector3(0f, 5f, 0f);
+
+        // Stump Smash: held to full charge, released toward the pointer; the jump's animation events land him.
+        PointMouseAt(landing);
+        int slot = SlotOf(stage, StumpSmashID);
+        PressSkill(skills, slot, true);
+        Frames(90);
+        Enemy smashed = EnemyAt(stage, landing + new Vector3(0f, -0.4f, 0f));
+        PressSkill(skills, slot, false);
+        BossScene.AnimationEvent(lumberjack, "StartJumpMovement");
+        Frames(30);
+        BossScene.AnimationEvent(lumberjack, "JumpAttackImpact");
+        Frames(10);
+        BossScene.AnimationEvent(lumberjack, "FinishJump");
+
+        AssertNoScriptExceptions();
+        Assert.True(Vector3.Distance(lumberjack.transform.position, landing) < 0.2f);
+        Assert.True(Fell(trees[0]));
+        Assert.Equal(50, 100 - Health(smashed)); // five times 10 at full charge
+        int lumber = lumberjack.GetAmountOfLumber();
+        Assert.True(lumber > 0);
+
+        // Chopping Whirlwind: charged and released, then he walks into the tree and the enemy while spinning.
+        Frames(60);
+        slot = SlotOf(stage, ChoppingWhirlwindID);
+        PressSkill(skills, slot, true);
+        Frames(90);
+        PressSkill(skills, slot, false);
+        Enemy spun = EnemyAt(stage, spinSpot + new Vector3(-0.5f, 0f, 0f));
+        lumberjack.transform.position = spinSpot;
+        Frames(5);
+
+        AssertNoScriptExceptions();
+        Assert.True(Fell(trees[1]));
+        Assert.Equal(25, 100 - Health(spun)); // five times 5 at full charge
+        Assert.Equal(2 * lumber, lumberjack.GetAmountOfLumber());
+        var stats = Assert.IsType<LumberjackStageStatsManager>(StageStatsManager.instance);
+        Assert.Equal((2, 2 * lumber), (stats.treesCut, stats.lumberCollected));
+    }
+
+    [Fact]
+    public void HisDeathWithTheHatchetOutOpensTheFailScreen()
+    {
+        Lumberjack lumberjack = Enter(out StageScene stage);
+        Hatchet hatchet = lumberjack.GetHatchet();
+
+        lumberjack.DoDamageToCharacter(99, lumberjack.transform.position + Vector3.left);
+        Assert.True(hatchet.animator.GetCurrentAnimatorStateInfo(0).IsName("Death"));
+        Assert.False(hatchet.magnetRadius.activeSelf);
+        Frames(80); // the death animation's 1.2 s
+
+        AssertNoScriptExceptions();
+        Assert.True(stage.manager.IsCharacterDead());
+        Assert.True(stage.ui.stageFailUIManager.gameObject.activeSelf);
+    }
+}
