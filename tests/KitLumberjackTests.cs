@@ -8,7 +8,7 @@ using static HeroScene;
 
 public class KitLumberjackTests : GameTest
 {
-    const int StumpSmashID = 10, ChoppingWhirlwindID = 11;
+    const int StumpSmashID = 10, ChoppingWhirlwindID = 11, DynamicDuoID = 15, StakeLanceID = 16;
 
     static Lumberjack Enter(out StageScene stage)
     {
@@ -19,12 +19,13 @@ public class KitLumberjackTests : GameTest
 
     /// <summary>
     /// A wave enemy placed at a spot by the wave manager: a Maligoo prefab tagged "Enemy", with the damage number a
-    /// hit with a hit effect shows, as the game's enemy prefabs carry them. It lives one frame later.
+    /// hit with a hit effect shows, as the game's enemy prefabs carry them; it stands still. It lives one frame later.
     /// </summary>
     static Enemy EnemyAt(StageScene stage, Vector3 spot)
     {
         GameObject prefab = StageScene.MakeEnemyPrefab("Target", 100, false);
         prefab.tag = "Enemy";
+        prefab.GetComponent<Maligoo>().enemyBaseStats.movingSpeed = 0f;
         GameObject popUp = KitScene.Prefab("DamagePopUp", typeof(Animator), typeof(DamagePopUp));
         popUp.GetComponent<DamagePopUp>().damageText = StartingScreenScene.Child(popUp, "Text", typeof(TMPro.TextMeshPro)).GetComponent<TMPro.TextMeshPro>();
         prefab.GetComponent<Maligoo>().damagePopUpPrefab = popUp;
@@ -72,6 +73,13 @@ public class KitLumberjackTests : GameTest
             Frames(2);
         }
         Assert.All(wanted, id => Assert.True(skills.CheckIfSkillIsAlreadyObtained(id)));
+    }
+
+    /// <summary>A skill of his pool taken as the level-up screen gives it (a copy of the pool's entry).</summary>
+    static void Take(StageScene stage, int skillID)
+    {
+        var skills = stage.Part<CharacterSkillManager>();
+        stage.Player.GetSkill(Object.Instantiate(skills.characterSkills.Single(s => s.skillID == skillID)));
     }
 
     /// <summary>The 1-based skill key (OnSkill1..5) of the slot that holds the skill.</summary>
@@ -181,5 +189,64 @@ public class KitLumberjackTests : GameTest
         AssertNoScriptExceptions();
         Assert.True(stage.manager.IsCharacterDead());
         Assert.True(stage.ui.stageFailUIManager.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void DynamicDuoCallsTheHatchetToHisShoulderFromWhereTheNextSlideHitsHarder()
+    {
+        Lumberjack lumberjack = Enter(out StageScene stage);
+        TreesAt();
+        Hatchet hatchet = lumberjack.GetHatchet();
+        hatchet.transform.position = new Vector3(-2f, 0f, 0f);
+        Take(stage, DynamicDuoID);
+        var skills = stage.Part<CharacterSkillManager>();
+
+        PressSkill(skills, SlotOf(stage, DynamicDuoID), true);
+        Frames(90); // 2 units back at slide speed 2
+        Assert.True(lumberjack.IsHatchedAttached());
+        Assert.False(hatchet.gameObject.activeSelf);
+        Assert.True(lumberjack.hatchetSprite.activeSelf);
+
+        // Out from the shoulder the slide deals 1.25 times its 10, rounded up.
+        Enemy enemy = EnemyAt(stage, new Vector3(1.5f, 0f, 0f));
+        PointMouseAt(new Vector3(3f, 0f, 0f));
+        lumberjack.OnSpecialSkill(Press());
+        Assert.False(lumberjack.IsHatchedAttached());
+        Frames(120);
+
+        AssertNoScriptExceptions();
+        Assert.Equal(87, Health(enemy));
+        WaterPillar burst = Object.FindObjectsOfType<WaterPillar>().Single(p => Vector3.Distance(p.transform.position, new Vector3(3f, 0f, 0f)) < 0.1f);
+        Assert.Equal(39, burst.skillDamageCollider.damage); // three times the slide's 13
+    }
+
+    [Fact]
+    public void StakeLanceWaitsForLumberThenSpendsItOnAStakeAtTheAimedSpot()
+    {
+        Lumberjack lumberjack = Enter(out StageScene stage);
+        TreesAt();
+        Take(stage, StakeLanceID);
+        var skills = stage.Part<CharacterSkillManager>();
+        int slot = SlotOf(stage, StakeLanceID);
+        Vector3 spot = new Vector3(2f, 0f, 0f); // its range along the aim
+
+        // No lumber: the skill is held in its cooldown and nothing is cast.
+        Frames(2);
+        PointMouseAt(spot);
+        PressSkill(skills, slot, true);
+        Assert.Null(Object.FindObjectOfType<StakeLanceProjectile>());
+        Assert.True(skills.GetActiveSkills()[slot].IsInCooldown());
+
+        lumberjack.IncreaseLumber(1); // a felled tree
+        Frames(250); // its 4 s cooldown
+        Enemy enemy = EnemyAt(stage, spot);
+        PointMouseAt(enemy.transform.position);
+        PressSkill(skills, slot, true);
+        Frames(2);
+
+        AssertNoScriptExceptions();
+        Assert.Equal(0, lumberjack.GetAmountOfLumber());
+        Assert.True(Vector3.Distance(spot, Object.FindObjectOfType<StakeLanceProjectile>().transform.position) < 0.1f);
+        Assert.Equal(90, Health(enemy));
     }
 }
