@@ -82,7 +82,7 @@ public class KitLumberjackTests : GameTest
         stage.Player.GetSkill(Object.Instantiate(skills.characterSkills.Single(s => s.skillID == skillID)));
     }
 
-    /// <summary>The 1-based skill key (OnSkill1..5) of the slot that holds the skill.</summary>
+    /// <summary>The active slot that holds the skill (0 is pressed with OnSkill1, 4 with OnSkill5).</summary>
     static int SlotOf(StageScene stage, int skillID) =>
         stage.Part<CharacterSkillManager>().GetActiveSkills().FindIndex(s => s != null && s.skillID == skillID);
 
