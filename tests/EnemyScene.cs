@@ -45,7 +45,7 @@ public static class EnemyScene
     }
 
     /// <summary>An inactive template, as a prefab is, for the damage number a hit shows.</summary>
-    static GameObject MakeDamagePopUpPrefab()
+    public static GameObject MakeDamagePopUpPrefab()
     {
         var prefab = new GameObject("DamagePopUp");
         prefab.SetActive(false);

@@ -50,7 +50,6 @@ public class KitFarmerTests : GameTest
     {
         StageScene stage = KitScene.EnterStage(CharacterClass.Farmer);
         Farmer farmer = Assert.IsType<Farmer>(stage.Player);
-        SettingsManager.instance.SaveDamageNumbersSetting(false);
         farmer.GetSkill(Object.Instantiate(stage.Part<CharacterSkillManager>().characterSkills.OfType<T>().Single()));
         StageScene.WalkTo(farmer, Vector3.zero);
         PointMouseAt(new Vector3(10f, 0f, 0f));
@@ -77,7 +76,6 @@ public class KitFarmerTests : GameTest
         var attack = farmer.GetComponent<FarmerCharacterAttack>();
         LevelUpUIManager panel = BuildLevelUpPanel(stage.ui);
         StageSystemsScene.GivePassiveSkillRow(stage.ui);
-        SettingsManager.instance.SaveDamageNumbersSetting(false); // the player's setting: the test enemy has no damage pop-up
 
         CharacterSkill planting = null;
         for (int level = 0; level < 5 && planting == null; level++) planting = LevelUp(farmer, panel, GrowsAWeapon);

@@ -18,17 +18,14 @@ public class KitLumberjackTests : GameTest
     }
 
     /// <summary>
-    /// A wave enemy placed at a spot by the wave manager: a Maligoo prefab tagged "Enemy", with the damage number a
-    /// hit with a hit effect shows, as the game's enemy prefabs carry them; it stands still. It lives one frame later.
+    /// A wave enemy placed at a spot by the wave manager: a Maligoo prefab tagged "Enemy", as the game's enemy
+    /// prefabs are; it stands still. It lives one frame later.
     /// </summary>
     static Enemy EnemyAt(StageScene stage, Vector3 spot)
     {
         GameObject prefab = StageScene.MakeEnemyPrefab("Target", 100, false);
         prefab.tag = "Enemy";
         prefab.GetComponent<Maligoo>().enemyBaseStats.movingSpeed = 0f;
-        GameObject popUp = KitScene.Prefab("DamagePopUp", typeof(Animator), typeof(DamagePopUp));
-        popUp.GetComponent<DamagePopUp>().damageText = StartingScreenScene.Child(popUp, "Text", typeof(TMPro.TextMeshPro)).GetComponent<TMPro.TextMeshPro>();
-        prefab.GetComponent<Maligoo>().damagePopUpPrefab = popUp;
         stage.waves.SpawnNewEnemyAtLocation(prefab, spot);
         Frames(1);
         return Object.FindObjectsOfType<Maligoo>().OrderBy(e => Vector3.Distance(e.transform.position, spot)).First();

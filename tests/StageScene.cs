@@ -137,6 +137,7 @@ public class StageScene
         Maligoo enemy = go.AddComponent<Maligoo>();
         enemy.enemyBaseStats = stats;
         enemy.isBoss = isBoss;
+        enemy.damagePopUpPrefab = EnemyScene.MakeDamagePopUpPrefab();
         enemy.deathEffect = new GameObject(name + "DeathEffect");
         enemy.deathEffect.SetActive(false);
         return go;
