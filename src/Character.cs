@@ -21,7 +21,7 @@ public class Character : MonoBehaviour
     public CircleCollider2D magnetizeCollider;
     public PlayerInput playerInput; // Reference to the PlayerInput component that controls the character
     public Transform crosshairFollowPosition; // Reference to the crosshair position for gamepad users
-    public ClothingSkillManager clothingSkillManager; // Reference to the ClothingSkillManager that exerts the clothing skills (only used on Axel)
+    public ClothingSkillManager clothingSkillManager; // Reference to the ClothingSkillManager that exerts the clothing skills
     public SoundEffectsManager soundEffectsManager; // Reference to the SoundEffectsManager which controls all the character's sounds
     public GameObject accessibilityOutline; // The gameobject responsible for making the character outlined (for high visibility setting)
     public AccessibilityDodgeIndicator accessibilityDodgeIndicator;
@@ -140,7 +140,7 @@ public class Character : MonoBehaviour
         // Defining attack slots for the basic weapon of the Character
         characterAttack.ApplyWeaponSkills();
 
-        // If the clothing system is unlocked, apply the clothing skills to the character (only Axel uses them)
+        // If the clothing system is unlocked, apply the clothing skills to the character
         if(SaveStateManager.instance.IsWeavingSystemUnlocked() && clothingSkillManager != null)
         {
             clothingSkillManager.Initialize(this);
