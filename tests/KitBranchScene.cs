@@ -120,26 +120,14 @@ public static class KitBranchScene
     }
 
     /// <summary>
-    /// A blacksmith facility (a placed station a forged weapon can strike): it bursts with the weapon's damage
-    /// times its multiplier and gives the weapon its element.
+    /// The Smelting Furnace's facility (a placed station a forged weapon can strike), as the Blacksmith's skill pool
+    /// ships it: struck, it lobs a shot that bursts with the weapon's damage times its multiplier, and gives the weapon
+    /// its fire.
     /// </summary>
-    public static BlacksmithFacility Facility(Vector3 position, ElementalAugmentType augment, float damageMultiplier)
+    public static BlacksmithFacility Facility(Vector3 position, float damageMultiplier)
     {
-        GameObject go = StartingScreenScene.Make("Facility", typeof(Animator), typeof(SoundEffectsManager), typeof(BoxCollider2D));
-        go.tag = "PlayerObject";
-        go.transform.position = position;
-        BlacksmithFacility facility = go.AddComponent<BlacksmithFacility>();
-        facility.animator = go.GetComponent<Animator>();
-        facility.soundEffectsManager = go.GetComponent<SoundEffectsManager>();
-        facility.augmentType = augment;
-        GameObject area = StartingScreenScene.Child(go, "BuffArea");
-        facility.buffArea = StartingScreenScene.Child(area, "Collider", typeof(CircleCollider2D)).AddComponent<BuffAreaCollider>();
-        area.SetActive(false);
-        GameObject burst = KitScene.Prefab("FacilityBurst", typeof(CircleCollider2D));
-        burst.GetComponent<CircleCollider2D>().isTrigger = true;
-        burst.AddComponent<BurstAttack>().skillDamageCollider = burst.AddComponent<SkillDamageCollider>();
-        facility.attackPrefab = burst;
-        StartingScreenScene.Activate();
+        GameObject prefab = Resources.Load<GameObject>("CharacterObjects/Blacksmith/SmeltingFurnace");
+        BlacksmithFacility facility = Object.Instantiate(prefab, position, Quaternion.identity).GetComponent<BlacksmithFacility>();
         facility.DefineParameters(30f, false, 0f, damageMultiplier, 1f);
         return facility;
     }

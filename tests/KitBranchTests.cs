@@ -115,18 +115,15 @@ public class KitBranchTests : GameTest
         StageScene stage = KitScene.EnterStage(CharacterClass.Blacksmith);
         Blacksmith smith = Assert.IsType<Blacksmith>(stage.Player);
         var attack = smith.GetComponent<BlacksmithCharacterAttack>();
-        var command = (BlacksmithSpecialCommand)smith.GetComponent<CharacterSkillManager>().GetSpecialSkill();
-        command.spearWeapon = KitCraftScene.Spear(durability: 20);
-        command.spearWeapon.weaponBreakPrefab = KitScene.Prefab("WeaponBreak", typeof(WeaponBreakEffect));
         PointMouseAt(new Vector3(10f, 0f, 0f));
         KitBranchScene.Forge(smith, weaponID: 1);
-        BlacksmithFacility facility = KitBranchScene.Facility(smith.transform.Find("FiringPointHolder/FiringPoint").position + new Vector3(0.5f, 0f, 0f), ElementalAugmentType.Fire, 1.5f);
+        BlacksmithFacility facility = KitBranchScene.Facility(smith.transform.Find("FiringPointHolder/FiringPoint").position + new Vector3(0.5f, 0f, 0f), 1.5f);
 
         attack.OnAttack(Press());
         Frames(1);
         attack.OnAttack(Release());
         attack.FinishAttackAnimation();
-        Frames(2);
+        Frames(40); // the furnace's shot lands and bursts
         BurstAttack burst = Object.FindObjectOfType<BurstAttack>();
         Assert.NotNull(burst);
         Assert.Equal(23, burst.skillDamageCollider.damage); // the spear's 15 times 1.5, rounded up
@@ -134,10 +131,14 @@ public class KitBranchTests : GameTest
         Assert.Equal(1f, smith.GetComponent<Animator>().GetFloat("elementalAugment"));
         Assert.True(facility.animator.GetCurrentAnimatorStateInfo(0).IsName("Attack"));
 
-        Frames(70); // the spear's 1 s cooldown
-        attack.OnAttack(Press());
-        Frames(1);
-        attack.OnAttack(Release());
+        for (int swing = 0; swing < 2; swing++) // 30 durability, 10 a thrust: the third thrust spends the last
+        {
+            Frames(70); // the spear's 1 s cooldown
+            attack.OnAttack(Press());
+            Frames(1);
+            attack.OnAttack(Release());
+            if (swing == 0) attack.FinishAttackAnimation();
+        }
         Assert.NotNull(attack.currentWeapon); // the swing that spends the last durability plays out first
         attack.FinishAttackAnimation();
 

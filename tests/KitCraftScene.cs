@@ -12,35 +12,8 @@ public static class KitCraftScene
     /// <summary>The Farmer's Carrodrill as his skill pool ships it: an active skill that plants a carrot seed (a crop weapon with uses).</summary>
     public static Carrodrill Carrodrill => Object.Instantiate(Resources.Load<Carrodrill>("CharacterData/Farmer/Carrodrill"));
 
-    /// <summary>The spear the Blacksmith forges: a thrust ahead of the firing point, 10 durability spent a thrust.</summary>
-    public static Spear Spear(int durability)
-    {
-        var spear = ScriptableObject.CreateInstance<Spear>();
-        spear.weaponName = "Spear";
-        spear.weaponLocalizedName = new LocalizedString("Weapons", "Spear");
-        spear.tooltipLocalizedDescriptions.Add(new LocalizedString("Weapons", "Spear_Description_1"));
-        spear.weaponLevel = 1;
-        spear.maxLevel = 5;
-        spear.weaponDamage = 15;
-        spear.weaponAttackSpeed = 1f;
-        spear.forgeableWeaponID = 1 + (int)ForgeableWeaponType.Spear;
-        spear.weaponType = ForgeableWeaponType.Spear;
-        spear.weaponDurability = durability;
-        spear.weaponEffect = SpearThrustPrefab();
-        return spear;
-    }
-
-    public static GameObject SpearThrustPrefab()
-    {
-        GameObject go = KitScene.Prefab("SpearThrust", typeof(Animator), typeof(SoundEffectsManager), typeof(BoxCollider2D));
-        go.GetComponent<BoxCollider2D>().isTrigger = true;
-        SpearThrust thrust = go.AddComponent<SpearThrust>();
-        thrust.animator = go.GetComponent<Animator>();
-        thrust.soundEffectsManager = go.GetComponent<SoundEffectsManager>();
-        thrust.damageCollider = go.AddComponent<ForgedWeaponDamageCollider>();
-        thrust.pointCollider = StartingScreenScene.Child(go, "Point", typeof(BoxCollider2D)).AddComponent<ForgedWeaponDamageCollider>();
-        return go;
-    }
+    /// <summary>The spear the Blacksmith forges, as his special command ships it: a thrust ahead of the firing point, 30 durability, 10 spent a thrust.</summary>
+    public static Spear Spear => Object.Instantiate(Resources.Load<Spear>("CharacterData/Blacksmith/Spear"));
 
     /// <summary>The Alchemist's Chemist Refuge: an active skill that raises a wall and adds mercury to the concoction.</summary>
     public static ChemistRefuge ChemistRefuge()

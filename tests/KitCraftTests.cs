@@ -50,8 +50,6 @@ public class KitCraftTests : GameTest
         StageScene stage = KitScene.EnterStage(CharacterClass.Blacksmith);
         Blacksmith smith = Assert.IsType<Blacksmith>(stage.Player);
         var attack = smith.GetComponent<BlacksmithCharacterAttack>();
-        var command = (BlacksmithSpecialCommand)smith.GetComponent<CharacterSkillManager>().GetSpecialSkill();
-        command.spearWeapon = KitCraftScene.Spear(durability: 30);
         WeaponDurabilityUI durability = Object.FindObjectOfType<WeaponDurabilityUI>();
         PointMouseAt(new Vector3(10f, 0f, 0f));
 

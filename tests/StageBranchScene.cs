@@ -94,46 +94,20 @@ public static class StageBranchScene
         return skill;
     }
 
-    /// <summary>The Blacksmith's pickup radius (a child trigger of his prefab) that takes dropped weapons.</summary>
-    public static WeaponCollectRadius CollectRadius(Blacksmith smith)
-    {
-        GameObject go = StartingScreenScene.Child(smith.gameObject, "WeaponCollectRadius", typeof(CircleCollider2D));
-        go.GetComponent<CircleCollider2D>().isTrigger = true;
-        go.GetComponent<CircleCollider2D>().radius = 0.5f;
-        return go.AddComponent<WeaponCollectRadius>();
-    }
-
-    /// <summary>The Mythical Forge's mold (a Blacksmith skill object) with its weapon pickup prefab.</summary>
+    /// <summary>The Mythical Forge's mold (a Blacksmith skill object, as his skill pool ships it) placed at a point.</summary>
     public static MythicalForgeMold ForgeMold(Vector3 position)
     {
-        var go = new GameObject("MythicalForgeMold", typeof(Animator));
-        go.transform.position = position;
-        MythicalForgeMold mold = go.AddComponent<MythicalForgeMold>();
-        mold.animator = go.GetComponent<Animator>();
-        mold.weaponCollectablePrefab = WeaponCollectablePrefab();
-        mold.initialDamageCollider = StartingScreenScene.Child(go, "Initial", typeof(SkillDamageCollider)).GetComponent<SkillDamageCollider>();
-        mold.heatDamageCollider = StartingScreenScene.Child(go, "Heat", typeof(SkillDamageCollider)).GetComponent<SkillDamageCollider>();
-        mold.pressDamageCollider = StartingScreenScene.Child(go, "Press", typeof(SkillDamageCollider)).GetComponent<SkillDamageCollider>();
+        GameObject prefab = Resources.Load<GameObject>("CharacterObjects/Blacksmith/MythicalForgeMold");
+        MythicalForgeMold mold = Object.Instantiate(prefab, position, Quaternion.identity).GetComponent<MythicalForgeMold>();
         // 10 s before it vanishes; a legendary weapon spends 1 durability every 5 s.
         mold.DefineParameters(10f, 20, 0f, 5f, 1, 0f);
         return mold;
     }
 
-    /// <summary>The weapon pickup prefab: a PlayerObject trigger with an animator.</summary>
-    static GameObject WeaponCollectablePrefab()
-    {
-        GameObject go = KitScene.Prefab("WeaponCollectable", typeof(CircleCollider2D), typeof(Animator));
-        go.tag = "PlayerObject";
-        go.GetComponent<CircleCollider2D>().isTrigger = true;
-        go.GetComponent<CircleCollider2D>().radius = 0.2f;
-        go.AddComponent<WeaponCollectable>().animator = go.GetComponent<Animator>();
-        return go;
-    }
-
-    /// <summary>A weapon lying on the ground (a clone of the pickup prefab holding it).</summary>
+    /// <summary>A weapon lying on the ground (a clone of the shipped pickup prefab holding it).</summary>
     public static WeaponCollectable DroppedWeapon(ForgeableWeapon weapon, Vector3 position)
     {
-        WeaponCollectable collectable = Object.Instantiate(WeaponCollectablePrefab(), position, Quaternion.identity).GetComponent<WeaponCollectable>();
+        WeaponCollectable collectable = Object.Instantiate(Resources.Load<GameObject>("CharacterObjects/Blacksmith/WeaponCollectable"), position, Quaternion.identity).GetComponent<WeaponCollectable>();
         collectable.DefineWeapon(weapon);
         return collectable;
     }

@@ -79,8 +79,7 @@ public class StageBranchTests : GameTest
         StageScene stage = StageBranchScene.Enter(hero: CharacterClass.Blacksmith);
         Blacksmith smith = Assert.IsType<Blacksmith>(stage.Player);
         var attack = smith.GetComponent<BlacksmithCharacterAttack>();
-        CollectRadius(smith);
-        Spear spear = KitCraftScene.Spear(durability: 30);
+        Spear spear = KitCraftScene.Spear;
         attack.EquipWeapon(spear);
         spear.DecreaseWeaponDurability(20);
 
@@ -99,7 +98,7 @@ public class StageBranchTests : GameTest
         Assert.Equal("30/30", Object.FindObjectOfType<WeaponDurabilityUI>().durabilityText.text);
 
         // A hand already holding a weapon leaves the next one on the ground.
-        WeaponCollectable second = DroppedWeapon(KitCraftScene.Spear(durability: 10), new Vector3(-4f, 0f, 0f));
+        WeaponCollectable second = DroppedWeapon(KitCraftScene.Spear, new Vector3(-4f, 0f, 0f));
         StageScene.WalkTo(smith, second.transform.position);
         Assert.False(second == null);
         Assert.Same(spear, attack.currentWeapon);
