@@ -1,0 +1,180 @@
+// Job 46, the Blacksmith's kit as shipped (CharacterData/Blacksmith, CharacterObjects/Blacksmith), with jobs 34-36: a
+// run started from character selection, weapons forged from the special command's menu that hit enemies (tagged
+// "Enemy" as the game's enemy prefabs are) and wear out, and skills offered at level-up from his shipped pool.
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+using static HeroScene;
+
+public class KitBlacksmithTests : GameTest
+{
+    /// <summary>
+    /// As the player gets there: the maps chose the stage; the selection screen's hero row holds the Blacksmith
+    /// (unlocked by the forge); he is clicked and the run starts; the stage loads and StageManager spawns him.
+    /// No wave enemy comes for 100 s.
+    /// </summary>
+    static StageScene EnterRun()
+    {
+        StartingScreenScene.BuildPersistentManagers();
+        SaveStateManager.instance.SaveUnlockedCharacter(CharacterClass.Blacksmith);
+        GameplayManager.instance.SetChosenArea(StageScene.AreaName, StageScene.AreaIndex);
+        GameplayManager.instance.SetChosenStage(StageScene.StageName, StageScene.StageIndex, StageBuff.None);
+        GameplayManager.instance.lastScreenControlScheme = "Keyboard&Mouse";
+        CharacterSelectButton blacksmithButton = null;
+        CharacterSelectionScene.Screen screen = CharacterSelectionScene.Build(s => blacksmithButton = AddHeroButton(s, CharacterClass.Blacksmith));
+        Frames(2);
+        blacksmithButton.OnPointerClick(null);
+        StageScene stage = null;
+        SceneManager.BuildScene = name => { stage = StageScene.Build(waveEnemies: 1, spawnInterval: 100f); StartingScreenScene.Activate(); };
+        screen.manager.OnSelectUI(MapScene.Performed());
+        MapScene.FinishFade(screen.parts.transition);
+        Frames(1);
+        Assert.Equal(StageScene.StageName, SceneManager.GetActiveScene().name);
+        Assert.IsType<Blacksmith>(stage.Player).currentStats.critChance = 0f; // no random critical hits
+        SettingsManager.instance.SaveDamageNumbersSetting(false); // the player's setting: the test enemy has no damage pop-up
+        return stage;
+    }
+
+    /// <summary>One more button of the hero row (as the scene's row holds each hero), after the builder's three.</summary>
+    static CharacterSelectButton AddHeroButton(CharacterSelectionScene.Screen screen, CharacterClass hero)
+    {
+        CharacterSelectionScreenManager manager = screen.manager;
+        GameObject go = StartingScreenScene.Child(manager.contentPanel.gameObject, hero + "Button", typeof(RectTransform), typeof(Animator), typeof(CharacterSelectButton));
+        CharacterSelectButton button = go.GetComponent<CharacterSelectButton>();
+        button.screenManager = manager;
+        button.characterClass = hero;
+        button.characterIndex = manager.characterButtons.Count;
+        button.isLocked = true;
+        button.localizedCharacterName = MapScene.Text(hero.ToString());
+        button.characterSoundRefPath = "event:/SFX/UI/Character_" + hero;
+        button.characterPortrait = new Sprite();
+        button.animator = go.GetComponent<Animator>();
+        button.characterSpriteImage = StartingScreenScene.Child(go, "Sprite", typeof(Image)).GetComponent<Image>();
+        button.lockedSprite = StartingScreenScene.Child(go, "Locked");
+        screen.buttons.Add(button);
+        manager.characterButtons.Add(button);
+        manager.characterDescriptions.Add(StartingScreenScene.Child(screen.parts.canvas, hero + "Description"));
+        return button;
+    }
+
+    /// <summary>A wave enemy (tagged "Enemy" as the enemy prefabs are) placed by the wave manager.</summary>
+    static Enemy Spawn(StageScene stage, Vector3 position, int health = 100)
+    {
+        var before = new HashSet<Maligoo>(Object.FindObjectsOfType<Maligoo>());
+        GameObject prefab = StageScene.MakeEnemyPrefab("Target", health, false);
+        prefab.tag = "Enemy";
+        stage.waves.SpawnNewEnemyAtLocation(prefab, position);
+        Frames(1);
+        return Object.FindObjectsOfType<Maligoo>().Single(e => !before.Contains(e));
+    }
+
+    /// <summary>The special command with a free hand: the forging menu opens, the weapon is picked, the forge animation ends.</summary>
+    static void Forge(Blacksmith smith, ForgeableWeaponType type)
+    {
+        smith.OnSpecialSkill(Press());
+        ForgingSpecialUI menu = Object.FindObjectOfType<ForgingSpecialUI>();
+        menu.GetComponentsInChildren<ForgingUIWeaponOption>().Single(o => o.weaponID == (int)type).OnPointerClick(null);
+        KitCraftScene.AnimationEvent(smith, "SpecialSkillAnimationFinished");
+    }
+
+    /// <summary>
+    /// One swing at the pointer, played out to the end of its animation (the hero's and the swipe's, whose last
+    /// animation event removes it), then the weapon's cooldown.
+    /// </summary>
+    static void Swing(BlacksmithCharacterAttack attack)
+    {
+        attack.OnAttack(Press());
+        Frames(1);
+        attack.OnAttack(Release());
+        attack.FinishAttackAnimation();
+        foreach (ClaymoreSwipe swipe in Object.FindObjectsOfType<ClaymoreSwipe>()) KitCraftScene.AnimationEvent(swipe, "DestroyObject");
+        foreach (DualAxesSwipe swipe in Object.FindObjectsOfType<DualAxesSwipe>()) KitCraftScene.AnimationEvent(swipe, "SwipeAnimationFinished");
+        Frames(100);
+    }
+
+    /// <summary>One level-up: the window opens on the pool's offers; the first wanted offer (else the first) is chosen.</summary>
+    static CharacterSkill LevelUp(Character hero, LevelUpUIManager panel, System.Func<CharacterSkill, bool> wanted)
+    {
+        hero.IncreaseExperience(0, true);
+        Frames(2);
+        hero.FinishLevelUpAnimation();
+        Frames(1);
+        panel.FinishShowing();
+        int pick = System.Math.Max(0, panel.chosenSkillsHolders.FindIndex(h => wanted(h.GetSkillInfo())));
+        CharacterSkill offered = panel.chosenSkillsHolders[pick].GetSkillInfo();
+        panel.SelectSkill(pick);
+        hero.OnSelectUI(Press());
+        panel.FinishHiding();
+        Frames(2);
+        return wanted(offered) ? offered : null;
+    }
+
+    [Fact]
+    public void HeForgesAClaymoreThatHitsUntilItBreaksThenDualAxesThatHitToo()
+    {
+        StageScene stage = EnterRun();
+        Blacksmith smith = (Blacksmith)stage.Player;
+        var attack = stage.Part<BlacksmithCharacterAttack>();
+        StageScene.WalkTo(smith, Vector3.zero);
+        Enemy enemy = Spawn(stage, new Vector3(1f, 0f, 0f), health: 200);
+        PointMouseAt(enemy.transform.position);
+
+        Forge(smith, ForgeableWeaponType.Claymore);
+        Claymore claymore = Assert.IsType<Claymore>(attack.currentWeapon);
+        WeaponDurabilityUI durability = Object.FindObjectOfType<WeaponDurabilityUI>();
+        Assert.Equal("30/30", durability.durabilityText.text);
+        Swing(attack);
+        Assert.Equal(175, Health(enemy)); // the claymore's 25
+        Assert.Equal("20/30", durability.durabilityText.text);
+        Swing(attack); // the hit knocked the enemy away: these swings cut the air
+        Swing(attack); // 10 durability a swing: the third spends the last and the claymore breaks
+        Assert.Null(attack.currentWeapon);
+        Assert.Single(Object.FindObjectsOfType<WeaponBreakEffect>());
+        Assert.Equal(1, ((BlacksmithStageStatsManager)StageStatsManager.instance).weaponsBroken);
+
+        // Empty-handed, the special command forges again: dual axes this time, for the next enemy.
+        Enemy next = Spawn(stage, new Vector3(1f, 0f, 0f));
+        PointMouseAt(next.transform.position);
+        Forge(smith, ForgeableWeaponType.DualAxes);
+        Assert.IsType<DualAxe>(attack.currentWeapon);
+        Swing(attack);
+        Assert.Equal(92, Health(next)); // the axes' 8
+        var stats = (BlacksmithStageStatsManager)StageStatsManager.instance;
+        Assert.Equal((1, 1), (stats.claymoresForged, stats.axesForged));
+        AssertNoScriptExceptions();
+    }
+
+    [Fact]
+    public void WeaponThrowTakenAtLevelUpThrowsTheForgedSpearThroughAnEnemyAndEmptiesHisHand()
+    {
+        StageScene stage = EnterRun();
+        Blacksmith smith = (Blacksmith)stage.Player;
+        var attack = stage.Part<BlacksmithCharacterAttack>();
+        LevelUpUIManager panel = BuildLevelUpPanel(stage.ui);
+        StageSystemsScene.GivePassiveSkillRow(stage.ui);
+        CharacterSkill weaponThrow = null;
+        for (int level = 0; level < 10 && weaponThrow == null; level++) weaponThrow = LevelUp(smith, panel, s => s is WeaponThrow);
+        Assert.NotNull(weaponThrow);
+
+        StageScene.WalkTo(smith, Vector3.zero);
+        Enemy enemy = Spawn(stage, new Vector3(2f, 0f, 0f));
+        PointMouseAt(enemy.transform.position);
+        Forge(smith, ForgeableWeaponType.Spear);
+        Assert.IsType<Spear>(attack.currentWeapon);
+
+        int slot = stage.ui.skillIndicators.FindIndex(i => i.GetSkillID() == weaponThrow.skillID);
+        var skills = stage.Part<CharacterSkillManager>();
+        new System.Action<UnityEngine.InputSystem.InputAction.CallbackContext>[] { skills.OnSkill1, skills.OnSkill2, skills.OnSkill3, skills.OnSkill4, skills.OnSkill5 }[slot](Press());
+        skills.FinishSkillAnimation();
+        Assert.Null(attack.currentWeapon); // thrown, not held
+        Frames(90); // it flies for 1 s
+
+        Assert.Equal(85, Health(enemy)); // the spear's 15
+        Assert.Single(Object.FindObjectsOfType<WeaponBreakEffect>()); // at level 1 the thrown weapon breaks where it lands
+        Assert.Null(Object.FindObjectOfType<WeaponCollectable>());
+        AssertNoScriptExceptions();
+    }
+}
