@@ -177,4 +177,53 @@ public class KitBlacksmithTests : GameTest
         Assert.Null(Object.FindObjectOfType<WeaponCollectable>());
         AssertNoScriptExceptions();
     }
+
+    [Fact]
+    public void MetallicAlloyTakenAtLevelUpGivesTheNextForgedWeaponMoreDurability()
+    {
+        StageScene stage = EnterRun();
+        Blacksmith smith = (Blacksmith)stage.Player;
+        LevelUpUIManager panel = BuildLevelUpPanel(stage.ui);
+        StageSystemsScene.GivePassiveSkillRow(stage.ui);
+        CharacterSkill alloy = null;
+        for (int level = 0; level < 10 && alloy == null; level++) alloy = LevelUp(smith, panel, s => s is MetallicAlloy);
+        Assert.NotNull(alloy);
+
+        Forge(smith, ForgeableWeaponType.Spear);
+        Assert.Equal(1, smith.GetMetallicAlloyLevel());
+        Assert.Equal("55/55", Object.FindObjectOfType<WeaponDurabilityUI>().durabilityText.text); // 30 and the first level's 25
+        AssertNoScriptExceptions();
+    }
+
+    [Fact]
+    public void WeldingBellowsStruckByTheSpearGivesItWindAndEveryThirdThrustRaisesATornado()
+    {
+        StageScene stage = EnterRun();
+        Blacksmith smith = (Blacksmith)stage.Player;
+        var attack = stage.Part<BlacksmithCharacterAttack>();
+        var skills = stage.Part<CharacterSkillManager>();
+        smith.GetSkill(Object.Instantiate(skills.characterSkills.OfType<WeldingBellows>().Single())); // as the level-up choice takes it
+        StageScene.WalkTo(smith, Vector3.zero);
+        Vector3 ahead = smith.transform.Find("FiringPointHolder/FiringPoint").position + new Vector3(0.5f, 0f, 0f);
+        PointMouseAt(ahead);
+        Forge(smith, ForgeableWeaponType.Spear);
+        skills.OnSkill1(Press()); // the bellows are placed at the firing point, in the thrust's reach
+        skills.FinishSkillAnimation();
+        BlacksmithFacility bellows = Object.FindObjectOfType<BlacksmithFacility>();
+        Assert.NotNull(bellows);
+
+        Swing(attack); // the thrust strikes the bellows: they burst, and the spear takes their wind
+        Assert.Equal(ElementalAugmentType.Wind, attack.GetCurrentElementalAugment());
+        Assert.Equal(12, Object.FindObjectOfType<BurstAttack>().skillDamageCollider.damage); // the spear's 15 at three quarters, rounded up
+        Swing(attack);
+        smith.OnSpecialSkill(Press()); // the special command repairs the spear (20 of its 30 spent)
+        KitCraftScene.AnimationEvent(smith, "SpecialSkillAnimationFinished");
+        Swing(attack);
+        Assert.Null(Object.FindObjectOfType<AttackWithDuration>());
+        Swing(attack); // the third thrust with wind
+        AttackWithDuration tornado = Object.FindObjectOfType<AttackWithDuration>();
+        Assert.NotNull(tornado);
+        Assert.Equal(15, tornado.skillDamageCollider.damage);
+        AssertNoScriptExceptions();
+    }
 }
