@@ -92,7 +92,7 @@ public class BlacksmithCharacterAttack : CharacterAttack
 
         // Stops further swings once durability reaches zero, while the current swing's animation
         // plays out before the weapon breaks.
-        if (currentForgedWeapon.weaponDurability <= 0) return;
+        if (currentForgedWeapon.GetWeaponDurability() <= 0) return;
 
         if (currentWeapon.IsWeaponOnCooldown()) return;
 

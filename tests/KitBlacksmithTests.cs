@@ -226,4 +226,25 @@ public class KitBlacksmithTests : GameTest
         Assert.Equal(15, tornado.skillDamageCollider.damage);
         AssertNoScriptExceptions();
     }
+
+    [Fact]
+    public void AWornOutWeaponHeldToAttackSwingsNoMoreWhileItsLastSwingPlaysOut()
+    {
+        StageScene stage = EnterRun();
+        Blacksmith smith = (Blacksmith)stage.Player;
+        var attack = stage.Part<BlacksmithCharacterAttack>();
+        PointMouseAt(smith.transform.position + new Vector3(5f, 0f, 0f));
+        Forge(smith, ForgeableWeaponType.DualAxes);
+        Swing(attack);
+        Swing(attack); // 20 of its 30 spent
+
+        attack.OnAttack(Press()); // held through the last swing's animation, longer than the axes' 0.5 s cooldown
+        Frames(60);
+        Assert.Single(Object.FindObjectsOfType<DualAxesSwipe>());
+        Assert.Equal(0, smith.GetCurrentWeapon().GetWeaponDurability());
+        attack.FinishAttackAnimation();
+        attack.OnAttack(Release());
+        Assert.Null(attack.currentWeapon);
+        AssertNoScriptExceptions();
+    }
 }
