@@ -14,12 +14,13 @@ public class KitBlacksmithTests : GameTest
     /// <summary>
     /// As the player gets there: the maps chose the stage; the selection screen's hero row holds the Blacksmith
     /// (unlocked by the forge); he is clicked and the run starts; the stage loads and StageManager spawns him.
-    /// No wave enemy comes for 100 s.
+    /// No wave enemy comes for 100 s. <paramref name="save"/> adds what earlier visits left in the save.
     /// </summary>
-    static StageScene EnterRun()
+    static StageScene EnterRun(System.Action save = null)
     {
         StartingScreenScene.BuildPersistentManagers();
         SaveStateManager.instance.SaveUnlockedCharacter(CharacterClass.Blacksmith);
+        save?.Invoke();
         GameplayManager.instance.SetChosenArea(StageScene.AreaName, StageScene.AreaIndex);
         GameplayManager.instance.SetChosenStage(StageScene.StageName, StageScene.StageIndex, StageBuff.None);
         GameplayManager.instance.lastScreenControlScheme = "Keyboard&Mouse";
@@ -123,7 +124,7 @@ public class KitBlacksmithTests : GameTest
         PointMouseAt(enemy.transform.position);
 
         Forge(smith, ForgeableWeaponType.Claymore);
-        Claymore claymore = Assert.IsType<Claymore>(attack.currentWeapon);
+        Assert.IsType<Claymore>(attack.currentWeapon);
         WeaponDurabilityUI durability = Object.FindObjectOfType<WeaponDurabilityUI>();
         Assert.Equal("30/30", durability.durabilityText.text);
         Swing(attack);
@@ -245,6 +246,33 @@ public class KitBlacksmithTests : GameTest
         attack.FinishAttackAnimation();
         attack.OnAttack(Release());
         Assert.Null(attack.currentWeapon);
+        AssertNoScriptExceptions();
+    }
+
+    [Fact]
+    public void SmithingSkillsLearnedAtTheForgeShieldHimWhileForgingAndSpareHisAxes()
+    {
+        StageScene stage = EnterRun(() =>
+        {
+            SaveStateManager.instance.UnlockSmithingSystem();
+            var learned = new SerializableDictionary<int, int>();
+            learned[1] = 1; // Dual Axes Expertise, on the axes
+            learned[6] = 1; // Blacksmith Grit, on the anvil (his forging)
+            SaveStateManager.instance.SetSmithingSystemSkills(CharacterClass.Blacksmith, learned);
+        });
+        Blacksmith smith = (Blacksmith)stage.Player;
+        var attack = stage.Part<BlacksmithCharacterAttack>();
+        var effects = stage.Part<CharacterStatusEffectManager>();
+        PointMouseAt(smith.transform.position + new Vector3(5f, 0f, 0f));
+
+        smith.OnSpecialSkill(Press());
+        Assert.True(effects.isShielded); // Grit: a shield while he forges
+        Object.FindObjectOfType<ForgingSpecialUI>().GetComponentsInChildren<ForgingUIWeaponOption>().Single(o => o.weaponID == (int)ForgeableWeaponType.DualAxes).OnPointerClick(null);
+        KitCraftScene.AnimationEvent(smith, "SpecialSkillAnimationFinished");
+        Assert.False(effects.isShielded);
+
+        Swing(attack);
+        Assert.Equal("22/30", Object.FindObjectOfType<WeaponDurabilityUI>().durabilityText.text); // 10 a swing, 2 spared
         AssertNoScriptExceptions();
     }
 }
