@@ -35,7 +35,6 @@ public class KitBlacksmithTests : GameTest
         Frames(1);
         Assert.Equal(StageScene.StageName, SceneManager.GetActiveScene().name);
         Assert.IsType<Blacksmith>(stage.Player).currentStats.critChance = 0f; // no random critical hits
-        SettingsManager.instance.SaveDamageNumbersSetting(false); // the player's setting: the test enemy has no damage pop-up
         return stage;
     }
 
