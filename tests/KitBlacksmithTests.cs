@@ -274,4 +274,28 @@ public class KitBlacksmithTests : GameTest
         Assert.Equal("22/30", Object.FindObjectOfType<WeaponDurabilityUI>().durabilityText.text); // 10 a swing, 2 spared
         AssertNoScriptExceptions();
     }
+
+    [Fact]
+    public void StressTestChargedWithTheSpearStrikesForTwiceItsDamageAndCostsDurability()
+    {
+        StageScene stage = EnterRun();
+        Blacksmith smith = (Blacksmith)stage.Player;
+        var skills = stage.Part<CharacterSkillManager>();
+        smith.GetSkill(Object.Instantiate(skills.characterSkills.OfType<StressTest>().Single())); // as the level-up choice takes it
+        StageScene.WalkTo(smith, Vector3.zero);
+        Enemy enemy = Spawn(stage, new Vector3(1.5f, 0.16f, 0f));
+        PointMouseAt(enemy.transform.position);
+        Forge(smith, ForgeableWeaponType.Spear);
+
+        skills.OnSkill1(Press()); // held: the charge fills in 1.5 s
+        Frames(100);
+        skills.OnSkill1(Release());
+        Frames(2);
+        Assert.Equal(70, Health(enemy)); // twice the spear's 15
+        Frames(60); // its one strike, then the stress test ends
+        Assert.Null(Object.FindObjectOfType<SpearStressTestSpawner>());
+        Assert.Equal("5/30", Object.FindObjectOfType<WeaponDurabilityUI>().durabilityText.text); // 25 for the stress test
+        Assert.True(skills.GetActiveSkills()[0].IsInCooldown());
+        AssertNoScriptExceptions();
+    }
 }
