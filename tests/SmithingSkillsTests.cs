@@ -61,4 +61,42 @@ public class SmithingSkillsTests : GameTest
         Assert.Equal(1.1f, swipe.transform.localScale.x, 3);
         AssertNoScriptExceptions();
     }
+
+    [Fact]
+    public void TheFarmersCanSkillActsFromTheStartAndACropSkillWhenTheCropIsHarvested()
+    {
+        // Learned at the Forge: Abundant Water (level 2) on his watering can, More Corn (level 1) on the corn gun.
+        WeaponSkill water = Resources.Load<WeaponSkill>("SmithingSystem/Farmer/AbundantWater");
+        WeaponSkill corn = Resources.Load<WeaponSkill>("SmithingSystem/Farmer/MoreCorn");
+        StartingScreenScene.BuildPersistentManagers();
+        Save.UnlockSmithingSystem();
+        var learned = new SerializableDictionary<int, int>();
+        learned[water.skillID] = 2;
+        learned[corn.skillID] = 1;
+        Save.SetSmithingSystemSkills(CharacterClass.Farmer, learned);
+
+        // The can's skill comes with the hero: its burst does 10 + 20 %.
+        StageScene.Choose(CharacterClass.Farmer);
+        StageScene stage = StageScene.Enter(waveEnemies: 1, spawnInterval: 1000f);
+        Farmer farmer = Assert.IsType<Farmer>(stage.Player);
+        Assert.Equal(12, stage.ui.specialAttackIndicator.skillDamage);
+
+        // The corn gun's skill comes with the harvested gun: 30 shots and 5 more.
+        farmer.GetSkill(Object.Instantiate(stage.Part<CharacterSkillManager>().characterSkills.OfType<CorntlingGun>().Single()));
+        StageScene.WalkTo(farmer, Vector3.zero);
+        PointMouseAt(new Vector3(10f, 0f, 0f));
+        stage.Part<CharacterSkillManager>().OnSkill1(Press()); // the seed
+        Seed seed = Object.FindObjectOfType<Seed>();
+        for (int i = 0; i < 3; i++)
+        {
+            farmer.OnSpecialSkill(Press());
+            Frames(2);
+            KitCraftScene.AnimationEvent(Object.FindObjectOfType<WateringCanWaterBurst>(), "DestroyObject");
+            Frames(1);
+        }
+        StageScene.WalkTo(farmer, seed.transform.position);
+        CorntlingGunWeapon gun = Assert.IsType<CorntlingGunWeapon>(farmer.GetComponent<FarmerCharacterAttack>().currentWeapon);
+        Assert.Equal(35, gun.weaponUses);
+        AssertNoScriptExceptions();
+    }
 }
