@@ -41,7 +41,7 @@ public class SmithingSkillsTests : GameTest
         Open(village);
 
         OpenSubMenu(village);
-        Select(village);
+        Select(village); // the weapon's level-up panel
         Select(village); // a weapon level: one skill point
         Back(village);
         RightBumper(village);
@@ -85,7 +85,7 @@ public class SmithingSkillsTests : GameTest
         farmer.GetSkill(Object.Instantiate(stage.Part<CharacterSkillManager>().characterSkills.OfType<CorntlingGun>().Single()));
         StageScene.WalkTo(farmer, Vector3.zero);
         PointMouseAt(new Vector3(10f, 0f, 0f));
-        stage.Part<CharacterSkillManager>().OnSkill1(Press()); // the seed
+        stage.Part<CharacterSkillManager>().OnSkill1(Press()); // the corn seed, watered to a grown crop by three swipes of the can
         Seed seed = Object.FindObjectOfType<Seed>();
         for (int i = 0; i < 3; i++)
         {
