@@ -1,6 +1,6 @@
 // Round-2 helpers for the class-kit branch tests (job 46): enemies standing on a kit stage, status effects as
-// their assets hold them, and the kit prefabs the branch tests need (harpoons, boat parts...), made as inactive
-// templates in code as the game's prefab assets would hold them.
+// their assets hold them, the Fisherman's shipped skills, and the kit prefabs the branch tests need, made as
+// inactive templates in code as the game's prefab assets would hold them.
 using UnityEngine;
 
 public static class KitBranchScene
@@ -30,84 +30,28 @@ public static class KitBranchScene
     public static StunDebuff Stun => Resources.Load<StunDebuff>("CharacterData/Farmer/StunDebuff");
 
     /// <summary>
-    /// The Fisherman's Harpoon Throw: an active skill of several uses whose one roll (boot, plain, good bait,
-    /// perfect bait) is shared by the volley, with its harpoon prefab (a trigger that flies right and hurts).
+    /// The Fisherman's Harpoon Throw as his skill pool ships it (CharacterData/Fisherman/HarpoonThrow: several uses
+    /// whose one roll of boot, plain, good bait, perfect bait is shared by the volley, and its harpoon prefab), with
+    /// the roll weights the test gives.
     /// </summary>
     public static HarpoonThrow HarpoonThrow(params float[] outcomeChances)
     {
-        var skill = ScriptableObject.CreateInstance<HarpoonThrow>();
-        skill.skillID = 70;
-        skill.skillType = SkillType.Active;
-        skill.skillDamage = 10;
-        skill.skillCooldown = 5f;
-        skill.maxLevel = 5;
-        skill.hasNumberOfUses = true;
-        skill.numberOfUses = 8;
+        var skill = Object.Instantiate(Resources.Load<HarpoonThrow>("CharacterData/Fisherman/HarpoonThrow"));
         skill.outcomeChances = new System.Collections.Generic.List<float>(outcomeChances);
-        skill.skillNameLocalizedString = new UnityEngine.Localization.LocalizedString("Skills", "HarpoonThrow");
-        skill.tooltipDescriptionsLocalizedStrings.Add(new UnityEngine.Localization.LocalizedString("Skills", "HarpoonThrow_Description_1"));
-        skill.damageEffect = EnemyScene.MakeHitEffectPrefab();
-
-        GameObject harpoon = KitScene.Prefab("Harpoon", typeof(Animator), typeof(CircleCollider2D));
-        harpoon.GetComponent<CircleCollider2D>().isTrigger = true;
-        harpoon.GetComponent<CircleCollider2D>().radius = 0.2f;
-        HarpoonProjectile projectile = harpoon.AddComponent<HarpoonProjectile>();
-        projectile.animator = harpoon.GetComponent<Animator>();
-        projectile.skillDamageCollider = harpoon.AddComponent<SkillDamageCollider>();
-        projectile.movingSpeed = 6f;
-        projectile.timeToDisappear = 3f;
-        skill.skillPrefab = harpoon;
         return skill;
     }
 
     /// <summary>
-    /// The Fisherman's Boat Voyage (a speed buff, a dash on the boat, a shark on a failed roll) and the boat's dash
-    /// collider on the hero, which his prefab holds switched off.
+    /// The Fisherman's Boat Voyage as his skill pool ships it (CharacterData/Fisherman/BoatVoyage: a speed buff, a dash
+    /// on the boat through the dash collider his prefab holds, a shark on a failed roll), with the buff's length and
+    /// the roll weights the test gives.
     /// </summary>
-    public static BoatVoyage BoatVoyage(Fisherman fisherman, float buffDuration, params float[] outcomeChances)
+    public static BoatVoyage BoatVoyage(float buffDuration, params float[] outcomeChances)
     {
-        GameObject dashCollider = StartingScreenScene.Child(fisherman.gameObject, "BoatDashCollider", typeof(CircleCollider2D));
-        dashCollider.GetComponent<CircleCollider2D>().isTrigger = true;
-        dashCollider.GetComponent<CircleCollider2D>().radius = 0.4f;
-        fisherman.boatVoyageDashCollider = dashCollider.AddComponent<SkillDamageCollider>();
-        dashCollider.SetActive(false);
-
-        var skill = ScriptableObject.CreateInstance<BoatVoyage>();
-        skill.skillID = 71;
-        skill.skillType = SkillType.Active;
-        skill.skillDamage = 10;
-        skill.skillCooldown = 20f;
-        skill.maxLevel = 5;
-        skill.outcomeChances = new System.Collections.Generic.List<float>(outcomeChances);
-        skill.skillNameLocalizedString = new UnityEngine.Localization.LocalizedString("Skills", "BoatVoyage");
-        skill.tooltipDescriptionsLocalizedStrings.Add(new UnityEngine.Localization.LocalizedString("Skills", "BoatVoyage_Description_1"));
+        var skill = Object.Instantiate(Resources.Load<BoatVoyage>("CharacterData/Fisherman/BoatVoyage"));
         skill.buffDuration = buffDuration;
-        skill.dashSpeed = 6f;
-        skill.dashDuration = 0.5f;
-        skill.damageHitEffect = EnemyScene.MakeHitEffectPrefab();
-        skill.boatVoyageBuff = EnemyScene.Effect<BoatVoyageBuff>(buffDuration);
-        skill.boatVoyageBuff.effectName = "BoatVoyage";
-        skill.boatVoyageSharkPrefab = SharkPrefab();
+        skill.outcomeChances = new System.Collections.Generic.List<float>(outcomeChances);
         return skill;
-    }
-
-    /// <summary>The boat's shark: an enemy of the EnemyBoss layer that bites enemies, as its prefab holds it.</summary>
-    public static GameObject SharkPrefab()
-    {
-        GameObject go = StageScene.MakeEnemyPrefab("BoatVoyageShark", 1000, true);
-        Object.DestroyImmediate(go.GetComponent<Maligoo>());
-        var stats = ScriptableObject.CreateInstance<EnemyStats>();
-        stats.health = 1000;
-        stats.isBoss = true;
-        BoatVoyageShark shark = go.AddComponent<BoatVoyageShark>();
-        shark.enemyBaseStats = stats;
-        shark.isBoss = true;
-        shark.soundEffectsManager = go.AddComponent<SoundEffectsManager>();
-        shark.spriteTransform = StartingScreenScene.Child(go, "Sprite").transform;
-        shark.maskTransform = StartingScreenScene.Child(go, "Mask").transform;
-        shark.touchDamageColliderTransform = StartingScreenScene.Child(go, "TouchDamage").transform;
-        shark.enemyDamageCollider = StartingScreenScene.Child(go, "Bite", typeof(CircleCollider2D)).AddComponent<EnemyDamageCollider>();
-        return go;
     }
 
     /// <summary>Forges the given weapon as the forging menu does: special command, pick the option, forge animation ends.</summary>

@@ -78,7 +78,7 @@ public class KitBranchTests : GameTest
     {
         StageScene stage = KitScene.EnterStage(CharacterClass.Fisherman);
         Fisherman fisherman = Assert.IsType<Fisherman>(stage.Player);
-        BoatVoyage boat = KitBranchScene.BoatVoyage(fisherman, buffDuration: 2f, 1f, 0f, 0f, 0f); // every roll fails: the shark
+        BoatVoyage boat = KitBranchScene.BoatVoyage(buffDuration: 2f, 1f, 0f, 0f, 0f); // every roll fails: the shark
         fisherman.GetSkill(boat);
         Vector3 start = fisherman.transform.position;
         Enemy enemy = KitBranchScene.StandingEnemies(100, start + new Vector3(1.5f, 0f, 0f))[0];
