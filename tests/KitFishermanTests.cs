@@ -1,0 +1,93 @@
+// Issue 22, the Fisherman's kit: a Fisherman run (the hero chosen as character selection leaves it, spawned from
+// his prefab) whose level-up offers and skill chests draw from his shipped skill pool.
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using static HeroScene;
+
+public class KitFishermanTests : GameTest
+{
+    const int BoatVoyageID = 3, HarpoonThrowID = 4, Rerolls = 60;
+
+    /// <summary>
+    /// One level up: the effect's animation opens the window, the town hall's rerolls draw the offers again until
+    /// one the test wants is there, and the pointer picks it.
+    /// </summary>
+    static CharacterSkill TakeAtLevelUp(StageScene stage, LevelUpUIManager panel, System.Func<CharacterSkill, bool> wanted)
+    {
+        stage.Player.IncreaseExperience(0, true);
+        Frames(2);
+        stage.Player.FinishLevelUpAnimation();
+        Frames(1);
+        panel.FinishShowing();
+        LevelUpChosenSkillUIHolder offer;
+        for (int rerolls = 0; (offer = panel.chosenSkillsHolders.FirstOrDefault(h => wanted(h.GetSkillInfo()))) == null; rerolls++)
+        {
+            Assert.True(rerolls < Rerolls, "never offered");
+            stage.Player.OnTurnPageLeftUI(Press());
+            panel.FinishShowing();
+        }
+        CharacterSkill skill = offer.GetSkillInfo();
+        offer.SelectSkill();
+        stage.Player.OnSelectUI(Press());
+        panel.FinishHiding();
+        Frames(2);
+        return skill;
+    }
+
+    [Fact]
+    public void BoatVoyageAndHarpoonThrowTakenAtLevelUpActAndASkillChestLevelsUpWhatHeHolds()
+    {
+        StartingScreenScene.BuildPersistentManagers();
+        SaveStateManager.instance.UnlockRerollSystem();
+        SaveStateManager.instance.SaveStatBuffInfo(StatName.RerollCount, Rerolls);
+        StageScene stage = Enter(hero: CharacterClass.Fisherman);
+        Fisherman fisherman = Assert.IsType<Fisherman>(stage.Player);
+        LevelUpUIManager panel = BuildLevelUpPanel(stage.ui);
+        StageSystemsScene.GivePassiveSkillRow(stage.ui);
+        ChestUIManager window = stage.ChestWindow();
+        var skills = stage.Part<CharacterSkillManager>();
+
+        TakeAtLevelUp(stage, panel, s => s.skillID == BoatVoyageID);
+        TakeAtLevelUp(stage, panel, s => s.skillID == HarpoonThrowID);
+        CharacterSkill third = TakeAtLevelUp(stage, panel, s => s.skillID != BoatVoyageID && s.skillID != HarpoonThrowID && s.maxLevel > 1);
+        Assert.Equal(new[] { BoatVoyageID, HarpoonThrowID }, new[] { stage.ui.skillIndicators[0].GetSkillID(), stage.ui.skillIndicators[1].GetSkillID() });
+
+        // Skill 2 throws a harpoon at the pointer: its roll is drawn and it hits the enemy on the way.
+        Vector3 start = fisherman.transform.position;
+        Enemy[] enemies = KitBranchScene.StandingEnemies(100, start + new Vector3(1.5f, 0f, 0f), start + new Vector3(-1.5f, 0f, 0f));
+        PointMouseAt(start + new Vector3(3f, 0f, 0f));
+        skills.OnSkill2(Press());
+        Frames(20);
+        HarpoonProjectile harpoon = Object.FindObjectOfType<HarpoonProjectile>();
+        Assert.InRange(harpoon.animator.GetFloat("outcomeIndex"), 0f, 3f);
+        Assert.True(Health(enemies[0]) <= 90);
+
+        // Skill 1 puts him on the boat and dashes him at the pointer, through the other enemy; the roll brings the
+        // shark (a fail), the dolphins (great) or nothing.
+        skills.FinishSkillAnimation();
+        PointMouseAt(start + new Vector3(-3f, 0f, 0f));
+        skills.OnSkill1(Press());
+        Assert.True(fisherman.IsOnBoat());
+        bool shark = Object.FindObjectOfType<BoatVoyageShark>() != null;
+        Assert.Equal(shark ? 1f : 0f, fisherman.GetComponent<Animator>().GetFloat("isSharkActive"));
+        Assert.False(shark && Object.FindObjectOfType<DolphinSpawner>() != null);
+        Frames(40);
+        Assert.True(fisherman.transform.position.x < start.x - 2.5f);
+        Assert.True(Health(enemies[1]) <= 90);
+
+        // A skill chest levels up one of the three skills he holds.
+        int[] held = { BoatVoyageID, HarpoonThrowID, third.skillID };
+        Assert.All(held, id => Assert.Equal(2, skills.GetDisplayLevelOfObtainedSkill(id)));
+        Chest chest = StageBranchScene.SkillChest(fisherman.transform.position + new Vector3(0f, 2f, 0f), 20);
+        StageScene.WalkTo(fisherman, chest.transform.position);
+        Assert.True(window.gameObject.activeSelf);
+        int leveled = Assert.Single(held, id => skills.GetDisplayLevelOfObtainedSkill(id) == 3);
+        Assert.Equal(skills.GetSkillByID(leveled).skillName + " - Lv 2", window.skillName.text);
+        Assert.Equal(2, skills.GetSkillByID(leveled).GetCurrentLevel());
+        window.FinishShowing();
+        fisherman.OnSelectUI(Press());
+        window.FinishHiding();
+        AssertNoScriptExceptions();
+    }
+}
