@@ -90,4 +90,31 @@ public class KitFishermanTests : GameTest
         window.FinishHiding();
         AssertNoScriptExceptions();
     }
+
+    [Fact]
+    public void FindABetterSpotSwimsTheBobberInTheWaterToThePointerAndFromLevelThreeLeavesAWhirlpool()
+    {
+        StageScene stage = KitScene.EnterStage(CharacterClass.Fisherman);
+        Fisherman fisherman = Assert.IsType<Fisherman>(stage.Player);
+        var skills = stage.Part<CharacterSkillManager>();
+        fisherman.GetSkill(skills.characterSkills.Single(s => s.skillName == "FindABetterSpot"));
+        CharacterSkill spot = skills.GetSkillByID(14);
+        spot.LevelUpSkill();
+        spot.LevelUpSkill(); // level 3
+        KitGatherScene.Attack(fisherman, fisherman.transform.position + new Vector3(2f, 0f, 0f)); // the rod's cast
+        Frames(40); // the bobber lands in the water
+        FishingBobber bobber = Object.FindObjectOfType<FishingBobber>();
+
+        skills.FinishSkillAnimation();
+        Vector3 better = fisherman.transform.position + new Vector3(2f, 2f, 0f);
+        PointMouseAt(better);
+        skills.OnSkill1(Press());
+        Assert.True(spot.IsInCooldown());
+        Frames(120); // at 3 a second (level 2 on) it swims the 2 units up
+
+        AssertNoScriptExceptions();
+        Assert.True(Vector3.Distance(better, bobber.transform.position) < 0.1f);
+        Assert.NotNull(Object.FindObjectOfType<SuckingWhirlpool>());
+        Assert.Null(Object.FindObjectOfType<WaterPillar>()); // the pillars on the way come at level 4
+    }
 }
