@@ -33,7 +33,9 @@ public class KitBranchTests : GameTest
     {
         StageScene stage = KitScene.EnterStage(CharacterClass.Fisherman);
         Fisherman fisherman = Assert.IsType<Fisherman>(stage.Player);
-        fisherman.LearnLuckyCharm();
+        StageSystemsScene.GivePassiveSkillRow(stage.ui);
+        var skills = stage.Part<CharacterSkillManager>();
+        skills.AddNewSkill(Object.Instantiate(skills.characterSkills.Find(s => s.skillName == "LuckyCharm"))); // his shipped passive
         HarpoonThrow harpoons = KitBranchScene.HarpoonThrow(1f, 0f, 0f, 0f); // every roll is a boot
         fisherman.GetSkill(harpoons);
         Enemy enemy = KitBranchScene.StandingEnemies(100, fisherman.transform.position + new Vector3(1.5f, 0f, 0f))[0];
@@ -57,7 +59,9 @@ public class KitBranchTests : GameTest
     {
         StageScene stage = KitScene.EnterStage(CharacterClass.Fisherman);
         Fisherman fisherman = Assert.IsType<Fisherman>(stage.Player);
-        fisherman.LearnBlessingOfTheSea();
+        StageSystemsScene.GivePassiveSkillRow(stage.ui);
+        var skills = stage.Part<CharacterSkillManager>();
+        skills.AddNewSkill(Object.Instantiate(skills.characterSkills.Find(s => s.skillName == "BlessingOfTheSea"))); // his shipped passive
         HarpoonThrow harpoons = KitBranchScene.HarpoonThrow(0f, 0f, 0f, 0f); // only the blessing's great weight
         fisherman.GetSkill(harpoons);
         Enemy enemy = KitBranchScene.StandingEnemies(100, fisherman.transform.position + new Vector3(1.5f, 0f, 0f))[0];
