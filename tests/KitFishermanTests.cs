@@ -117,4 +117,30 @@ public class KitFishermanTests : GameTest
         Assert.NotNull(Object.FindObjectOfType<SuckingWhirlpool>());
         Assert.Null(Object.FindObjectOfType<WaterPillar>()); // the pillars on the way come at level 4
     }
+
+    [Fact]
+    public void ACrabCageOpensIntoItsCrabWhenHeWalksOntoItOnlyOnceTheCatchIsReady()
+    {
+        StageScene stage = KitScene.EnterStage(CharacterClass.Fisherman);
+        Fisherman fisherman = Assert.IsType<Fisherman>(stage.Player);
+        var skills = stage.Part<CharacterSkillManager>();
+        fisherman.GetSkill(skills.characterSkills.Single(s => s.skillName == "CrustaceanFrustration"));
+        PointMouseAt(fisherman.transform.position + new Vector3(2f, 0f, 0f));
+        skills.OnSkill1(Press());
+        CageFishingCage cage = Object.FindObjectOfType<CageFishingCage>();
+        Vector3 cageSpot = cage.transform.position, away = cageSpot + new Vector3(3f, 0f, 0f);
+        Assert.Equal(1, skills.GetSkillByID(13).GetCurrentNumberOfUses()); // one of its two cages left
+
+        StageScene.WalkTo(fisherman, away);
+        KitCraftScene.AnimationEvent(cage, "PlaceFinish"); // the cage is down: its catch gets ready in 3 s
+        StageScene.WalkTo(fisherman, cageSpot);
+        Assert.False(cage == null); // too early
+        StageScene.WalkTo(fisherman, away);
+        Frames(190);
+        StageScene.WalkTo(fisherman, cageSpot);
+
+        AssertNoScriptExceptions();
+        Assert.True(cage == null);
+        Assert.Equal(cageSpot, Object.FindObjectOfType<CageFishingCrustacean>().transform.position);
+    }
 }
