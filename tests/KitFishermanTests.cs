@@ -143,4 +143,36 @@ public class KitFishermanTests : GameTest
         Assert.True(cage == null);
         Assert.Equal(cageSpot, Object.FindObjectOfType<CageFishingCrustacean>().transform.position);
     }
+
+    [Fact]
+    public void SubaquaticTrailblazerDivesHimUnderForItsTimeAndTheRolledFishSurfacesWhereHeComesUp()
+    {
+        StageScene stage = KitScene.EnterStage(CharacterClass.Fisherman);
+        Fisherman fisherman = Assert.IsType<Fisherman>(stage.Player);
+        var skills = stage.Part<CharacterSkillManager>();
+        fisherman.GetSkill(skills.characterSkills.Single(s => s.skillName == "SubaquaticTrailblazer"));
+        Vector3 start = fisherman.transform.position;
+        PointMouseAt(start + new Vector3(3f, 0f, 0f));
+        skills.OnSkill1(Press());
+        Assert.True(fisherman.Playing("DiveStart"));
+
+        Frames(40); // the 0.5 s dash at 6 a second, then under water
+        Assert.InRange(fisherman.transform.position.x - start.x, 2.8f, 3.1f);
+        Assert.True(fisherman.diveIndicator.gameObject.activeSelf);
+        Assert.Single(Object.FindObjectsOfType<WaterPillar>()); // the splash where he went under
+        Frames(185); // his 3 s under water
+
+        Assert.False(fisherman.diveIndicator.gameObject.activeSelf);
+        Assert.Equal(2, Object.FindObjectsOfType<WaterPillar>().Length); // and where he comes up
+        Assert.True(fisherman.Playing("DiveStop"));
+        KitCraftScene.AnimationEvent(fisherman, "SpawnSubaquaticTrailblazerOutcome");
+        KitCraftScene.AnimationEvent(fisherman, "SubaquaticTrailblazerFinished");
+        Frames(2);
+
+        AssertNoScriptExceptions();
+        SubaquaticTrailblazerFish fish = Object.FindObjectOfType<SubaquaticTrailblazerFish>();
+        Assert.Equal(fisherman.transform.position, fish.transform.position);
+        Assert.InRange(fish.GetComponent<Animator>().GetFloat("outcomeIndex"), 0f, 3f);
+        Assert.False(stage.Part<CharacterStatus>().isImmobilized);
+    }
 }
