@@ -45,6 +45,7 @@ public class KitFishermanTests : GameTest
         Fisherman fisherman = Assert.IsType<Fisherman>(stage.Player);
         LevelUpUIManager panel = BuildLevelUpPanel(stage.ui);
         StageSystemsScene.GivePassiveSkillRow(stage.ui);
+        stage.ui.passiveSkillsUIManager.levelLocalizedLabel = new UnityEngine.Localization.LocalizedString("Gameplay", "Level"); // as the HUD holds it
         ChestUIManager window = stage.ChestWindow();
         var skills = stage.Part<CharacterSkillManager>();
 
