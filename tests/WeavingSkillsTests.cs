@@ -23,6 +23,7 @@ public class WeavingSkillsTests : GameTest
     [InlineData(CharacterClass.Seamstress)]
     [InlineData(CharacterClass.Lumberjack)]
     [InlineData(CharacterClass.Farmer)]
+    [InlineData(CharacterClass.Fisherman)]
     [InlineData(CharacterClass.Blacksmith)]
     [InlineData(CharacterClass.Alchemist)]
     public void EveryClothingSkillOfTheHerosTreeIsAppliedWhenTheStageStarts(CharacterClass hero)
