@@ -1,13 +1,12 @@
 // Job 52 in a run: the clothing skills bought in the village's weaving menu (saved per class in the Weaving* fields)
 // are handed to the hero in the stage by the ClothingSkillManager of his shipped prefab and act there.
-using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 using static HeroScene;
 
 public class WeavingSkillsTests : GameTest
 {
-    const int EnduringFabricID = 2, ComfortableAttireID = 1, CookingOnTheGoID = 4, CookingRetreatID = 5;
+    const int CookingOnTheGoID = 4, CookingRetreatID = 5;
 
     /// <summary>Unlocks the weaving system and saves the hero's tree as the weaving menu saves it on close.</summary>
     static void SaveClothingSkills(CharacterClass hero, SerializableDictionary<int, int> skills)
