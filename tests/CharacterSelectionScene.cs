@@ -8,8 +8,9 @@ using UnityEngine.UI;
 
 public static class CharacterSelectionScene
 {
-    /// <summary>The hero row: Chef (always unlocked), Sculptor and Seamstress (locked unless the save unlocks them).</summary>
-    public static readonly CharacterClass[] Heroes = { CharacterClass.Chef, CharacterClass.Sculptor, CharacterClass.Seamstress };
+    /// <summary>The hero row: the Chef (always unlocked), then the other heroes (locked unless the save unlocks them).</summary>
+    public static readonly CharacterClass[] Heroes = { CharacterClass.Chef, CharacterClass.Sculptor, CharacterClass.Seamstress, CharacterClass.Fisherman,
+        CharacterClass.Lumberjack, CharacterClass.Farmer, CharacterClass.Blacksmith, CharacterClass.Alchemist };
 
     public class Screen
     {

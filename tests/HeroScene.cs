@@ -1,5 +1,7 @@
 // Helpers for the hero-control tests (move, attack, skills, level-up, pause): enter a stage with the chosen
 // hero (StageScene builds it), reach the hero's parts, and make input contexts as PlayerInput would.
+using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.InputSystem;
 
@@ -26,11 +28,34 @@ public static class HeroScene
     /// <summary>A wave enemy (tagged as the enemy prefabs are) placed by the wave manager; it lives one frame later.</summary>
     public static Enemy SpawnEnemy(this StageScene stage, Vector3 position, int health = 100)
     {
+        var before = new HashSet<Maligoo>(Object.FindObjectsOfType<Maligoo>());
         GameObject prefab = StageScene.MakeEnemyPrefab("Target", health, false);
         prefab.tag = "Enemy";
         stage.waves.SpawnNewEnemyAtLocation(prefab, position);
         EngineLoop.Step(1f / 60f);
-        return Object.FindObjectOfType<Maligoo>();
+        return Object.FindObjectsOfType<Maligoo>().Single(e => !before.Contains(e));
+    }
+
+    /// <summary>One level-up: the window opens on the pool's offers; the first wanted offer (else the first) is chosen. Returns the wanted skill taken, or null.</summary>
+    public static CharacterSkill LevelUpAndTake(Character hero, LevelUpUIManager panel, System.Func<CharacterSkill, bool> wanted)
+    {
+        hero.IncreaseExperience(0, true);
+        Step(2);
+        hero.FinishLevelUpAnimation();
+        Step(1);
+        panel.FinishShowing();
+        int pick = System.Math.Max(0, panel.chosenSkillsHolders.FindIndex(h => wanted(h.GetSkillInfo())));
+        CharacterSkill offered = panel.chosenSkillsHolders[pick].GetSkillInfo();
+        panel.SelectSkill(pick);
+        hero.OnSelectUI(Press());
+        panel.FinishHiding();
+        Step(2);
+        return wanted(offered) ? offered : null;
+    }
+
+    static void Step(int frames)
+    {
+        for (int i = 0; i < frames; i++) EngineLoop.Step(1f / 60f);
     }
 
     /// <summary>A Sculptor active skill: places a shield idol (Characters/Sculptor/ShieldIdol) on a 5 s cooldown.</summary>

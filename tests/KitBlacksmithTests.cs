@@ -24,10 +24,9 @@ public class KitBlacksmithTests : GameTest
         GameplayManager.instance.SetChosenArea(StageScene.AreaName, StageScene.AreaIndex);
         GameplayManager.instance.SetChosenStage(StageScene.StageName, StageScene.StageIndex, StageBuff.None);
         GameplayManager.instance.lastScreenControlScheme = "Keyboard&Mouse";
-        CharacterSelectButton blacksmithButton = null;
-        CharacterSelectionScene.Screen screen = CharacterSelectionScene.Build(s => blacksmithButton = AddHeroButton(s, CharacterClass.Blacksmith));
+        CharacterSelectionScene.Screen screen = CharacterSelectionScene.Build();
         Frames(2);
-        blacksmithButton.OnPointerClick(null);
+        screen.buttons.Single(b => b.characterClass == CharacterClass.Blacksmith).OnPointerClick(null);
         StageScene stage = null;
         SceneManager.BuildScene = name => { stage = StageScene.Build(waveEnemies: 1, spawnInterval: 100f); StartingScreenScene.Activate(); };
         screen.manager.OnSelectUI(MapScene.Performed());
@@ -36,39 +35,6 @@ public class KitBlacksmithTests : GameTest
         Assert.Equal(StageScene.StageName, SceneManager.GetActiveScene().name);
         Assert.IsType<Blacksmith>(stage.Player).currentStats.critChance = 0f; // no random critical hits
         return stage;
-    }
-
-    /// <summary>One more button of the hero row (as the scene's row holds each hero), after the builder's three.</summary>
-    static CharacterSelectButton AddHeroButton(CharacterSelectionScene.Screen screen, CharacterClass hero)
-    {
-        CharacterSelectionScreenManager manager = screen.manager;
-        GameObject go = StartingScreenScene.Child(manager.contentPanel.gameObject, hero + "Button", typeof(RectTransform), typeof(Animator), typeof(CharacterSelectButton));
-        CharacterSelectButton button = go.GetComponent<CharacterSelectButton>();
-        button.screenManager = manager;
-        button.characterClass = hero;
-        button.characterIndex = manager.characterButtons.Count;
-        button.isLocked = true;
-        button.localizedCharacterName = MapScene.Text(hero.ToString());
-        button.characterSoundRefPath = "event:/SFX/UI/Character_" + hero;
-        button.characterPortrait = new Sprite();
-        button.animator = go.GetComponent<Animator>();
-        button.characterSpriteImage = StartingScreenScene.Child(go, "Sprite", typeof(Image)).GetComponent<Image>();
-        button.lockedSprite = StartingScreenScene.Child(go, "Locked");
-        screen.buttons.Add(button);
-        manager.characterButtons.Add(button);
-        manager.characterDescriptions.Add(StartingScreenScene.Child(screen.parts.canvas, hero + "Description"));
-        return button;
-    }
-
-    /// <summary>A wave enemy (tagged "Enemy" as the enemy prefabs are) placed by the wave manager.</summary>
-    static Enemy Spawn(StageScene stage, Vector3 position, int health = 100)
-    {
-        var before = new HashSet<Maligoo>(Object.FindObjectsOfType<Maligoo>());
-        GameObject prefab = StageScene.MakeEnemyPrefab("Target", health, false);
-        prefab.tag = "Enemy";
-        stage.waves.SpawnNewEnemyAtLocation(prefab, position);
-        Frames(1);
-        return Object.FindObjectsOfType<Maligoo>().Single(e => !before.Contains(e));
     }
 
     /// <summary>The special command with a free hand: the forging menu opens, the weapon is picked, the forge animation ends.</summary>
@@ -95,23 +61,6 @@ public class KitBlacksmithTests : GameTest
         Frames(100);
     }
 
-    /// <summary>One level-up: the window opens on the pool's offers; the first wanted offer (else the first) is chosen.</summary>
-    static CharacterSkill LevelUp(Character hero, LevelUpUIManager panel, System.Func<CharacterSkill, bool> wanted)
-    {
-        hero.IncreaseExperience(0, true);
-        Frames(2);
-        hero.FinishLevelUpAnimation();
-        Frames(1);
-        panel.FinishShowing();
-        int pick = System.Math.Max(0, panel.chosenSkillsHolders.FindIndex(h => wanted(h.GetSkillInfo())));
-        CharacterSkill offered = panel.chosenSkillsHolders[pick].GetSkillInfo();
-        panel.SelectSkill(pick);
-        hero.OnSelectUI(Press());
-        panel.FinishHiding();
-        Frames(2);
-        return wanted(offered) ? offered : null;
-    }
-
     [Fact]
     public void HeForgesAClaymoreThatHitsUntilItBreaksThenDualAxesThatHitToo()
     {
@@ -119,7 +68,7 @@ public class KitBlacksmithTests : GameTest
         Blacksmith smith = (Blacksmith)stage.Player;
         var attack = stage.Part<BlacksmithCharacterAttack>();
         StageScene.WalkTo(smith, Vector3.zero);
-        Enemy enemy = Spawn(stage, new Vector3(1f, 0f, 0f), health: 200);
+        Enemy enemy = stage.SpawnEnemy(new Vector3(1f, 0f, 0f), health: 200);
         PointMouseAt(enemy.transform.position);
 
         Forge(smith, ForgeableWeaponType.Claymore);
@@ -136,7 +85,7 @@ public class KitBlacksmithTests : GameTest
         Assert.Equal(1, ((BlacksmithStageStatsManager)StageStatsManager.instance).weaponsBroken);
 
         // Empty-handed, the special command forges again: dual axes this time, for the next enemy.
-        Enemy next = Spawn(stage, new Vector3(1f, 0f, 0f));
+        Enemy next = stage.SpawnEnemy(new Vector3(1f, 0f, 0f));
         PointMouseAt(next.transform.position);
         Forge(smith, ForgeableWeaponType.DualAxes);
         Assert.IsType<DualAxe>(attack.currentWeapon);
@@ -156,11 +105,11 @@ public class KitBlacksmithTests : GameTest
         LevelUpUIManager panel = BuildLevelUpPanel(stage.ui);
         StageSystemsScene.GivePassiveSkillRow(stage.ui);
         CharacterSkill weaponThrow = null;
-        for (int level = 0; level < 10 && weaponThrow == null; level++) weaponThrow = LevelUp(smith, panel, s => s is WeaponThrow);
+        for (int level = 0; level < 10 && weaponThrow == null; level++) weaponThrow = LevelUpAndTake(smith, panel, s => s is WeaponThrow);
         Assert.NotNull(weaponThrow);
 
         StageScene.WalkTo(smith, Vector3.zero);
-        Enemy enemy = Spawn(stage, new Vector3(2f, 0f, 0f));
+        Enemy enemy = stage.SpawnEnemy(new Vector3(2f, 0f, 0f));
         PointMouseAt(enemy.transform.position);
         Forge(smith, ForgeableWeaponType.Spear);
         Assert.IsType<Spear>(attack.currentWeapon);
@@ -186,7 +135,7 @@ public class KitBlacksmithTests : GameTest
         LevelUpUIManager panel = BuildLevelUpPanel(stage.ui);
         StageSystemsScene.GivePassiveSkillRow(stage.ui);
         CharacterSkill alloy = null;
-        for (int level = 0; level < 10 && alloy == null; level++) alloy = LevelUp(smith, panel, s => s is MetallicAlloy);
+        for (int level = 0; level < 10 && alloy == null; level++) alloy = LevelUpAndTake(smith, panel, s => s is MetallicAlloy);
         Assert.NotNull(alloy);
 
         Forge(smith, ForgeableWeaponType.Spear);
@@ -283,7 +232,7 @@ public class KitBlacksmithTests : GameTest
         var skills = stage.Part<CharacterSkillManager>();
         smith.GetSkill(Object.Instantiate(skills.characterSkills.OfType<StressTest>().Single())); // as the level-up choice takes it
         StageScene.WalkTo(smith, Vector3.zero);
-        Enemy enemy = Spawn(stage, new Vector3(1.5f, 0.16f, 0f));
+        Enemy enemy = stage.SpawnEnemy(new Vector3(1.5f, 0.16f, 0f));
         PointMouseAt(enemy.transform.position);
         Forge(smith, ForgeableWeaponType.Spear);
 

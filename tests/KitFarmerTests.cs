@@ -13,23 +13,6 @@ public class KitFarmerTests : GameTest
         skill is Carrodrill || skill is Broccammer || skill is ChillingMint || skill is CorntlingGun ||
         skill is EarthyThyme || skill is SoothingSage || skill is Waterbombelon;
 
-    /// <summary>One level-up: the level-up window opens on the pool's offers; the first wanted offer (else the first) is chosen.</summary>
-    static CharacterSkill LevelUp(Character hero, LevelUpUIManager panel, System.Func<CharacterSkill, bool> wanted)
-    {
-        hero.IncreaseExperience(0, true);
-        Frames(2);
-        hero.FinishLevelUpAnimation();
-        Frames(1);
-        panel.FinishShowing();
-        int pick = System.Math.Max(0, panel.chosenSkillsHolders.FindIndex(h => wanted(h.GetSkillInfo())));
-        CharacterSkill offered = panel.chosenSkillsHolders[pick].GetSkillInfo();
-        panel.SelectSkill(pick);
-        hero.OnSelectUI(Press());
-        panel.FinishHiding();
-        Frames(2);
-        return wanted(offered) ? offered : null;
-    }
-
     /// <summary>Presses the skill key of the slot that holds the skill.</summary>
     static void UseSkill(StageScene stage, int skillID)
     {
@@ -78,7 +61,7 @@ public class KitFarmerTests : GameTest
         StageSystemsScene.GivePassiveSkillRow(stage.ui);
 
         CharacterSkill planting = null;
-        for (int level = 0; level < 5 && planting == null; level++) planting = LevelUp(farmer, panel, GrowsAWeapon);
+        for (int level = 0; level < 5 && planting == null; level++) planting = LevelUpAndTake(farmer, panel, GrowsAWeapon);
         Assert.NotNull(planting);
 
         StageScene.WalkTo(farmer, Vector3.zero);

@@ -33,24 +33,13 @@ public class KitSeamstressTests : GameTest
         return stage;
     }
 
-    /// <summary>A wave enemy (tagged "Enemy" as the enemy prefabs are) placed by the wave manager.</summary>
-    static Enemy Spawn(StageScene stage, Vector3 position, int health = 100)
-    {
-        var before = new HashSet<Maligoo>(Object.FindObjectsOfType<Maligoo>());
-        GameObject prefab = StageScene.MakeEnemyPrefab("Target", health, false);
-        prefab.tag = "Enemy";
-        stage.waves.SpawnNewEnemyAtLocation(prefab, position);
-        Frames(1);
-        return Object.FindObjectsOfType<Maligoo>().Single(e => !before.Contains(e));
-    }
-
     [Fact]
     public void TheYarnBallHitsTheEnemyAimedAtThenBouncesToTheNextForHalf()
     {
         StageScene stage = EnterRun();
         Seamstress seamstress = (Seamstress)stage.Player;
-        Enemy first = Spawn(stage, new Vector3(1.5f, 0f, 0f));
-        Enemy second = Spawn(stage, new Vector3(1.5f, 2f, 0f));
+        Enemy first = stage.SpawnEnemy(new Vector3(1.5f, 0f, 0f));
+        Enemy second = stage.SpawnEnemy(new Vector3(1.5f, 2f, 0f));
         PointMouseAt(first.transform.position);
 
         var attack = stage.Part<CharacterAttack>();
@@ -86,7 +75,7 @@ public class KitSeamstressTests : GameTest
         Assert.Equal(Vector3.Distance(needle.connectingThreadsOriginPoint.position, new Vector3(-1.5f, 0.16f, 0f)), thread.spriteRenderer.size.x, 3);
 
         // Sewing Journey at the needle: the hook flies, passes the enemy, catches on the needle and pulls her there.
-        Enemy enemy = Spawn(stage, new Vector3(-0.7f, 0f, 0f));
+        Enemy enemy = stage.SpawnEnemy(new Vector3(-0.7f, 0f, 0f));
         PointMouseAt(needle.transform.position);
         seamstress.OnSpecialSkill(Press());
         Assert.Single(Object.FindObjectsOfType<SewingJourneyHook>());
@@ -140,7 +129,7 @@ public class KitSeamstressTests : GameTest
             int slot = stage.ui.GetSkillIndicatorIndex(skill.skillID);
             Assert.InRange(slot, 0, 4);
             seamstress.transform.position = new Vector3(x, 0f, 0f);
-            Enemy enemy = Spawn(stage, new Vector3(x + 1f, 0f, 0f));
+            Enemy enemy = stage.SpawnEnemy(new Vector3(x + 1f, 0f, 0f));
             x += 15f;
             PointMouseAt(enemy.transform.position);
             slots[slot](Press());
@@ -197,7 +186,7 @@ public class KitSeamstressTests : GameTest
         Frames(20);
         seamstress.transform.position = new Vector3(3f, 0f, 0f);
         Frames(2);
-        Enemy enemy = Spawn(stage, new Vector3(1.5f, 0f, 0f)); // on her thread
+        Enemy enemy = stage.SpawnEnemy(new Vector3(1.5f, 0f, 0f)); // on her thread
         skills.FinishSkillAnimation();
         skills.OnSkill1(Press());
         Frames(5);
