@@ -17,6 +17,33 @@ public static class HeroScene
         return StageScene.Enter(waveEnemies: 1, spawnInterval: 100f);
     }
 
+    /// <summary>
+    /// As the player gets there: the maps chose the stage; the selection screen's hero row holds the hero (unlocked
+    /// in the save); the hero is clicked and the run starts; the stage loads and StageManager spawns the hero. No
+    /// wave enemy comes for 100 s. <paramref name="save"/> adds what earlier visits left in the save.
+    /// </summary>
+    public static StageScene EnterRunFromSelection(CharacterClass hero, System.Action save = null)
+    {
+        StartingScreenScene.BuildPersistentManagers();
+        SaveStateManager.instance.SaveUnlockedCharacter(hero);
+        save?.Invoke();
+        GameplayManager.instance.SetChosenArea(StageScene.AreaName, StageScene.AreaIndex);
+        GameplayManager.instance.SetChosenStage(StageScene.StageName, StageScene.StageIndex, StageBuff.None);
+        GameplayManager.instance.lastScreenControlScheme = "Keyboard&Mouse";
+        CharacterSelectionScene.Screen screen = CharacterSelectionScene.Build();
+        Step(2);
+        screen.buttons.Single(b => b.characterClass == hero).OnPointerClick(null);
+        StageScene stage = null;
+        UnityEngine.SceneManagement.SceneManager.BuildScene = name => { stage = StageScene.Build(waveEnemies: 1, spawnInterval: 100f); StartingScreenScene.Activate(); };
+        screen.manager.OnSelectUI(MapScene.Performed());
+        MapScene.FinishFade(screen.parts.transition);
+        Step(1);
+        Xunit.Assert.Equal(StageScene.StageName, UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        Xunit.Assert.Equal(hero, stage.Player.characterClass);
+        stage.Player.currentStats.critChance = 0f; // no random critical hits
+        return stage;
+    }
+
     public static InputAction.CallbackContext Press(object value = null) => new InputAction.CallbackContext(InputActionPhase.Performed, value);
     public static InputAction.CallbackContext Release() => new InputAction.CallbackContext(InputActionPhase.Canceled);
 

@@ -11,31 +11,8 @@ using static HeroScene;
 
 public class KitBlacksmithTests : GameTest
 {
-    /// <summary>
-    /// As the player gets there: the maps chose the stage; the selection screen's hero row holds the Blacksmith
-    /// (unlocked by the forge); he is clicked and the run starts; the stage loads and StageManager spawns him.
-    /// No wave enemy comes for 100 s. <paramref name="save"/> adds what earlier visits left in the save.
-    /// </summary>
-    static StageScene EnterRun(System.Action save = null)
-    {
-        StartingScreenScene.BuildPersistentManagers();
-        SaveStateManager.instance.SaveUnlockedCharacter(CharacterClass.Blacksmith);
-        save?.Invoke();
-        GameplayManager.instance.SetChosenArea(StageScene.AreaName, StageScene.AreaIndex);
-        GameplayManager.instance.SetChosenStage(StageScene.StageName, StageScene.StageIndex, StageBuff.None);
-        GameplayManager.instance.lastScreenControlScheme = "Keyboard&Mouse";
-        CharacterSelectionScene.Screen screen = CharacterSelectionScene.Build();
-        Frames(2);
-        screen.buttons.Single(b => b.characterClass == CharacterClass.Blacksmith).OnPointerClick(null);
-        StageScene stage = null;
-        SceneManager.BuildScene = name => { stage = StageScene.Build(waveEnemies: 1, spawnInterval: 100f); StartingScreenScene.Activate(); };
-        screen.manager.OnSelectUI(MapScene.Performed());
-        MapScene.FinishFade(screen.parts.transition);
-        Frames(1);
-        Assert.Equal(StageScene.StageName, SceneManager.GetActiveScene().name);
-        Assert.IsType<Blacksmith>(stage.Player).currentStats.critChance = 0f; // no random critical hits
-        return stage;
-    }
+    /// <summary>His run, started from the selection screen (HeroScene.EnterRunFromSelection); <paramref name="save"/> adds what earlier visits left in the save.</summary>
+    static StageScene EnterRun(System.Action save = null) => EnterRunFromSelection(CharacterClass.Blacksmith, save);
 
     /// <summary>The special command with a free hand: the forging menu opens, the weapon is picked, the forge animation ends.</summary>
     static void Forge(Blacksmith smith, ForgeableWeaponType type)

@@ -9,29 +9,8 @@ using static HeroScene;
 
 public class KitSeamstressTests : GameTest
 {
-    /// <summary>
-    /// As the player gets there: the maps chose the stage, the selection screen (Seamstress unlocked) picks her and
-    /// starts the run; the stage scene loads and StageManager spawns her. No wave enemy comes for 100 s.
-    /// </summary>
-    static StageScene EnterRun()
-    {
-        StartingScreenScene.BuildPersistentManagers();
-        SaveStateManager.instance.SaveUnlockedCharacter(CharacterClass.Seamstress);
-        GameplayManager.instance.SetChosenArea(StageScene.AreaName, StageScene.AreaIndex);
-        GameplayManager.instance.SetChosenStage(StageScene.StageName, StageScene.StageIndex, StageBuff.None);
-        GameplayManager.instance.lastScreenControlScheme = "Keyboard&Mouse";
-        CharacterSelectionScene.Screen screen = CharacterSelectionScene.Build();
-        Frames(2);
-        screen.manager.OnNavigateUI(MapScene.Stick(1, 0)); // past the locked Sculptor
-        StageScene stage = null;
-        SceneManager.BuildScene = name => { stage = StageScene.Build(waveEnemies: 1, spawnInterval: 100f); StartingScreenScene.Activate(); };
-        screen.manager.OnSelectUI(MapScene.Performed());
-        MapScene.FinishFade(screen.parts.transition);
-        Frames(1);
-        Assert.Equal(StageScene.StageName, SceneManager.GetActiveScene().name);
-        Assert.IsType<Seamstress>(stage.Player).currentStats.critChance = 0f; // no random critical hits
-        return stage;
-    }
+    /// <summary>Her run, started from the selection screen (HeroScene.EnterRunFromSelection).</summary>
+    static StageScene EnterRun() => EnterRunFromSelection(CharacterClass.Seamstress);
 
     [Fact]
     public void TheYarnBallHitsTheEnemyAimedAtThenBouncesToTheNextForHalf()
