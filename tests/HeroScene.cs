@@ -22,9 +22,9 @@ public static class HeroScene
     /// in the save); the hero is clicked and the run starts; the stage loads and StageManager spawns the hero. No
     /// wave enemy comes for 100 s. <paramref name="save"/> adds what earlier visits left in the save.
     /// </summary>
-    public static StageScene EnterRunFromSelection(CharacterClass hero, System.Action save = null)
+    public static StageScene EnterRunFromSelection(CharacterClass hero, System.Action save = null, float spawnInterval = 100f)
     {
-        StartingScreenScene.BuildPersistentManagers();
+        if (GameplayManager.instance == null) StartingScreenScene.BuildPersistentManagers();
         SaveStateManager.instance.SaveUnlockedCharacter(hero);
         save?.Invoke();
         GameplayManager.instance.SetChosenArea(StageScene.AreaName, StageScene.AreaIndex);
@@ -34,7 +34,7 @@ public static class HeroScene
         Step(2);
         screen.buttons.Single(b => b.characterClass == hero).OnPointerClick(null);
         StageScene stage = null;
-        UnityEngine.SceneManagement.SceneManager.BuildScene = name => { stage = StageScene.Build(waveEnemies: 1, spawnInterval: 100f); StartingScreenScene.Activate(); };
+        UnityEngine.SceneManagement.SceneManager.BuildScene = name => { stage = StageScene.Build(waveEnemies: 1, spawnInterval: spawnInterval); StartingScreenScene.Activate(); };
         screen.manager.OnSelectUI(MapScene.Performed());
         MapScene.FinishFade(screen.parts.transition);
         Step(1);

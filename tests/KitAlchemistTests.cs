@@ -11,7 +11,7 @@ public class KitAlchemistTests : GameTest
 {
     static StageScene EnterAsAlchemist()
     {
-        StageScene stage = Enter(hero: CharacterClass.Alchemist);
+        StageScene stage = EnterRunFromSelection(CharacterClass.Alchemist);
         stage.Player.currentStats.critChance = 0f;
         return stage;
     }

@@ -16,7 +16,7 @@ public class KitChefTests : GameTest
         StartingScreenScene.BuildPersistentManagers();
         SaveStateManager.instance.UnlockRerollSystem();
         SaveStateManager.instance.SaveStatBuffInfo(StatName.RerollCount, 20);
-        StageScene stage = Enter(hero: CharacterClass.Chef);
+        StageScene stage = EnterRunFromSelection(CharacterClass.Chef);
         Chef chef = Assert.IsType<Chef>(stage.Player);
         chef.currentStats.critChance = 0f;
         LevelUpUIManager panel = BuildLevelUpPanel(stage.ui);
@@ -77,7 +77,7 @@ public class KitChefTests : GameTest
     [Fact]
     public void MiseEnPlaceTakenAtLevelUpCutsServesCooldownOnTheSpecialIndicatorAndTheWindowCloses()
     {
-        StageScene stage = Enter(hero: CharacterClass.Chef);
+        StageScene stage = EnterRunFromSelection(CharacterClass.Chef);
         LevelUpUIManager panel = BuildLevelUpPanel(stage.ui);
         StageSystemsScene.GivePassiveSkillRow(stage.ui);
         CharacterSkill serve = stage.Part<CharacterSkillManager>().GetSpecialSkill();

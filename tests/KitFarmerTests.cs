@@ -1,5 +1,5 @@
-// Job 46, the Farmer's kit as shipped (CharacterData/Farmer, CharacterObjects/Farmer): a run entered as character
-// selection leaves it, his planting skills offered at level-up from his shipped pool, seeds watered by his can,
+// Job 46, the Farmer's kit as shipped (CharacterData/Farmer, CharacterObjects/Farmer): a run started from the character
+// selection screen, his planting skills offered at level-up from his shipped pool, seeds watered by his can,
 // crops harvested into weapons that hit enemies (tagged "Enemy" as the game's enemy prefabs are).
 using System.Linq;
 using UnityEngine;
@@ -31,7 +31,7 @@ public class KitFarmerTests : GameTest
     /// <summary>The Farmer, a stage and one skill of his shipped pool taken as the level-up choice takes it.</summary>
     static (StageScene, Farmer) EnterWith<T>() where T : CharacterSkill
     {
-        StageScene stage = KitScene.EnterStage(CharacterClass.Farmer);
+        StageScene stage = EnterRunFromSelection(CharacterClass.Farmer, spawnInterval: 1000f);
         Farmer farmer = Assert.IsType<Farmer>(stage.Player);
         farmer.GetSkill(Object.Instantiate(stage.Part<CharacterSkillManager>().characterSkills.OfType<T>().Single()));
         StageScene.WalkTo(farmer, Vector3.zero);
@@ -54,7 +54,7 @@ public class KitFarmerTests : GameTest
     [Fact]
     public void APlantingSkillTakenAtLevelUpGrowsACropWateredByTheCanIntoAWeaponThatHitsEnemies()
     {
-        StageScene stage = KitScene.EnterStage(CharacterClass.Farmer);
+        StageScene stage = EnterRunFromSelection(CharacterClass.Farmer, spawnInterval: 1000f);
         Farmer farmer = Assert.IsType<Farmer>(stage.Player);
         var attack = farmer.GetComponent<FarmerCharacterAttack>();
         LevelUpUIManager panel = BuildLevelUpPanel(stage.ui);

@@ -1,4 +1,4 @@
-// Issue 22, the Fisherman's kit: a Fisherman run (the hero chosen as character selection leaves it, spawned from
+// Issue 22, the Fisherman's kit: a Fisherman run (started from the selection screen, the hero spawned from
 // his prefab) whose level-up offers and skill chests draw from his shipped skill pool.
 using System.Linq;
 using UnityEngine;
@@ -41,7 +41,7 @@ public class KitFishermanTests : GameTest
         StartingScreenScene.BuildPersistentManagers();
         SaveStateManager.instance.UnlockRerollSystem();
         SaveStateManager.instance.SaveStatBuffInfo(StatName.RerollCount, Rerolls);
-        StageScene stage = Enter(hero: CharacterClass.Fisherman);
+        StageScene stage = EnterRunFromSelection(CharacterClass.Fisherman);
         Fisherman fisherman = Assert.IsType<Fisherman>(stage.Player);
         LevelUpUIManager panel = BuildLevelUpPanel(stage.ui);
         StageSystemsScene.GivePassiveSkillRow(stage.ui);

@@ -12,7 +12,7 @@ public class KitLumberjackTests : GameTest
 
     static Lumberjack Enter(out StageScene stage)
     {
-        stage = KitScene.EnterStage(CharacterClass.Lumberjack);
+        stage = EnterRunFromSelection(CharacterClass.Lumberjack, spawnInterval: 1000f);
         stage.Player.currentStats.critChance = 0f; // hits land at their plain damage
         return Assert.IsType<Lumberjack>(stage.Player);
     }

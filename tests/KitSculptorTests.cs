@@ -47,7 +47,7 @@ public class KitSculptorTests : GameTest
     [Fact]
     public void TheSpecialPlacesAngelsUntilItsUsesRunOutAndTheChiselCarvesOneUntilItVanishesAndGivesItsUseBack()
     {
-        StageScene stage = KitScene.EnterStage(CharacterClass.Sculptor);
+        StageScene stage = EnterRunFromSelection(CharacterClass.Sculptor, spawnInterval: 1000f);
         Character hero = stage.Player;
         var skills = stage.Part<CharacterSkillManager>();
         hero.currentStats.critChance = 0f;
@@ -92,7 +92,7 @@ public class KitSculptorTests : GameTest
     [Fact]
     public void AStatueAndAnIdolTakenAtLevelUpArePlacedAndTheChiselSculptsTheStatue()
     {
-        StageScene stage = KitScene.EnterStage(CharacterClass.Sculptor);
+        StageScene stage = EnterRunFromSelection(CharacterClass.Sculptor, spawnInterval: 1000f);
         LevelUpUIManager panel = BuildLevelUpPanel(stage.ui);
         StageSystemsScene.GivePassiveSkillRow(stage.ui);
         Character hero = stage.Player;
@@ -131,7 +131,7 @@ public class KitSculptorTests : GameTest
     [Fact]
     public void WoodMasteryTakenFromThePoolStrengthensTheSpecialAndTheWoodStatueSkills()
     {
-        StageScene stage = KitScene.EnterStage(CharacterClass.Sculptor);
+        StageScene stage = EnterRunFromSelection(CharacterClass.Sculptor, spawnInterval: 1000f);
         var skills = stage.Part<CharacterSkillManager>();
         StageSystemsScene.GivePassiveSkillRow(stage.ui);
         // Two offers taken (copies of the pool's skills, as level-ups offer them): the bear, then Wood Mastery, which
