@@ -63,10 +63,10 @@ public static class EnemyScene
         return prefab;
     }
 
-    /// <summary>A status effect asset as the game's assets set it up.</summary>
-    public static T Effect<T>(float duration = 0f) where T : StatusEffect
+    /// <summary>A shipped status effect asset (src/Resources), cloned as the skills clone it, with the given duration (none at 0).</summary>
+    public static T Effect<T>(string path, float duration = 0f) where T : StatusEffect
     {
-        T effect = ScriptableObject.CreateInstance<T>();
+        T effect = Object.Instantiate(Resources.Load<T>(path));
         effect.hasDuration = duration > 0f;
         effect.effectDuration = duration;
         return effect;

@@ -19,11 +19,17 @@ public static class KitBranchScene
         return enemies;
     }
 
-    /// <summary>A damage-over-time debuff that deals nothing itself (so only what it combines into hurts).</summary>
-    public static T HarmlessDebuff<T>(string name, float duration) where T : StatusEffect
+    /// <summary>
+    /// The Alchemist's shipped damage-over-time debuff (CharacterData/Alchemist), cloned and set as his skills set
+    /// their clones, here to deal nothing itself (so only what it combines into hurts).
+    /// </summary>
+    public static T HarmlessDebuff<T>(float duration) where T : StatusEffect
     {
-        T effect = EnemyScene.Effect<T>(duration);
-        effect.effectName = name;
+        T effect = Object.Instantiate(Resources.Load<T>("CharacterData/Alchemist/" + typeof(T).Name));
+        effect.effectDuration = duration;
+        if (effect is BurnDebuff burn) burn.damage = 0;
+        if (effect is BleedingDebuff bleeding) bleeding.damage = 0;
+        if (effect is PoisonDebuff poison) poison.healthPercentageDamage = 0f;
         return effect;
     }
 

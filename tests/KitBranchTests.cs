@@ -13,9 +13,9 @@ public class KitBranchTests : GameTest
         ((Alchemist)stage.Player).LearnMaladyIntensifier();
         Maligoo[] enemies = KitBranchScene.StandingEnemies(1000, new Vector3(-6f, 3f, 0f), new Vector3(-6f, -3f, 0f));
 
-        enemies[0].ApplyStatusEffect(KitBranchScene.HarmlessDebuff<BurnDebuff>("Burn", 3f));
-        enemies[0].ApplyStatusEffect(KitBranchScene.HarmlessDebuff<BleedingDebuff>("Bleeding", 3f));
-        enemies[1].ApplyStatusEffect(KitBranchScene.HarmlessDebuff<PoisonDebuff>("Poison", 3f));
+        enemies[0].ApplyStatusEffect(KitBranchScene.HarmlessDebuff<BurnDebuff>(3f));
+        enemies[0].ApplyStatusEffect(KitBranchScene.HarmlessDebuff<BleedingDebuff>(3f));
+        enemies[1].ApplyStatusEffect(KitBranchScene.HarmlessDebuff<PoisonDebuff>(3f));
         enemies[1].ApplyStatusEffect(KitBranchScene.Stun);
 
         Assert.True(enemies[0].IsAffectedByStatusEffect("Curse"));

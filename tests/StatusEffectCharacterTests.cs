@@ -11,9 +11,7 @@ public class StatusEffectCharacterTests : GameTest
         StageScene.Choose(CharacterClass.Sculptor);
         Character hero = StageScene.Enter(waveEnemies: 1, spawnInterval: 60f).Player;
         CharacterStatusEffectManager effects = hero.GetComponent<CharacterStatusEffectManager>();
-        ShieldBuff shield = EnemyScene.Effect<ShieldBuff>();
-        shield.shieldPrefab = new GameObject("Shield");
-        shield.shieldPrefab.SetActive(false);
+        ShieldBuff shield = EnemyScene.Effect<ShieldBuff>("CharacterData/Sculptor/ShieldBuff");
         int health = hero.GetCurrentHealth();
 
         hero.ApplyStatusEffect(shield);

@@ -20,7 +20,7 @@ public class StatusEffectEnemyTests : GameTest
     public void BurnHurtsTheEnemyEverySecondUntilItEnds()
     {
         Maligoo enemy = Stage();
-        BurnDebuff burn = EnemyScene.Effect<BurnDebuff>(3.5f);
+        BurnDebuff burn = EnemyScene.Effect<BurnDebuff>("CharacterData/Alchemist/BurnDebuff", 3.5f);
         burn.damage = 10;
         burn.damageInterval = 1f;
 
@@ -43,7 +43,7 @@ public class StatusEffectEnemyTests : GameTest
     {
         Maligoo enemy = Stage(speed: 2f);
         Rigidbody2D body = enemy.GetComponent<Rigidbody2D>();
-        SlowDebuff slow = EnemyScene.Effect<SlowDebuff>(2f);
+        SlowDebuff slow = EnemyScene.Effect<SlowDebuff>("CharacterData/Chef/SlowDebuff", 2f);
         slow.slowMultiplier = 0.5f;
 
         enemy.ApplyStatusEffect(slow);
@@ -65,7 +65,7 @@ public class StatusEffectEnemyTests : GameTest
         Frames(5, 0.1f);
         Assert.True(enemy.GetComponent<Rigidbody2D>().velocity.magnitude > 0.5f);
 
-        enemy.ApplyStatusEffect(EnemyScene.Effect<FreezeDebuff>(1f));
+        enemy.ApplyStatusEffect(EnemyScene.Effect<FreezeDebuff>("CharacterData/Chef/FreezeDebuff", 1f));
         Vector3 frozenAt = enemy.transform.position;
         Frames(9, 0.1f);
         Assert.Equal(frozenAt, enemy.transform.position);
@@ -83,9 +83,9 @@ public class StatusEffectEnemyTests : GameTest
     {
         Maligoo enemy = Stage();
         EnemyStatus status = enemy.GetComponent<EnemyStatus>();
-        BurnDebuff burn = EnemyScene.Effect<BurnDebuff>(5f);
+        BurnDebuff burn = EnemyScene.Effect<BurnDebuff>("CharacterData/Alchemist/BurnDebuff", 5f);
         burn.damage = 10;
-        enemy.ApplyStatusEffect(EnemyScene.Effect<SleepDebuff>());
+        enemy.ApplyStatusEffect(EnemyScene.Effect<SleepDebuff>("CharacterData/Farmer/SleepDebuff"));
         enemy.ApplyStatusEffect(burn);
 
         Vector3 sleptAt = enemy.transform.position;
@@ -112,13 +112,13 @@ public class StatusEffectEnemyTests : GameTest
         playerObject.SetActive(false); // stands in for the spawned character; only its skill state is read
         Alchemist alchemist = playerObject.AddComponent<Alchemist>();
         alchemist.LearnMaladyIntensifier();
-        alchemist.igniteDebuff = EnemyScene.Effect<IgniteDebuff>(3f);
+        alchemist.igniteDebuff = EnemyScene.Effect<IgniteDebuff>("CharacterData/Alchemist/IgniteDebuff", 3f);
         alchemist.igniteDebuff.damage = 80;
         Maligoo enemy = Stage(health: 1000, chosenClass: CharacterClass.Alchemist, player: alchemist);
 
-        BurnDebuff burn = EnemyScene.Effect<BurnDebuff>(3f);
+        BurnDebuff burn = EnemyScene.Effect<BurnDebuff>("CharacterData/Alchemist/BurnDebuff", 3f);
         burn.damage = 10;
-        PoisonDebuff poison = EnemyScene.Effect<PoisonDebuff>(3f);
+        PoisonDebuff poison = EnemyScene.Effect<PoisonDebuff>("CharacterData/Alchemist/PoisonDebuff", 3f);
         poison.healthPercentageDamage = 0.01f;
         enemy.ApplyStatusEffect(burn);
         Assert.False(enemy.IsAffectedByStatusEffect("Ignite"));
