@@ -37,6 +37,18 @@ public class KitGatherTests : GameTest
         Assert.Equal((0, 0, 1, 0), (stats.trashAmount, stats.regularFishAmount, stats.bigFishAmount, stats.giantFishAmount));
     }
 
+    [Fact] // the bear cave challenge grows its cavern trees, whatever the area
+    public void LumberjacksTreesGrowInTheBearCaveChallenge()
+    {
+        StartingScreenScene.BuildPersistentManagers();
+        StageScene.Choose(CharacterClass.Lumberjack);
+        GameplayManager.instance.SetChosenStage("BearCaveChallenge", StageScene.StageIndex, StageBuff.None);
+        StageScene.Enter(waveEnemies: 1, spawnInterval: 1000f);
+
+        Assert.Equal(2, Object.FindObjectsOfType<LumberjackTree>().Length);
+        AssertNoScriptExceptions();
+    }
+
     [Fact]
     public void LumberjackFellsATreeWithAChargedSwingWhileHisHatchetChopsAnother()
     {
