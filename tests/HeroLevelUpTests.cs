@@ -12,14 +12,23 @@ public class HeroLevelUpTests : GameTest
         // The shipped pool, down to its Protection Idol (as after the other skills were taken at their max level).
         stage.Part<CharacterSkillManager>().characterSkills.RemoveAll(s => s.skillID != 10);
 
-        // Enough experience for level 2: the game pauses for the level-up effect, whose animation then opens the choice.
-        stage.Player.IncreaseExperience(10, false);
-        Frames(2);
+        // An orb worth level 2 lands ahead, as a fish skewer drops it; the hero walks over it. The game pauses for
+        // the level-up effect, whose clip's end event then opens the choice and hides the effect.
+        Character hero = stage.Player;
+        GameObject orb = Object.Instantiate(Resources.Load<GameObject>("FoodSystem/Prefabs/ExperienceOrb"), hero.transform.position + new Vector3(2f, 0f, 0f), Quaternion.identity);
+        orb.GetComponent<ExperienceCollectable>().expAmount = 10;
+        Frames(70);
+        stage.Part<CharacterMovement>().OnMove(Press(new Vector2(1f, 0f)));
+        for (int frame = 0; frame < 120 && !hero.levelUpEffect.activeSelf; frame++) Frames(1);
+        Assert.False(orb.activeSelf);
         Assert.True(stage.Part<CharacterStatus>().isLevelingUp);
         Assert.Equal(0f, Time.timeScale);
         Assert.Equal("Level 2", stage.ui.experienceUIManager.levelText.text);
-        stage.Player.FinishLevelUpAnimation();
+        Assert.False(panel.gameObject.activeSelf);
+        FinishLevelUpClip(hero);
         Frames(1);
+        Assert.False(hero.levelUpEffect.activeSelf);
+        Assert.True(panel.gameObject.activeSelf);
         panel.FinishShowing();
         return (stage, panel);
     }

@@ -63,12 +63,15 @@ public static class HeroScene
         return Object.FindObjectsOfType<Maligoo>().Single(e => !before.Contains(e));
     }
 
+    /// <summary>The level-up clip's end event, sent where the clip sends it: to the LevelUpEffect on the hero's effect child.</summary>
+    public static void FinishLevelUpClip(Character hero) => hero.levelUpEffect.GetComponent<LevelUpEffect>().FinishAnimation();
+
     /// <summary>One level-up: the window opens on the pool's offers; the first wanted offer (else the first) is chosen. Returns the wanted skill taken, or null.</summary>
     public static CharacterSkill LevelUpAndTake(Character hero, LevelUpUIManager panel, System.Func<CharacterSkill, bool> wanted)
     {
         hero.IncreaseExperience(0, true);
         Step(2);
-        hero.FinishLevelUpAnimation();
+        FinishLevelUpClip(hero);
         Step(1);
         panel.FinishShowing();
         int pick = System.Math.Max(0, panel.chosenSkillsHolders.FindIndex(h => wanted(h.GetSkillInfo())));

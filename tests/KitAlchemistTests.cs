@@ -36,7 +36,7 @@ public class KitAlchemistTests : GameTest
         {
             hero.IncreaseExperience(0, true); // an experience gem that gives a level
             EngineLoop.Step(1f / 60f);
-            hero.FinishLevelUpAnimation();
+            FinishLevelUpClip(hero);
             EngineLoop.Step(1f / 60f);
             panel.FinishShowing();
             LevelUpChosenSkillUIHolder offer = panel.chosenSkillsHolders.FirstOrDefault(h => wanted.Contains(h.GetSkillInfo().skillName))

@@ -26,7 +26,7 @@ public static class KitChefScene
         hero.IncreaseExperience(0, true);
         EngineLoop.Step(1f / 60f);
         EngineLoop.Step(1f / 60f);
-        hero.FinishLevelUpAnimation();
+        HeroScene.FinishLevelUpClip(hero);
         EngineLoop.Step(1f / 60f);
         panel.FinishShowing();
         for (int reroll = 0; Offer(panel, skillID) < 0 && reroll < 20; reroll++)

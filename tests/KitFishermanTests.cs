@@ -17,7 +17,7 @@ public class KitFishermanTests : GameTest
     {
         stage.Player.IncreaseExperience(0, true);
         Frames(2);
-        stage.Player.FinishLevelUpAnimation();
+        FinishLevelUpClip(stage.Player);
         Frames(1);
         panel.FinishShowing();
         LevelUpChosenSkillUIHolder offer;

@@ -54,7 +54,7 @@ public class KitLumberjackTests : GameTest
         {
             hero.IncreaseExperience(0, true);
             Frames(2);
-            hero.FinishLevelUpAnimation();
+            FinishLevelUpClip(hero);
             Frames(1);
             panel.FinishShowing();
             CharacterSkill[] offers = panel.chosenSkillsHolders.Select(h => h.GetSkillInfo()).ToArray();

@@ -20,7 +20,7 @@ public class KitSculptorTests : GameTest
         Character hero = stage.Player;
         hero.IncreaseExperience(0, true); // one level's worth
         Frames(2);
-        hero.FinishLevelUpAnimation();
+        FinishLevelUpClip(hero);
         Frames(1);
         panel.FinishShowing();
         int offer = panel.chosenSkillsHolders.FindIndex(h => wanted(h.GetSkillInfo()));
@@ -125,6 +125,24 @@ public class KitSculptorTests : GameTest
         SculptImpact impact = Assert.Single(UnityEngine.Object.FindObjectsOfType<SculptImpact>());
         Assert.Same(statue.transform, impact.transform.parent);
         Assert.Equal(40, impact.skillDamageColliderLevel1.damage); // four times the chisel's 10
+        AssertNoScriptExceptions();
+    }
+
+    [Fact]
+    public void AChiselThrustHitsTheEnemyInFrontOnceAndEndsWithItsClip()
+    {
+        StageScene stage = EnterRunFromSelection(CharacterClass.Sculptor, spawnInterval: 1000f);
+        Vector3 spot = stage.Player.transform.position + new Vector3(1.2f, 0f, 0f);
+        Enemy enemy = stage.SpawnEnemy(spot);
+        ThrustChiselAt(stage, spot, 1);
+        Assert.Equal(90, Health(enemy)); // the chisel's 10
+
+        // The thrust's clip sends its last event; an enemy then moved into the thrust's spot takes no hit.
+        KitCraftScene.AnimationEvent(Assert.Single(UnityEngine.Object.FindObjectsOfType<ChiselSwipe>()), "DestroyObject");
+        Frames(1);
+        Enemy next = stage.SpawnEnemy(spot);
+        Frames(30);
+        Assert.Equal(100, Health(next));
         AssertNoScriptExceptions();
     }
 

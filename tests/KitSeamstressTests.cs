@@ -86,7 +86,7 @@ public class KitSeamstressTests : GameTest
         {
             seamstress.IncreaseExperience(0, true);
             Frames(2);
-            seamstress.FinishLevelUpAnimation();
+            FinishLevelUpClip(seamstress);
             Frames(1);
             panel.FinishShowing();
             List<CharacterSkill> offers = panel.chosenSkillsHolders.Select(h => h.GetSkillInfo()).ToList();

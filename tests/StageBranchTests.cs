@@ -256,7 +256,7 @@ public class StageBranchTests : GameTest
         stage.Player.GetComponent<CharacterSkillManager>().characterSkills.Clear(); // every pool skill already taken at its max level
         stage.Player.IncreaseExperience(10, false);
         Frames(2);
-        stage.Player.FinishLevelUpAnimation();
+        FinishLevelUpClip(stage.Player);
         Frames(1);
         panel.FinishShowing();
 
