@@ -320,8 +320,8 @@ public class BotanicMarvelSeed : PlayerArchProjectile, IReactiveSkill
 
                 elapsedTime += Time.deltaTime;
 
-                // When no enemy is in range, isAttacking stays set and the dark flower stops
-                // attacking.
+                // When no enemy is in range, the dark flower waits another full delay before
+                // trying again.
                 if(elapsedTime > daisyAttackDelay)
                 {
                     elapsedTime = 0;
@@ -642,6 +642,10 @@ public class BotanicMarvelSeed : PlayerArchProjectile, IReactiveSkill
             // The flower jumps onto a random enemy within range before it attacks.
             transform.position = overlappedEnemies[randomTarget].transform.position;
             animator.Play("DarkFlowerAttack", 0, 0);
+        }
+        else
+        {
+            isAttacking = false;
         }
     }
 

@@ -178,4 +178,38 @@ public class KitAlchemistTests : GameTest
         alchemist.HealCharacter(1);
         Assert.Equal(health - 1, hearts.GetCurrentHealth());
     }
+
+    [Fact]
+    public void TheDarkFlowerWithNobodyInReachAttacksOnceAnEnemyComes()
+    {
+        StageScene stage = EnterAsAlchemist();
+        Character hero = stage.Player;
+        TakeAtLevelUps(stage, LevelUpPanel(stage), "Botanic Marvel", "Sapping Manus");
+        var skills = stage.Part<CharacterSkillManager>();
+        int seedSlot = skills.GetActiveSkills().FindIndex(s => s != null && s.skillName == "Botanic Marvel");
+        int manusSlot = skills.GetActiveSkills().FindIndex(s => s != null && s.skillName == "Sapping Manus");
+        Vector3 spot = hero.transform.position + new Vector3(2f, 0f, 0f);
+        PointMouseAt(spot);
+        Frames(1);
+
+        // The seed lands at the spot, then the dark summon lands on it: the seed grows into the dark flower.
+        PressSkill(skills, seedSlot);
+        skills.FinishSkillAnimation();
+        Frames(40);
+        PressSkill(skills, manusSlot);
+        skills.FinishSkillAnimation();
+        Frames(40);
+        BotanicMarvelSeed flower = Object.FindObjectOfType<BotanicMarvelSeed>();
+        Assert.True(flower.animator.GetCurrentAnimatorStateInfo(0).IsName("DarkFlowerStart"));
+        Vector3 landed = flower.transform.position;
+        KitCraftScene.AnimationEvent(flower, "GrowingAnimationFinished");
+        Frames(2); // its first attack finds nobody in reach
+
+        stage.SpawnEnemy(spot + new Vector3(1f, 0f, 0f));
+        Frames(90); // its 1 s delay
+
+        AssertNoScriptExceptions();
+        Assert.True(flower.animator.GetCurrentAnimatorStateInfo(0).IsName("DarkFlowerAttack"));
+        Assert.True(flower.transform.position.x > landed.x); // it jumped onto the enemy, who walks in from beyond it
+    }
 }
