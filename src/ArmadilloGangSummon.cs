@@ -69,7 +69,7 @@ public class ArmadilloGangSummon : MonoBehaviour
 
     private void FixedUpdate()
     {
-        // Moves along the indicator's right axis at one unit per second of physics time.
-        transform.position += directionIndicator.transform.right * 1f * Time.fixedDeltaTime;
+        // Moves along the indicator's right axis at movingSpeed units per second of physics time.
+        transform.position += directionIndicator.transform.right * movingSpeed * Time.fixedDeltaTime;
     }
 }
