@@ -154,10 +154,10 @@ public class BearStatue : SculptorStatue
         // bleeding at 100%.
         if (isMaxLevel)
         {
-            enemiesInRange = Physics2D.OverlapCircleAll(new Vector3(transform.position.x, transform.position.y + 0.16f, transform.position.z), skillRange, LayerMask.GetMask("Enemy"));
+            enemiesInRange = Physics2D.OverlapCircleAll(new Vector3(transform.position.x, transform.position.y + 0.16f, transform.position.z), skillRange, LayerMask.GetMask("Enemy", "EnemyBoss", "FieldEvent"));
 
             int index = Random.Range(0, enemiesInRange.Length);
-            targetEnemy2 = enemiesInRange[index].transform;
+            targetEnemy2 = index < enemiesInRange.Length ? enemiesInRange[index].transform : targetEnemy;
 
             spawnPosition = new Vector3(targetEnemy2.position.x, targetEnemy2.position.y + 0.16f, targetEnemy2.position.z);
 
