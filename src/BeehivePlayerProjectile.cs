@@ -39,6 +39,7 @@ public class BeehivePlayerProjectile : PlayerArchProjectile
             GameObject newPuddle = Instantiate(puddlePrefab, transform.position, Quaternion.identity);
             newPuddle.GetComponent<SlowPuddle>().DefineParameters(puddleDuration, puddleSlowMultiplier);
         }
+        SpawnBees();
     }
     /// <summary>
     /// Each bee picks a random target from among the hits, so one target can be chosen more than
