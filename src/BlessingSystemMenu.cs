@@ -609,6 +609,7 @@ public class BlessingSystemMenu : BuildingSubMenu
             {
                 galleryMenuSlots[currentIndex].RemoveSelection();
             }
+            DefineNewStatueMenuStatus(currentPage == selectedItemPage ? galleryMenuSlots[currentIndex].blessingStatue : null, galleryMenuSlots[currentIndex].isLocked);
         }
     }
     public override void TurnPageLeft()
@@ -635,6 +636,7 @@ public class BlessingSystemMenu : BuildingSubMenu
             {
                 galleryMenuSlots[currentIndex].RemoveSelection();
             }
+            DefineNewStatueMenuStatus(currentPage == selectedItemPage ? galleryMenuSlots[currentIndex].blessingStatue : null, galleryMenuSlots[currentIndex].isLocked);
         }
     }
 

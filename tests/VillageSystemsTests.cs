@@ -71,6 +71,30 @@ public class VillageSystemsTests : GameTest
     }
 
     [Fact]
+    public void TurningTheGalleryPageClosesTheSculptPanelOfTheLockedStatue()
+    {
+        VillageScene village = Enter(BuildingNames.SculptorsGallery, 5);
+        SculptorGallery gallery = village.AddBuilding<SculptorGallery>(BuildingNames.SculptorsGallery);
+        BlessingSystemMenu menu = gallery.blessingSystemSubMenu = BlessingMenu(village);
+        foreach (BlessingStatue statue in menu.blessingStatueDatabase.blessingStatues)
+            Save.DiscoverStatue(statue.blessingStatueID); // 15 statues: two gallery pages
+        Save.SaveMaterialInfo(2, 4); // enough for one statue: 0 and 10 each cost 4 of material 2
+        Open(village);
+
+        OpenSubMenu(village); // slot 0: statue 0, locked, its sculpt panel open
+        village.manager.OnTurnPageRight(VillageScene.Performed()); // slot 0 now shows statue 10
+        RightTrigger(village);
+        Assert.False(Save.IsStatueUnlocked(10));
+        Assert.Equal(4, Save.LoadMaterialAmount(2));
+
+        village.manager.OnTurnPageLeft(VillageScene.Performed()); // back to statue 0: the panel shows again
+        RightTrigger(village);
+        Assert.True(Save.IsStatueUnlocked(0));
+        Assert.Equal(0, Save.LoadMaterialAmount(2));
+        AssertNoScriptExceptions();
+    }
+
+    [Fact]
     public void WeavingBuysSkillPointsThenSkillsWithTheirRulesAndSavesOnClose()
     {
         VillageScene village = Enter(BuildingNames.TailorShop, 11); // level 11: weaving system level 1
