@@ -131,8 +131,8 @@ public class ButtonMayhemProjectile : MonoBehaviour
 		Seamstress component = StageManager.instance.player.GetComponent<Seamstress>();
 		bool shouldCauseCurse = false;
 		float curseChance = 0f;
-		// Curse damage is 40 unless the passive is at level 2, which raises it to 60 while its
-		// chance stays 0; levels 1 and 3 give chances of 0.35 and 0.5.
+		// Curse damage is 40 unless the passive is at level 2, which raises it to 60 and keeps
+		// the level 1 chance of 0.35; level 3 gives a chance of 0.5.
 		int damage = 40;
 		if (component != null && component.IsApocalypticFashionLearned())
 		{
@@ -143,6 +143,7 @@ public class ButtonMayhemProjectile : MonoBehaviour
 				curseChance = 0.35f;
 				break;
 			case 2:
+				curseChance = 0.35f;
 				damage = 60;
 				break;
 			case 3:
