@@ -224,7 +224,7 @@ public class CageFishingCrustacean : MonoBehaviour
         {
             enemiesInRange = Physics2D.OverlapCircleAll(new Vector3(transform.position.x, transform.position.y + 0.16f, transform.position.z), skillRange, LayerMask.GetMask("Enemy", "EnemyBoss"));
             int randomValue = UnityEngine.Random.Range(0, enemiesInRange.Length);
-            targetEnemy2 = enemiesInRange[randomValue].transform;
+            targetEnemy2 = enemiesInRange.Length > 0 ? enemiesInRange[randomValue].transform : targetEnemy;
             Vector3 rangeSpawnPosition2 = new Vector3(targetEnemy2.position.x, targetEnemy2.position.y + 0.16f, targetEnemy2.position.z);
             PincerAttack pincerAttack2 = Instantiate(clawAttackPrefab, rangeSpawnPosition2, Quaternion.identity).GetComponent<PincerAttack>();
 
