@@ -69,8 +69,12 @@ public class CharacterHealthManager : MonoBehaviour
     public void DecreaseMaxHealth(int amount)
     {
         maxHealth -= amount;
-        // Neither value is clamped here, and currentMaxHealth is left unchanged.
+        // Neither value is floored here; the unblocked ceiling is capped at the new maximum.
         currentHealth -= amount;
+        if (currentMaxHealth > maxHealth)
+        {
+            currentMaxHealth = maxHealth;
+        }
 
         GameplayUIManager.instance.UpdateHealth(currentHealth, currentMaxHealth, maxHealth);
     }
