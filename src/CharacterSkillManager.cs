@@ -110,6 +110,10 @@ public class CharacterSkillManager : MonoBehaviour
 
         DefineDependentSkills();
 
+        // Replaces the asset reference with a runtime copy, so buffs and levels do not change the
+        // asset.
+        dodgeSkill = Instantiate(dodgeSkill);
+
         if (obtainedSkills.Count > 0) // Player may not have skills to start with
         {
             // The first obtained skill is treated as the special skill and gets slot index 5, so
@@ -178,9 +182,8 @@ public class CharacterSkillManager : MonoBehaviour
             foreach (CharacterSkill skill in passiveSkills)
             {
                 skill.ApplySkillEffect(characterStats, characterWeapon, currentActiveSkills);
+                // This call does not check specialSkill for null.
                 skill.ApplySkillEffectToNewSkill(specialSkill);
-                // Here dodgeSkill is still the serialized asset, since it is only instantiated
-                // further down, and this call does not check specialSkill for null.
                 skill.ApplySkillEffectToNewSkill(dodgeSkill);
             }
         }
@@ -196,9 +199,6 @@ public class CharacterSkillManager : MonoBehaviour
             currentActiveSkills.Add(null);
         }
 
-        // Replaces the asset reference with a runtime copy, so buffs and levels do not change the
-        // asset.
-        dodgeSkill = Instantiate(dodgeSkill);
         dodgeSkill.SetSkillSlotIndex(7);
         ApplyDodgePermanentBuffs();
         dodgeSkill.InitializeSkill(statusEffectManager);
@@ -1184,8 +1184,8 @@ public class CharacterSkillManager : MonoBehaviour
 
     /// <summary>
     /// Returns up to four level-up offers by weighted draw without replacement; when fewer than
-    /// four candidates exist, the whole list comes back unshuffled and without the next-level
-    /// damage and cooldown preview.
+    /// four candidates exist, the whole list comes back unshuffled, each given the same next-level
+    /// damage and cooldown preview as in the four-offer draw.
     /// </summary>
     public List<CharacterSkill> GetSkillsForLevelUp()
     {
@@ -1194,6 +1194,10 @@ public class CharacterSkillManager : MonoBehaviour
 
         if (skills.Count < 4)
         {
+            foreach (CharacterSkill skill in skills)
+            {
+                DefineSkillDamageAndCooldownForLevelUpDisplay(skill);
+            }
             return skills;
         }
 
