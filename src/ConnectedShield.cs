@@ -61,15 +61,21 @@ public class ConnectedShield : StatusEffect
         Collider2D[] myEnemies = Physics2D.OverlapCircleAll(target.transform.position, 10000f, LayerMask.GetMask("Enemy"));
         if (myEnemies.Length > 0)
         {
-            // Reads myEnemies[i], so connectionAmount must not exceed the number of enemies found.
-            for (int i = 0; i < connectionAmount; i++)
+            // Takes up to connectionAmount of the enemies found, skipping the target itself.
+            for (int i = 0, added = 0; i < myEnemies.Length && added < connectionAmount; i++)
             {
-                shieldAnchors.Add(myEnemies[i].GetComponent<Enemy>());
+                Enemy myAnchor = myEnemies[i].GetComponent<Enemy>();
+                if (myAnchor == _target)
+                {
+                    continue;
+                }
+                added++;
+                shieldAnchors.Add(myAnchor);
                 GameObject myThread = Instantiate(connectedShieldThreadPrefab, target.transform.position, Quaternion.identity);
                 ShieldConnectionThread myThreadScript = myThread.GetComponent<ShieldConnectionThread>();
                 // Both thread ends are set with 0.16 as the second argument for each end.
                 myThreadScript.DefineOriginPoint(target.transform, 0.16f);
-                myThreadScript.DefineConnectingPoint(shieldAnchors[i].transform, 0.16f);
+                myThreadScript.DefineConnectingPoint(myAnchor.transform, 0.16f);
                 shieldThreads.Add(myThreadScript);
             }
         }
