@@ -56,7 +56,8 @@ public class CorruptedAdventurer : Enemy
                 {
                     if (!skillsLearned.ContainsKey(j))
                     {
-                        skillsLearned.Add(randomSkillIndex, 1);
+                        skillsLearned.Add(j, 1);
+                        break;
                     }
                 }
             }
