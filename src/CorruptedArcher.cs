@@ -531,6 +531,8 @@ public class CorruptedArcher : CorruptedAdventurer
         evadeAttackCircleIndicator.gameObject.SetActive(false);
         statusEffectManager.ReactToEnemyDeath();
         soundEffectsManager.StopLoopSound();
+        isSpawningAimedShotExtraArrows = false;
+        aimedShotExtraArrowElapsedTime = 0f;
         currentState = BattleState.Death;
         animator.Play("Death");
     }
@@ -638,6 +640,7 @@ public class CorruptedArcher : CorruptedAdventurer
 
         if (currentState == BattleState.BasicAttack)
         {
+            elapsedTime = 0;
             evadeAttackCircleIndicator.parent = transform;
             evadeAttackCircleIndicator.transform.localPosition = Vector3.zero;
         }
@@ -738,6 +741,9 @@ public class CorruptedArcher : CorruptedAdventurer
 
             yield return null;
         }
+
+        if (currentState == BattleState.Death)
+            yield break;
 
         enemyMovement.DefineDestination(destination);
         currentState = BattleState.Walk;
