@@ -366,14 +366,18 @@ public class CroakingPeak : Enemy
     }
 
     /// <summary>
-    /// All damage arrives here from pedestals. After death the pedestal swap still runs, so a last
-    /// pedestal may turn on again.
+    /// All damage arrives here from pedestals. After death further damage and the pedestal swap
+    /// are ignored.
     /// </summary>
     public void IncreaseDamageTaken(int amount) {
+        if (currentState == BattleState.Death) {
+            return;
+        }
         currentDamageTaken += amount;
         healthManager.ReduceHealth(amount);
         if (enemyStatus.isDead) {
             ProcessDeath();
+            return;
         }
         // Damage beyond the threshold isn't carried over. The count restarts at zero after each
         // swap.
