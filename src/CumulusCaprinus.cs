@@ -379,6 +379,7 @@ public class CumulusCaprinus : Enemy
     {
       performedFullyChargedAttack = false;
       isFullyCharged = false;
+      colorElapsedTime = 0f;
       isReturningToNormalColor = true;
     }
   }
@@ -488,6 +489,7 @@ public class CumulusCaprinus : Enemy
     if (isFullyCharged)
     {
       isFullyCharged = false;
+      colorElapsedTime = 0f;
       isReturningToNormalColor = true;
     }
 
