@@ -63,6 +63,7 @@ public class CuttingExcellenceAttack : MonoBehaviour
 				curseChance = 0.35f;
 				break;
 			case 2:
+				curseChance = 0.35f;
 				damage = 60;
 				break;
 			case 3:
