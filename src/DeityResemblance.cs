@@ -360,8 +360,13 @@ public class DeityResemblance : CharacterSkill
                 }
             } else
             {
-                // Before a path is chosen, the icon request itself picks the path with a 50/50
+                // Before a path is chosen, the first icon request picks the path with a 50/50
                 // roll and records it on the player. Marble halves skill damage.
+                if (marbleVersionDescriptionChosen)
+                {
+                    return isMarbleVersion ? marbleVersionEnabledSkillSprite : enabledSkillSprite;
+                }
+                marbleVersionDescriptionChosen = true;
                 if(Random.Range(0f,1f) < 0.5f)
                 {
                     isMarbleVersion = true;
