@@ -64,13 +64,13 @@ public class DestructionIdol : CharacterSkill
 
     public override float GetSkillCooldownForNextLevel()
     {
-        if (currentLevel == 3)
+        if (currentLevel == 2)
         {
-            return skillCooldownWithoutTempBuffs + Mathf.CeilToInt(skillCooldownWithoutTempBuffs * 0.2f);
+            return skillCooldownWithoutTempBuffs - (skillCooldownWithoutTempBuffs * 0.2f);
         }
-        else if(currentLevel == 4)
+        else if(currentLevel == 3 || currentLevel == 4)
         {
-            return skillCooldownWithoutTempBuffs + Mathf.CeilToInt(skillCooldownWithoutTempBuffs * 0.5f);
+            return skillCooldownWithoutTempBuffs;
         }
         else
         {
