@@ -138,6 +138,8 @@ public class DualAxesThrowProjectile : MonoBehaviour
                             break;
                         case ElementalAugmentType.Wind:
                             SkillDamageCollider _collider2 = Instantiate(windAugmentThrowEffect, transform.position, Quaternion.identity).GetComponent<SkillDamageCollider>();
+                            _collider2.SetAttributes(skillDamage, 0, critChance, true);
+                            _collider2.skillID = 115;
                             break;
                         case ElementalAugmentType.Water:
                             DamageOverTimeAttack damageOverTime = Instantiate(waterAugmentThrowEffect, axeSpriteTransform.position, Quaternion.identity).GetComponent<DamageOverTimeAttack>();
