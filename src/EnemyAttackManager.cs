@@ -360,11 +360,13 @@ public class EnemyAttackManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Dashes toward target at attackMovementStrength; needs target set.
+    /// Dashes at attackMovementStrength toward the target locked in at attack start (currentTarget), or toward
+    /// target when no target was locked in (isTargetNeeded off).
     /// </summary>
     protected virtual void ApplyAttackMovement()
     {
-        Vector2 direction = (target.transform.position - transform.position).normalized;
+        Transform dashTarget = currentTarget != null ? currentTarget : target;
+        Vector2 direction = (dashTarget.position - transform.position).normalized;
         rigidBody.velocity = direction * attackMovementStrength;
     }
 }
