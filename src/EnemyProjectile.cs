@@ -66,14 +66,18 @@ public class EnemyProjectile : EnemyDamageCollider
     }
 
     /// <summary>
-    /// Flips the sprite by negating the x scale when it fires left. Abs keeps a reused projectile
-    /// from flipping back to the right on a second left shot.
+    /// Sets the sprite's facing by the x scale's sign: negative when it fires left, positive when it
+    /// fires right, so a reused projectile never keeps the last shot's facing.
     /// </summary>
     public void DefineProjectileDirection(bool goRight)
     {
         if (!goRight)
         {
             transform.localScale = new Vector3(Mathf.Abs(transform.localScale.x) * -1f, transform.localScale.y, 1f);
+        }
+        else
+        {
+            transform.localScale = new Vector3(Mathf.Abs(transform.localScale.x), transform.localScale.y, 1f);
         }
 
         if (colliderWasDisabled)
