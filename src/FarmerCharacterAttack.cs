@@ -149,6 +149,11 @@ public class FarmerCharacterAttack : CharacterAttack
                         // process an attack
                         ProcessContinuousAttack();
                     }
+                    else if (currentWeapon.isContinuousAttackWeapon)
+                    {
+                        // start the continuous attack once it is allowed
+                        StartContinuousAttack();
+                    }
                     else
                     {
                         // attempt to process a normal attack

@@ -132,4 +132,27 @@ public class KitFarmerTests : GameTest
         Assert.True(Health(enemy) < 100);
         AssertNoScriptExceptions();
     }
+
+    [Fact]
+    public void TheCornGunHeldFromMidDodgeStartsFiringWhenTheDodgeEnds()
+    {
+        (StageScene stage, Farmer farmer) = EnterWith<CorntlingGun>();
+        var attack = farmer.GetComponent<FarmerCharacterAttack>();
+        UseSkill(stage, stage.Part<CharacterSkillManager>().characterSkills.OfType<CorntlingGun>().Single().skillID);
+        Seed seed = Object.FindObjectOfType<Seed>();
+        Water(farmer, 3);
+        StageScene.WalkTo(farmer, seed.transform.position);
+        var gun = Assert.IsType<CorntlingGunWeapon>(attack.currentWeapon);
+        int uses = gun.weaponUses;
+
+        // Attack pressed during the dodge, when the gun cannot start yet, and held past it.
+        farmer.OnDash(Press());
+        Assert.True(stage.Part<CharacterStatus>().isDashing);
+        attack.OnAttack(Press());
+        Frames(60);
+
+        AssertNoScriptExceptions();
+        Assert.True(gun.weaponUses < uses);
+        Assert.NotEmpty(Object.FindObjectsOfType<CornProjectile>());
+    }
 }
