@@ -54,46 +54,47 @@ public class FishTraderMenu : TraderMenu
         {
             return;
         }
+        MaterialInfo offer = GetSelectedOffer();
 
         // Every cost is checked before any is paid, so a trade never takes only part of the cost.
-        for (int i = 0; i < materialSlots[currentIndex].materialInfo.fishNeededForTrade.Count; i++)
+        for (int i = 0; i < offer.fishNeededForTrade.Count; i++)
         {
             // For example, 3 fish per unit with a quantity of 5 needs at least 15 in stock.
-            if (SaveStateManager.instance.LoadMaterialAmount(materialSlots[currentIndex].materialInfo.fishNeededForTrade[i].materialInfo.materialID) < materialSlots[currentIndex].materialInfo.fishNeededForTrade[i].amount * materialAmount)
+            if (SaveStateManager.instance.LoadMaterialAmount(offer.fishNeededForTrade[i].materialInfo.materialID) < offer.fishNeededForTrade[i].amount * (offer.materialType == MaterialType.Material ? materialAmount : 1))
             {
                 villageUIManager.ShowNotification(notEnoughMaterials.GetLocalizedString(), true);
                 return;
             }
         }
 
-        for (int i = 0; i < materialSlots[currentIndex].materialInfo.fishNeededForTrade.Count; i++)
+        for (int i = 0; i < offer.fishNeededForTrade.Count; i++)
         {
-            int amount = SaveStateManager.instance.LoadMaterialAmount(materialSlots[currentIndex].materialInfo.fishNeededForTrade[i].materialInfo.materialID);
-            int cost = materialSlots[currentIndex].materialInfo.fishNeededForTrade[i].amount * materialAmount;
-            SaveStateManager.instance.SaveMaterialInfo(materialSlots[currentIndex].materialInfo.fishNeededForTrade[i].materialInfo.materialID, amount - cost);
-            villageUIManager.UpdateMaterialAmount(materialSlots[currentIndex].materialInfo.fishNeededForTrade[i].materialInfo.materialID, amount - cost);
+            int amount = SaveStateManager.instance.LoadMaterialAmount(offer.fishNeededForTrade[i].materialInfo.materialID);
+            int cost = offer.fishNeededForTrade[i].amount * (offer.materialType == MaterialType.Material ? materialAmount : 1);
+            SaveStateManager.instance.SaveMaterialInfo(offer.fishNeededForTrade[i].materialInfo.materialID, amount - cost);
+            villageUIManager.UpdateMaterialAmount(offer.fishNeededForTrade[i].materialInfo.materialID, amount - cost);
         }
 
-        if (materialSlots[currentIndex].materialInfo.materialType == MaterialType.Material)
+        if (offer.materialType == MaterialType.Material)
         {
-            int currentAmount = SaveStateManager.instance.LoadMaterialAmount(materialSlots[currentIndex].materialInfo.materialID);
+            int currentAmount = SaveStateManager.instance.LoadMaterialAmount(offer.materialID);
             int totalAmount = currentAmount + materialAmount;
             SteamStatsManager.instance.EarnMaterialAmountAchievement(totalAmount);
-            SaveStateManager.instance.SaveMaterialInfo(materialSlots[currentIndex].materialInfo.materialID, totalAmount);
+            SaveStateManager.instance.SaveMaterialInfo(offer.materialID, totalAmount);
             // When the player had none of the item before, it is added to the UI as a new entry
             // instead of being updated.
             if (currentAmount > 0)
             {
-                villageUIManager.UpdateMaterialAmount(materialSlots[currentIndex].materialInfo.materialID, totalAmount);
+                villageUIManager.UpdateMaterialAmount(offer.materialID, totalAmount);
             }
             else
             {
-                villageUIManager.AddNewMaterial(materialSlots[currentIndex].materialInfo, totalAmount);
+                villageUIManager.AddNewMaterial(offer, totalAmount);
             }
         }
-        else if (materialSlots[currentIndex].materialInfo.materialType == MaterialType.Recipe)
+        else if (offer.materialType == MaterialType.Recipe)
         {
-            (materialSlots[currentIndex].materialInfo as CollectibleRecipe).DiscoverRecipe();
+            (offer as CollectibleRecipe).DiscoverRecipe();
             // Recipes and designs are discovered only once. The tradeable list is rebuilt, which
             // drops them, and the selection is cleared.
             SetTradeableMaterials();
@@ -106,9 +107,9 @@ public class FishTraderMenu : TraderMenu
             quantityGamepadControllers.SetActive(false);
             villageManager.SetNewRecipeDiscovered();
         }
-        else if (materialSlots[currentIndex].materialInfo.materialType == MaterialType.Design)
+        else if (offer.materialType == MaterialType.Design)
         {
-            (materialSlots[currentIndex].materialInfo as CollectibleDesign).DiscoverStatue();
+            (offer as CollectibleDesign).DiscoverStatue();
             SetTradeableMaterials();
             SetInitialMaterials();
             isItemSelected = false;
@@ -128,6 +129,7 @@ public class FishTraderMenu : TraderMenu
         {
             return;
         }
+        MaterialInfo offer = GetSelectedOffer();
 
         soundEffectsManager.PlaySound("event:/SFX/UI/MainMenu_Increase");
 
@@ -139,10 +141,10 @@ public class FishTraderMenu : TraderMenu
         }
         materialAmountText.text = materialAmount.ToString();
 
-        for (int i = 0; i < materialSlots[currentIndex].materialInfo.fishNeededForTrade.Count; i++)
+        for (int i = 0; i < offer.fishNeededForTrade.Count; i++)
         {
             itemsToTradeMaterialHolders[i].gameObject.SetActive(true);
-            itemsToTradeMaterialHolders[i].amountText.text = (materialSlots[currentIndex].materialInfo.fishNeededForTrade[i].amount * materialAmount).ToString();
+            itemsToTradeMaterialHolders[i].amountText.text = (offer.fishNeededForTrade[i].amount * materialAmount).ToString();
         }
     }
 
@@ -152,6 +154,7 @@ public class FishTraderMenu : TraderMenu
         {
             return;
         }
+        MaterialInfo offer = GetSelectedOffer();
 
         soundEffectsManager.PlaySound("event:/SFX/UI/MainMenu_Decrease");
 
@@ -164,10 +167,10 @@ public class FishTraderMenu : TraderMenu
         }
         materialAmountText.text = materialAmount.ToString();
 
-        for (int i = 0; i < materialSlots[currentIndex].materialInfo.fishNeededForTrade.Count; i++)
+        for (int i = 0; i < offer.fishNeededForTrade.Count; i++)
         {
             itemsToTradeMaterialHolders[i].gameObject.SetActive(true);
-            itemsToTradeMaterialHolders[i].amountText.text = (materialSlots[currentIndex].materialInfo.fishNeededForTrade[i].amount * materialAmount).ToString();
+            itemsToTradeMaterialHolders[i].amountText.text = (offer.fishNeededForTrade[i].amount * materialAmount).ToString();
         }
     }
 }
