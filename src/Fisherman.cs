@@ -665,6 +665,7 @@ public class Fisherman : Character
     {
         currentBoatVoyage.BoatRemoved();
         isOnBoat = false;
+        isLeavingBoat = true;
         characterStatus.isInSpecialAnimation = true;
         animator.SetFloat("isOnBoat", 0);
         animator.Play("BoatStop", 0, 0);
@@ -672,6 +673,7 @@ public class Fisherman : Character
 
     protected void LeavingBoatFinished()
     {
+        isLeavingBoat = false;
         characterStatus.isInSpecialAnimation = false;
     }
 
