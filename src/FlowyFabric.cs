@@ -23,10 +23,15 @@ public class FlowyFabric : CharacterSkill
 
         // Each later level adds one more use, so the total granted bonus matches the current
         // level.
+        if (styleAndSubstanceSkill == null)
+        {
+            return;
+        }
+
         if(currentLevel == 2)
         {
-            // Assumes the target skill was already found in ApplySkillEffectToNewSkill; otherwise
-            // this field is still null.
+            // Levels gained before the target skill is found are covered in
+            // ApplySkillEffectToNewSkill.
             styleAndSubstanceSkill.IncreaseNumberOfUses(1);
         }
         else if(currentLevel == 3)
