@@ -34,7 +34,7 @@ public class FoodSystemManager : MonoBehaviour
             // A saved ID of -1 marks an empty slot.
             if (savedFoodRecipeIDs[i] != -1)
             {
-                currentFoodRecipes.Add(foodRecipeDatabase.foodRecipes[savedFoodRecipeIDs[i]]);
+                currentFoodRecipes.Add(Instantiate(foodRecipeDatabase.foodRecipes[savedFoodRecipeIDs[i]]));
             }
         }
 

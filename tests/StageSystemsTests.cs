@@ -18,8 +18,10 @@ public class StageSystemsTests : GameTest
 
         StageScene stage = EnterStage(() => PlateRecipes(null, welington));
 
-        // The empty plate is skipped; only the plated recipe is in the run.
-        Assert.Equal(new FoodRecipe[] { welington }, FoodSystemManager.instance.currentFoodRecipes);
+        // The empty plate is skipped; only the plated recipe is in the run, as the run's own copy.
+        FoodRecipe plated = Assert.Single(FoodSystemManager.instance.currentFoodRecipes);
+        Assert.IsType<BloodlustWelington>(plated);
+        Assert.NotSame(welington, plated);
         // Its effect is on the hero's weapon from the start: attacks may make enemies bleed.
         Weapon weapon = stage.Player.GetCurrentWeapon();
         StatusEffect bleed = Assert.Single(weapon.afterDamageStatusEffects);
