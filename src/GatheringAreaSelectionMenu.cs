@@ -237,6 +237,7 @@ public class GatheringAreaSelectionMenu : MonoBehaviour
             // Initialize unlocked slots.
             for (int i = 0; i < amountOfAreasUnlocked - (currentPage * amountPerPage); i++)
             {
+                areaSelectionSlots[i].isLocked = false;
                 areaSelectionSlots[i].gameObject.SetActive(true);
                 areaSelectionSlots[i].DefineSlotGatheringArea(areasInfo[i + currentPage * amountPerPage]);
             }
@@ -244,7 +245,16 @@ public class GatheringAreaSelectionMenu : MonoBehaviour
             // Initialize lock slots.
             for (int i = amountOfAreasUnlocked - (currentPage * amountPerPage); i < amountPerPage; i++)
             {
+                areaSelectionSlots[i].isLocked = true;
                 areaSelectionSlots[i].gameObject.SetActive(false);
+            }
+
+            // Move the selection off a hidden slot.
+            if (areaSelectionSlots[currentIndex].isLocked)
+            {
+                areaSelectionSlots[currentIndex].RemoveSelection();
+                currentIndex = 0;
+                areaSelectionSlots[currentIndex].SelectSlot();
             }
         }
 
@@ -279,6 +289,7 @@ public class GatheringAreaSelectionMenu : MonoBehaviour
 
         for (int i = 0; i < amountPerPage; i++)
         {
+            areaSelectionSlots[i].isLocked = false;
             areaSelectionSlots[i].gameObject.SetActive(true);
             areaSelectionSlots[i].DefineSlotGatheringArea(areasInfo[i + currentPage * amountPerPage]);
         }
