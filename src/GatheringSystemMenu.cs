@@ -344,7 +344,7 @@ public class GatheringSystemMenu : BuildingSubMenu
     }
 
     /// <summary>
-    /// Sets isSelectAreaMenuActive to false, unlike OnSelectUI.
+    /// Sets isSelectAreaMenuActive to false, as OnSelectUI does.
     /// </summary>
     public void SelectGatheringAreaSlot(int index)
     {
@@ -353,6 +353,7 @@ public class GatheringSystemMenu : BuildingSubMenu
         menuSlots[currentIndex].SetGatheringSlotState(GatheringSlotState.Gathering);
 
         // Hide select area menu.
+        isSelectAreaMenuActive = false;
         selectAreaMenu.HideUI();
     }
 
