@@ -665,6 +665,9 @@ public class Hatchet : MonoBehaviour
             // The magnet radius is switched off so that a dead hatchet stops collecting.
             magnetRadius.SetActive(false);
             currentState = CombatState.Dead;
+            rigidBody.velocity = Vector2.zero;
+            slideDamageCollider.enabled = false;
+            soundEffectsManager.StopLoopSound();
             animator.Play("Death", 0, 0f);
         }
     }
