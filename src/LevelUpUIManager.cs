@@ -847,6 +847,11 @@ public class LevelUpUIManager : MonoBehaviour
                     isRemoveActive = false;
                     break;
                 case ControllingState.Active:
+                    if (isDragingSkill)
+                    {
+                        isDragingSkill = false;
+                        skillIndicators[currentIndex].StopDrag();
+                    }
                     if(passiveSkillUIManager.HasLearnedAPassiveSkill())
                     {
                         currentState = ControllingState.Passive;
