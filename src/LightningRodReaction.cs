@@ -103,8 +103,8 @@ public class LightningRodReaction : DamageOverTimeAttack, IReactToVialSkill
 
         skillDamageCollider.UpdateDamage(damage);
 
-        // Adds the cap, so only one damage increase ever applies.
-        currentVialDamageIncrease += maxDamageIncrease;
+        // Adds the multiplier, so increases apply until their sum reaches the cap.
+        currentVialDamageIncrease += damageMultiplier;
 
         for(int i = 0; i < threads.Count; i++)
         {
