@@ -60,6 +60,9 @@ public class LocalizationQAManager : MenuUIOptionManager
         if (isChangingScene)
             return;
 
+        if (!context.performed)
+            return;
+
         // While the language menu is open, submit confirms the language instead of clicking a
         // start menu option.
         if (isSelectingLanguage)

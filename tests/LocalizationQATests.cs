@@ -36,6 +36,25 @@ public class LocalizationQATests : GameTest
     }
 
     [Fact]
+    public void OnePressOnTheQALanguagePickerOnlyConfirmsTheLanguage()
+    {
+        LocalizationQAManager qa = BuildLocalizationQA();
+        Frames(2);
+        Assert.True(qa.languageMenu.activeSelf);
+
+        // One press as the input system sends it: started, performed, then canceled on release.
+        qa.OnSubmit(new InputAction.CallbackContext(InputActionPhase.Started, null));
+        qa.OnSubmit(Performed());
+        qa.OnSubmit(new InputAction.CallbackContext(InputActionPhase.Canceled, null));
+        Frames(3);
+
+        Assert.True(qa.startMenu.activeSelf);
+        Assert.False(qa.IsChangingScene());
+        Assert.Equal("LocalizationQA", SceneManager.GetActiveScene().name);
+        AssertNoScriptExceptions();
+    }
+
+    [Fact]
     public void QASaveIsItsOwnFileWithTheLatestUnlocks()
     {
         BuildLocalizationQA();
