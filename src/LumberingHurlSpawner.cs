@@ -197,7 +197,7 @@ public class LumberingHurlSpawner : MonoBehaviour
         // gives 180 degrees.
         hatchetRotationCenterHolder.eulerAngles = new Vector3(0, 0, Mathf.Atan2(-directiong.y, -directiong.x) * (180 / Mathf.PI));
 
-        HatchetLumberingHurlProjectile newProjectile = Instantiate(hatchetProjectilePrefab, projectileRotationCenter.position, Quaternion.identity).GetComponent<HatchetLumberingHurlProjectile>();
+        HatchetLumberingHurlProjectile newProjectile = Instantiate(hatchetProjectilePrefab, hatchetProjectileRotationCenter.position, Quaternion.identity).GetComponent<HatchetLumberingHurlProjectile>();
         newProjectile.transform.parent = transform;
         float directionRotation = hatchetRotationCenterHolder.eulerAngles.z;
         newProjectile.SetParameters(lumberjack.GetHatchet(), skillDamage, critChance, damageEffect, rotationDuration, directionRotation, directionRotation + 360f, currentCharge);
