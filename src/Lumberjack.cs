@@ -662,6 +662,12 @@ public class Lumberjack : Character
     {
         if (context.performed && !characterMovement.IsDashOnCooldown() && !characterStatus.isDashing && !isPerformingJump)
         {
+            if (isInvulnerableAfterJump)
+            {
+                jumpInvulnerabilityTimer = 0f;
+                characterStatus.isInvulnerable = false;
+            }
+
             isInvulnerableAfterJump = false;
 
             if (isCharging)

@@ -246,4 +246,40 @@ public class KitLumberjackTests : GameTest
         Assert.True(Vector3.Distance(spot, Object.FindObjectOfType<StakeLanceProjectile>().transform.position) < 0.1f);
         Assert.Equal(90, Health(enemy));
     }
+
+    [Fact]
+    public void ADodgeRefusedJustAfterTheStumpSmashLandingLeavesHimHittable()
+    {
+        Lumberjack lumberjack = Enter(out StageScene stage);
+        TreesAt();
+        Take(stage, StumpSmashID);
+        var skills = stage.Part<CharacterSkillManager>();
+        var status = stage.Part<CharacterStatus>();
+        stage.Player.currentStats.blockChance = 0f;
+
+        // Stump Smash: held to full charge, released toward the pointer; the jump's animation events land him.
+        PointMouseAt(new Vector3(2f, 0f, 0f));
+        int slot = SlotOf(stage, StumpSmashID);
+        PressSkill(skills, slot, true);
+        Frames(90);
+        PressSkill(skills, slot, false);
+        BossScene.AnimationEvent(lumberjack, "StartJumpMovement");
+        Frames(30);
+        BossScene.AnimationEvent(lumberjack, "JumpAttackImpact");
+        Frames(10);
+        BossScene.AnimationEvent(lumberjack, "FinishJump");
+
+        // Stunned within the half second after landing, he presses dodge: the dodge is refused.
+        lumberjack.ApplyStatusEffect(KitBranchScene.Stun);
+        lumberjack.OnDash(Press());
+        Assert.False(status.isDashing);
+        Frames(90); // the stun's 1 s
+
+        AssertNoScriptExceptions();
+        Assert.False(status.isStunned);
+        Assert.False(status.isInvulnerable);
+        int health = lumberjack.GetCurrentHealth();
+        lumberjack.DoDamageToCharacter(1, lumberjack.transform.position + Vector3.left);
+        Assert.Equal(health - 1, lumberjack.GetCurrentHealth());
+    }
 }
