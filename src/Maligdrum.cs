@@ -307,12 +307,15 @@ public class Maligdrum : Enemy
 
    private void CommandEnemiesToExplode()
    {
-      // The large radius takes in every collider on the Enemy layer, and each one is expected to
-      // carry a Maligprey.
+      // The large radius takes in every collider on the Enemy layer; only those carrying a
+      // Maligprey are commanded.
       Collider2D[] myEnemies = Physics2D.OverlapCircleAll(transform.position, 500f, LayerMask.GetMask("Enemy"));
       foreach (var item in myEnemies)
       {
-         item.GetComponent<Maligprey>().StartExplosionDance();
+         if (item.TryGetComponent(out Maligprey prey))
+         {
+            prey.StartExplosionDance();
+         }
       }
    }
 
