@@ -157,9 +157,9 @@ public class MarbleMastery : CharacterSkill
             else if (currentLevel == 3)
             {
                 selfPortraitSkill.IncreaseSkillRange();
-                // At level 3 Self Portrait gets an extra use here where the other branch gave more
-                // attacks, so this path and LevelUpSkill differ for it.
-                selfPortraitSkill.IncreaseNumberOfUses(1);
+                // At level 3 Self Portrait gets the level 2 extra attacks here as well, so this
+                // path and LevelUpSkill match for it.
+                selfPortraitSkill.IncreaseAmountOfAttacks();
                 selfPortraitSkill.IncreaseSkillDamage(0.5f, false);
             }
         }
