@@ -53,6 +53,7 @@ public class NewElixirMenu : MonoBehaviour
 
             // The title is shown in the new-elixir layout and hidden in the already-created one.
             elixirName.gameObject.SetActive(true);
+            concoctButton.SetActive(true);
 
 
             elixirName.text = elixirInfo.elixirName.GetLocalizedString();
