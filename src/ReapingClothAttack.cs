@@ -25,18 +25,20 @@ public class ReapingClothAttack : MonoBehaviour
             {
                 hasApocalypticFashion = true;
 
-                // Levels do not stack here: level 2 keeps a 0 chance and raises damage to 60,
-                // while level 3 uses 0.5 with 40 damage.
+                // Levels stack here: level 2 keeps the 0.35 chance and raises damage to 60,
+                // while level 3 raises the chance to 0.5 and keeps 60 damage.
                 switch (seamstressPlayer.GetApocalypticFashionLevel())
                 {
                     case 1:
                         curseChance = 0.35f;
                         break;
                     case 2:
+                        curseChance = 0.35f;
                         curseDamage = 60;
                         break;
                     case 3:
                         curseChance = 0.5f;
+                        curseDamage = 60;
                         break;
                 }
                 // Instantiating a copy keeps the damage change off the shared asset that other
