@@ -81,10 +81,11 @@ public class RebindMenuUIOptionManager : SettingsMenuUIOptionManager
         selectedByGamepad = true;
 
         currentIndex -= amountOfOptionsPerCollumn;
-        // A step past the first column is undone, so the cursor stays put.
+        // A step past the first column is undone, so the cursor stays put, or lands on option 0
+        // when nothing was hovered yet.
         if (currentIndex < 0)
         {
-            currentIndex += amountOfOptionsPerCollumn;
+            currentIndex = System.Math.Max(currentIndex + amountOfOptionsPerCollumn, 0);
         }
 
         selector.transform.position = new(options[currentIndex].transform.position.x, options[currentIndex].transform.position.y, 0);
