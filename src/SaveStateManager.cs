@@ -617,6 +617,7 @@ public class SaveStateManager : MonoBehaviour
         if (File.Exists(backupSaveStatePath))
         {
             BinaryFormatter bf = new BinaryFormatter();
+            bf.Binder = new SaveStateBinder();
             FileStream fileBackup = File.Open(backupSaveStatePath, FileMode.Open);
             backupSaveState = (SaveState)bf.Deserialize(fileBackup);
             backupSaveState.InitializeDictionaries();
@@ -624,6 +625,7 @@ public class SaveStateManager : MonoBehaviour
             if (File.Exists(stateSavePath))
             {
                 BinaryFormatter formatter = new BinaryFormatter();
+                formatter.Binder = new SaveStateBinder();
                 FileStream fileStream = File.Open(stateSavePath, FileMode.Open);
                 saveState = (SaveState)formatter.Deserialize(fileStream);
                 saveState.InitializeDictionaries();
@@ -645,6 +647,7 @@ public class SaveStateManager : MonoBehaviour
         else if (File.Exists(stateSavePath))
         {
             BinaryFormatter formatter = new BinaryFormatter();
+            formatter.Binder = new SaveStateBinder();
             FileStream fileStream = File.Open(stateSavePath, FileMode.Open);
             saveState = (SaveState)formatter.Deserialize(fileStream);
             saveState.InitializeDictionaries();
@@ -658,6 +661,51 @@ public class SaveStateManager : MonoBehaviour
         if(isLocalizationMode)
         {
             LoadLatestUnlocks();
+        }
+    }
+
+    //Only lets the save file contain the game's own types, simple values and generic collections of them
+    private sealed class SaveStateBinder : System.Runtime.Serialization.SerializationBinder
+    {
+        public override System.Type BindToType(string assemblyName, string typeName)
+        {
+            System.Type type = System.Type.GetType(typeName + ", " + assemblyName);
+            if (type == null || !IsAllowed(type))
+            {
+                throw new System.Runtime.Serialization.SerializationException("Unexpected type in save file: " + typeName);
+            }
+            return type;
+        }
+        private static bool IsAllowed(System.Type type)
+        {
+            if (type.IsArray)
+            {
+                return IsAllowed(type.GetElementType());
+            }
+            if (typeof(System.Delegate).IsAssignableFrom(type))
+            {
+                return false;
+            }
+            if (type.IsGenericType)
+            {
+                foreach (System.Type argument in type.GetGenericArguments())
+                {
+                    if (!IsAllowed(argument))
+                    {
+                        return false;
+                    }
+                }
+                type = type.GetGenericTypeDefinition();
+            }
+            if (type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(decimal) || type == typeof(System.DateTime))
+            {
+                return true;
+            }
+            if (type.Assembly == typeof(SaveState).Assembly)
+            {
+                return true;
+            }
+            return type.Namespace == "System.Collections.Generic";
         }
     }
 
