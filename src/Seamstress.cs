@@ -53,9 +53,10 @@ public class Seamstress : Character
 
             hurtManager.ProcessInvulnerability();
 
-            // Arrival is checked by distance each frame. If a step of speed times the frame time
-            // jumps past the 0.1 radius, she can overshoot.
-            if (isSewingJourneyInProgress && Vector3.Distance(transform.position, sewingJourneyHook.transform.position) < 0.1f)
+            // Arrival is checked by distance each frame. Having passed the hook along the journey
+            // direction also counts as arrival.
+            if (isSewingJourneyInProgress && (Vector3.Distance(transform.position, sewingJourneyHook.transform.position) < 0.1f ||
+                Vector3.Dot(sewingJourneyHook.transform.position - transform.position, sewingJourneyDirection) <= 0f))
             {
                 FinishSewingJourney();
             }
@@ -394,7 +395,11 @@ public class Seamstress : Character
         if (context.performed && !characterMovement.IsDashOnCooldown() && !characterStatus.isDashing && !isSewingJourneyInProgress)
         {
             // A new dash ends the journey grace early.
-            isInvulnerableAfterJourney = false;
+            if (isInvulnerableAfterJourney)
+            {
+                isInvulnerableAfterJourney = false;
+                characterStatus.isInvulnerable = false;
+            }
             if (isPerformingCustomFitting)
             {
                 isPerformingCustomFitting = false;

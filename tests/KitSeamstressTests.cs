@@ -176,4 +176,28 @@ public class KitSeamstressTests : GameTest
         Assert.Equal(100 - shocking.skillDamage, Health(enemy));
         Assert.True(skills.GetSkillByID(shocking.skillID).IsInCooldown());
     }
+
+    [Fact]
+    public void HerSewingJourneyAtALowFrameRateStillEndsAtTheNeedle()
+    {
+        StageScene stage = EnterRun();
+        Seamstress seamstress = (Seamstress)stage.Player;
+        seamstress.transform.position = Vector3.zero;
+        PointMouseAt(new Vector3(5f, 0f, 0f));
+        seamstress.OnDash(Press());
+        Frames(30);
+        GroundNeedle needle = Assert.Single(Object.FindObjectsOfType<GroundNeedle>());
+        seamstress.transform.position = new Vector3(-1.5f, 0f, 0f);
+        Frames(2);
+
+        // At 20 frames a second she moves two or three physics steps (0.1 each) between two frames.
+        PointMouseAt(needle.transform.position);
+        seamstress.OnSpecialSkill(Press());
+        Frames(40, 0.05f);
+
+        AssertNoScriptExceptions();
+        Assert.Empty(Object.FindObjectsOfType<SewingJourneyHook>());
+        Assert.False(stage.Part<CharacterStatus>().isImmobilized);
+        Assert.True(Vector3.Distance(seamstress.transform.position, needle.transform.position) < 0.3f);
+    }
 }
