@@ -246,8 +246,8 @@ public class Seed : MonoBehaviour
         }
         else
         {
-            // Pooled hearts are moved to the seed before use. Gold and material drops below skip
-            // this and launch from wherever they were.
+            // Pooled hearts are moved to the seed before use, like the gold and material drops
+            // below.
             collectable.transform.position = transform.position;
             collectable.SetActive(true);
         }
@@ -271,6 +271,7 @@ public class Seed : MonoBehaviour
         }
         else
         {
+            collectable.transform.position = transform.position;
             collectable.SetActive(true);
         }
 
@@ -300,6 +301,7 @@ public class Seed : MonoBehaviour
             }
             else
             {
+                collectable.transform.position = transform.position;
                 collectable.SetActive(true);
             }
 
