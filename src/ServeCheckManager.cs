@@ -77,8 +77,9 @@ public class ServeCheckManager : MonoBehaviour
         chef.RemoveChefsResilience();
         amountOfEnemiesSavoury = 0;
         amountOfEnemiesSweet = 0;
-        // currentChefResilienceStacks is not reset here, so after a reset the chef only regains
-        // resilience once the count passes the previous stack level.
+        // currentChefResilienceStacks is reset here, so after a reset the chef regains
+        // resilience at the next 20 prepared.
+        currentChefResilienceStacks = 0;
         amountOfEnemiesPrepared = 0;
         servableAmountUI.DeactivateServe();
         servableAmountUI.UpdateAmountText(amountOfEnemiesPrepared);
