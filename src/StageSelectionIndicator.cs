@@ -569,9 +569,11 @@ public class StageSelectionIndicator : MonoBehaviour, IPointerEnterHandler, IPoi
             state = StageState.Completed;
             animator.Play("Complete");
             animator.SetFloat("isCompleted", 1f);
-            // Unlike Initialize, these grants do not check difficulty or
+            // Like Initialize, these grants check difficulty and
             // hasAchievementForCompleting.
-            SteamStatsManager.instance.EarnStageCompleteAchievement(GameplayManager.instance.GetChosenArea(), GameplayManager.instance.GetChosenStage());
+            if(hasAchievementForCompleting && GameplayManager.instance.GetCurrentDifficultySetting() != DifficultySetting.Easy) {
+                SteamStatsManager.instance.EarnStageCompleteAchievement(GameplayManager.instance.GetChosenArea(), GameplayManager.instance.GetChosenStage());
+            }
             SaveStateManager.instance.SaveStageState(GameplayManager.instance.GetChosenAreaIndex(), stageIndex, StageState.Completed);
             stageSelectionManager.FinishedRevealingNewStage();
 
@@ -583,7 +585,9 @@ public class StageSelectionIndicator : MonoBehaviour, IPointerEnterHandler, IPoi
             // Counts exits shown before this run. The taken exit is added below only if it was
             // still Hinted or Locked.
             CheckCompletedExits();
-            SteamStatsManager.instance.EarnStageCompleteAchievement(GameplayManager.instance.GetChosenArea(), GameplayManager.instance.GetChosenStage());
+            if(hasAchievementForCompleting && GameplayManager.instance.GetCurrentDifficultySetting() != DifficultySetting.Easy) {
+                SteamStatsManager.instance.EarnStageCompleteAchievement(GameplayManager.instance.GetChosenArea(), GameplayManager.instance.GetChosenStage());
+            }
 
             if(hasMailForCompleting) {
                 UnlockMail();
