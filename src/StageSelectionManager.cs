@@ -124,6 +124,10 @@ public class StageSelectionManager : MonoBehaviour
                 {
                     StartCoroutine(RevealSecretStageRoutine());
                 }
+                else
+                {
+                    CheckForStageBuffs();
+                }
             }
             else
             {
@@ -131,9 +135,13 @@ public class StageSelectionManager : MonoBehaviour
                 {
                     StartCoroutine(RevealNextStageRoutine());
                 }
+                else
+                {
+                    CheckForStageBuffs();
+                }
             }
 
-            // Buffs are not rolled here when a stage was completed; that waits for
+            // When a reveal starts, buffs are not rolled here; that waits for
             // StageCompleteAnimationFinished, after the reveal animation.
             GameplayManager.instance.hasCompletedStage = false;
         }
