@@ -74,8 +74,8 @@ public class StakeLanceAttack : MonoBehaviour
             component.transform.localScale = new Vector3(component.transform.localScale.x * -1f, component.transform.localScale.y, component.transform.localScale.z);
         }
         currentAmountOfStakesSpawned++;
-        // A single-stake attack needs no Update loop, so it removes itself at once.
-        if (stakeAmount == 1)
+        // A single-stake attack without the impact wave needs no Update loop, so it removes itself at once.
+        if (stakeAmount == 1 && !isImpactWaveActive)
         {
             Object.Destroy(base.gameObject);
         }
