@@ -149,8 +149,13 @@ public class StressTest : CharacterSkill
     {
         if (isCharging)
         {
-            // Unlike release, this does not check for a missing weapon before reading its type.
-            ForgeableWeaponType weaponType = blacksmith.GetCurrentWeapon().weaponType;
+            // Like release, this does nothing when no weapon is held.
+            ForgeableWeapon weapon = blacksmith.GetCurrentWeapon();
+            if (weapon == null)
+            {
+                return;
+            }
+            ForgeableWeaponType weaponType = weapon.weaponType;
             if (weaponType == ForgeableWeaponType.DualAxes)
             {
                 currentDualAxesAttack.ResetCharge();
