@@ -73,9 +73,9 @@ public class StyleAndSubstance : DodgeSkill
         }
         else if (currentLevel == 4)
         {
-            // Compounds the 20 and 30 percent bonuses as 1.2 × 1.3 ≈ 1.56, about 50 percent,
-            // before rounding.
-            _damage = skillDamageWithoutTempBuffs + Mathf.CeilToInt(skillDamageWithoutTempBuffs * 0.5f);
+            // The level-2 bonus is already included in the current damage, so only the 30 percent
+            // level-5 bonus is added here.
+            _damage = skillDamageWithoutTempBuffs + Mathf.CeilToInt(skillDamageWithoutTempBuffs * 0.3f);
         }
         else
         {
