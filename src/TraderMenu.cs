@@ -57,6 +57,7 @@ public class TraderMenu : BuildingSubMenu
             if(currentTraderLevel != SaveStateManager.instance.LoadCurrentTraderLevel())
             {
                 SetTradeableMaterials();
+                SetInitialMaterials();
             }
         }
     }
@@ -272,6 +273,16 @@ public class TraderMenu : BuildingSubMenu
     }
 
     /// <summary>
+    /// The offer picked in SelectItem. With keyboard and mouse the page can be turned while an offer
+    /// is selected, and the slot under currentIndex then shows another offer or none, so the offer is
+    /// read from the list by the page it was picked on.
+    /// </summary>
+    protected MaterialInfo GetSelectedOffer()
+    {
+        return tradeableMaterials[currentIndex + (selectedItemPage * amountPerPage)];
+    }
+
+    /// <summary>
     /// Checks every cost first and only then deducts, so a failed check leaves the stock untouched.
     /// </summary>
     public virtual void TradeItem()
@@ -280,49 +291,54 @@ public class TraderMenu : BuildingSubMenu
         {
             return;
         }
+        MaterialInfo offer = GetSelectedOffer();
+        if (offer.materialType != MaterialType.Material)
+        {
+            materialAmount = 1;
+        }
 
-        for (int i = 0; i < materialSlots[currentIndex].materialInfo.materialsNeededForTrade.Count; i++)
+        for (int i = 0; i < offer.materialsNeededForTrade.Count; i++)
         {
             // The required amount scales with quantity, e.g. 3 per unit at quantity 5 needs 15.
-            if (SaveStateManager.instance.LoadMaterialAmount(materialSlots[currentIndex].materialInfo.materialsNeededForTrade[i].materialInfo.materialID) < materialSlots[currentIndex].materialInfo.materialsNeededForTrade[i].amount * materialAmount)
+            if (SaveStateManager.instance.LoadMaterialAmount(offer.materialsNeededForTrade[i].materialInfo.materialID) < offer.materialsNeededForTrade[i].amount * materialAmount)
             {
                 villageUIManager.ShowNotification(notEnoughMaterials.GetLocalizedString(), true);
                 return;
             }
         }
-        for (int i = 0; i < materialSlots[currentIndex].materialInfo.materialsNeededForTrade.Count; i++)
+        for (int i = 0; i < offer.materialsNeededForTrade.Count; i++)
         {
-            int materialAmountNow = SaveStateManager.instance.LoadMaterialAmount(materialSlots[currentIndex].materialInfo.materialsNeededForTrade[i].materialInfo.materialID);
-            int amountToSubtract = materialSlots[currentIndex].materialInfo.materialsNeededForTrade[i].amount * materialAmount;
+            int materialAmountNow = SaveStateManager.instance.LoadMaterialAmount(offer.materialsNeededForTrade[i].materialInfo.materialID);
+            int amountToSubtract = offer.materialsNeededForTrade[i].amount * materialAmount;
 
-            SaveStateManager.instance.SaveMaterialInfo(materialSlots[currentIndex].materialInfo.materialsNeededForTrade[i].materialInfo.materialID, materialAmountNow - amountToSubtract);
-            villageUIManager.UpdateMaterialAmount(materialSlots[currentIndex].materialInfo.materialsNeededForTrade[i].materialInfo.materialID, materialAmountNow - amountToSubtract);
+            SaveStateManager.instance.SaveMaterialInfo(offer.materialsNeededForTrade[i].materialInfo.materialID, materialAmountNow - amountToSubtract);
+            villageUIManager.UpdateMaterialAmount(offer.materialsNeededForTrade[i].materialInfo.materialID, materialAmountNow - amountToSubtract);
         }
         
         // Plain materials are credited by quantity; recipes and designs are unlocked instead,
         // whatever the quantity.
-        if(materialSlots[currentIndex].materialInfo.materialType == MaterialType.Material)
+        if(offer.materialType == MaterialType.Material)
         {
-            int materialAmountNow = SaveStateManager.instance.LoadMaterialAmount(materialSlots[currentIndex].materialInfo.materialID);
+            int materialAmountNow = SaveStateManager.instance.LoadMaterialAmount(offer.materialID);
             int finalAmount = materialAmountNow + materialAmount;
             // The achievement check receives the new total held, not the amount traded.
             SteamStatsManager.instance.EarnMaterialAmountAchievement(finalAmount);
 
-            SaveStateManager.instance.SaveMaterialInfo(materialSlots[currentIndex].materialInfo.materialID, finalAmount);
+            SaveStateManager.instance.SaveMaterialInfo(offer.materialID, finalAmount);
             // A material held before only has its count updated; one not held before is added to
             // the UI as new.
             if (materialAmountNow > 0)
             {
-                villageUIManager.UpdateMaterialAmount(materialSlots[currentIndex].materialInfo.materialID, finalAmount);
+                villageUIManager.UpdateMaterialAmount(offer.materialID, finalAmount);
             }
             else
             {
-                villageUIManager.AddNewMaterial(materialSlots[currentIndex].materialInfo, finalAmount);
+                villageUIManager.AddNewMaterial(offer, finalAmount);
             }
         }
-        else if(materialSlots[currentIndex].materialInfo.materialType == MaterialType.Recipe)
+        else if(offer.materialType == MaterialType.Recipe)
         {
-            CollectibleRecipe collectibleRecipe = materialSlots[currentIndex].materialInfo as CollectibleRecipe;
+            CollectibleRecipe collectibleRecipe = offer as CollectibleRecipe;
             collectibleRecipe.DiscoverRecipe();
             // The discovered item drops out of the offers, so the list and page 0 are rebuilt and
             // the selection is cleared.
@@ -336,9 +352,9 @@ public class TraderMenu : BuildingSubMenu
             quantityGamepadControllers.SetActive(false);
             villageManager.SetNewRecipeDiscovered();
         }
-        else if (materialSlots[currentIndex].materialInfo.materialType == MaterialType.Design)
+        else if (offer.materialType == MaterialType.Design)
         {
-            CollectibleDesign collectibleDesign = materialSlots[currentIndex].materialInfo as CollectibleDesign;
+            CollectibleDesign collectibleDesign = offer as CollectibleDesign;
             collectibleDesign.DiscoverStatue();
             SetTradeableMaterials();
             SetInitialMaterials();
@@ -653,12 +669,12 @@ public class TraderMenu : BuildingSubMenu
 
         materialAmountText.text = materialAmount.ToString();
 
-        for (int i = 0; i < materialSlots[currentIndex].materialInfo.materialsNeededForTrade.Count; i++)
+        for (int i = 0; i < GetSelectedOffer().materialsNeededForTrade.Count; i++)
         {
             itemsToTradeMaterialHolders[i].gameObject.SetActive(true);
             // Holders show the total cost for the chosen quantity, e.g. 2 per unit at quantity 100
             // shows 200.
-            itemsToTradeMaterialHolders[i].amountText.text = (materialSlots[currentIndex].materialInfo.materialsNeededForTrade[i].amount * materialAmount).ToString();
+            itemsToTradeMaterialHolders[i].amountText.text = (GetSelectedOffer().materialsNeededForTrade[i].amount * materialAmount).ToString();
         }
     }
 
@@ -679,10 +695,10 @@ public class TraderMenu : BuildingSubMenu
 
         materialAmountText.text = materialAmount.ToString();
 
-        for (int i = 0; i < materialSlots[currentIndex].materialInfo.materialsNeededForTrade.Count; i++)
+        for (int i = 0; i < GetSelectedOffer().materialsNeededForTrade.Count; i++)
         {
             itemsToTradeMaterialHolders[i].gameObject.SetActive(true);
-            itemsToTradeMaterialHolders[i].amountText.text = (materialSlots[currentIndex].materialInfo.materialsNeededForTrade[i].amount * materialAmount).ToString();
+            itemsToTradeMaterialHolders[i].amountText.text = (GetSelectedOffer().materialsNeededForTrade[i].amount * materialAmount).ToString();
         }
     }
 

@@ -113,6 +113,38 @@ public class VillageShopTests : GameTest
     }
 
     [Fact]
+    public void TraderTradesThePickedOfferAfterAKeyboardPageTurn()
+    {
+        Begin();
+        Save.SaveBuildingLevel(BuildingNames.TownSquare, 2);
+        VillageMenus.MerchantVisits(MerchantType.Trader);
+        Save.SaveMaterialInfo(2, 7);
+        GameplayManager.instance.lastScreenControlScheme = "Keyboard&Mouse";
+        VillageScene village = VillageScene.Create();
+        // 11 offers (materials 3 to 13): page 2 holds only material 13, in slot 0.
+        var offers = new MaterialInfo[11];
+        for (int i = 0; i < offers.Length; i++)
+        {
+            offers[i] = village.materials.materials[3 + i];
+            offers[i].isTradeable = true;
+            offers[i].materialsNeededForTrade = VillageMenus.Cost(village, 2, 3);
+        }
+        TownSquare square = AddTownSquare(village);
+        ((TraderMenu)square.traderSubMenu).tradingMaterialDatabases.Add(VillageMenus.Database(offers));
+        Enter(village);
+
+        // Pick material 3 in slot 0, turn to page 2 (the selection stays), then confirm.
+        VillageMenus.OpenSubMenu(village, 0);
+        VillageMenus.Select(village);
+        village.manager.OnTurnPageRight(VillageScene.Performed());
+        VillageMenus.Select(village);
+        Assert.Equal(1, Save.LoadMaterialAmount(3));
+        Assert.Equal(0, Save.LoadMaterialAmount(13));
+        Assert.Equal(4, Save.LoadMaterialAmount(2));
+        AssertNoScriptExceptions();
+    }
+
+    [Fact]
     public void FishTraderAtThePierTradesFishForItems()
     {
         Begin();
