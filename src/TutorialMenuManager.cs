@@ -89,7 +89,7 @@ public class TutorialMenuManager : MenuUIOptionManager
         // Wraps from the top option to the bottom one.
         if(currentIndex - 1 < 0)
         {
-            SetSelectedOption(options.Count - 1);
+            SetSelectedOption(Mathf.Min(options.Count, categoryManagers.Count - currentPage * amountPerPage) - 1);
         }
         else
         {
@@ -287,6 +287,7 @@ public class TutorialMenuManager : MenuUIOptionManager
         if (pageAmount <= 1) return;
 
         soundEffectsManager.PlaySound("event:/SFX/UI/MainMenu_HoverUp");
+        int previousPage = currentPage;
         currentPage++;
         // The last page may be partial, so it is filled only up to the remaining category count
         // and the rest of the slots are blanked and disabled.
@@ -331,6 +332,12 @@ public class TutorialMenuManager : MenuUIOptionManager
             }
         }
 
+        if (currentIndex >= 0 && currentPage != previousPage)
+        {
+            SetSelectedOption(Mathf.Min(currentIndex, categoryManagers.Count - currentPage * amountPerPage - 1));
+            SelectCategory(currentIndex);
+        }
+
         pageNumberText.text = (currentPage + 1) + "/" + pageAmount;
     }
 
@@ -340,6 +347,7 @@ public class TutorialMenuManager : MenuUIOptionManager
 
         soundEffectsManager.PlaySound("event:/SFX/UI/MainMenu_HoverDown");
         // Clamped at the first page, so turning left there stays on page 0.
+        int previousPage = currentPage;
         currentPage--;
         if (currentPage < 0)
         {
@@ -359,6 +367,12 @@ public class TutorialMenuManager : MenuUIOptionManager
                 options[i].optionText.text = "??????";
             }
             options[i].isDeactivated = false;
+        }
+
+        if (currentIndex >= 0 && currentPage != previousPage)
+        {
+            SetSelectedOption(Mathf.Min(currentIndex, categoryManagers.Count - currentPage * amountPerPage - 1));
+            SelectCategory(currentIndex);
         }
 
         pageNumberText.text = (currentPage + 1) + "/" + pageAmount;

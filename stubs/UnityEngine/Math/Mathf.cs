@@ -19,6 +19,8 @@ namespace UnityEngine
         // Unity rounds halves to the even number, as Math.Round does.
         public static int RoundToInt(float f) => (int)Math.Round(f);
 
+        public static int Min(int a, int b) => Math.Min(a, b);
+
         public static float Clamp(float value, float min, float max) => value < min ? min : (value > max ? max : value);
         public static float Clamp01(float value) => value < 0f ? 0f : (value > 1f ? 1f : value);
 
