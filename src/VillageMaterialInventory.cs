@@ -213,6 +213,15 @@ public class VillageMaterialInventory : MonoBehaviour
         materialsCollected.Add(materialDatabase.materials[materialInfo.materialID]);
         materialsCollectedAmount.Add(amount);
 
+        pageAmount = (materialsCollected.Count + amountPerPage - 1) / amountPerPage;
+
+        if (pageAmount > 1)
+        {
+            turnPageLeftButton.SetActive(true);
+            turnPageRightButton.SetActive(true);
+            pageNumberText.text = (currentPage + 1).ToString() + "/" + pageAmount.ToString();
+        }
+
         for (int i = 0; i < materialSlots.Count; i++)
         {
             if (materialSlots[i].materialInfo == null)

@@ -62,4 +62,40 @@ public class VillageTests : GameTest
         Assert.Equal("NoGold", village.ui.notificationPanel.notificationText.text);
         AssertNoScriptExceptions();
     }
+
+    [Fact]
+    public void AMaterialTradedPastAFullInventoryPageShowsOnTheNextPage()
+    {
+        StartingScreenScene.BuildPersistentManagers();
+        Save.SetTutorialStatus(TutorialTypes.VillageUpgrade, true);
+        Save.SaveBuildingLevel(BuildingNames.TownSquare, 2);
+        VillageMenus.MerchantVisits(MerchantType.Trader);
+        for (int id = 1; id <= 15; id++) Save.SaveMaterialInfo(id, 5); // one full inventory page
+        VillageScene village = VillageScene.Create();
+        MaterialInfo offer = village.materials.materials[16];
+        offer.isTradeable = true;
+        offer.materialsNeededForTrade = VillageMenus.Cost(village, 2, 3);
+        TownSquare square = village.AddBuilding<TownSquare>(BuildingNames.TownSquare);
+        GameObject indicator = StartingScreenScene.Child(square.gameObject, "MerchantIndicator", typeof(SpriteRenderer), typeof(MerchantIndicator));
+        square.merchantIndicator = indicator.GetComponent<MerchantIndicator>();
+        square.merchantIndicator.merchantSpriteRenderer = indicator.GetComponent<SpriteRenderer>();
+        square.merchantSubMenu = VillageMenus.BuildMerchantMenu<MerchantMenu>(village, "MerchantMenu");
+        square.traderSubMenu = VillageMenus.BuildTraderMenu<TraderMenu>(village, "TraderMenu", VillageMenus.Database(offer));
+        VillageMenus.AddTooltips(village);
+        village.Activate();
+        Frames(2);
+
+        // Trade 3 of material 2 for 1 of the new material 16.
+        VillageMenus.OpenSubMenu(village, 0);
+        VillageMenus.Select(village);
+        VillageMenus.Select(village);
+        Assert.Equal(1, Save.LoadMaterialAmount(16));
+
+        // Scrolling the inventory reaches a second page that holds it.
+        village.manager.OnScrollUI(VillageScene.Performed(new Vector2(1f, 0f)));
+        VillageMaterialInventory inventory = village.ui.materialInventory;
+        Assert.Equal("2/2", inventory.pageNumberText.text);
+        Assert.Same(offer, inventory.materialSlots[0].materialInfo);
+        AssertNoScriptExceptions();
+    }
 }
