@@ -131,8 +131,8 @@ public class VoltaicSphereProjectile : PlayerProjectile, IReactiveSkill, IReactT
         bool shouldStun = false;
         Vector3 skillPosition = transform.position;
 
-        // The bolt is placed at the player's position plus the sphere's position.
-        WeaverLightningBolt lightning = Instantiate(lightningBoltPrefab, StageManager.instance.player.transform.position + skillPosition, Quaternion.identity).GetComponent<WeaverLightningBolt>();
+        // The bolt is placed at the sphere's position.
+        WeaverLightningBolt lightning = Instantiate(lightningBoltPrefab, skillPosition, Quaternion.identity).GetComponent<WeaverLightningBolt>();
         if (stunChance > 0f)
         {
             shouldStun = true;
