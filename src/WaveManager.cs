@@ -51,6 +51,8 @@ public class WaveManager : MonoBehaviour
     private Transform areaBossCameraFocalPoint;
     private bool stageHasMoreThanOneBoss;
     private int currentBossWaveIndex;
+    private int currentBossesSpawned;
+    private int amountOfBossesForNextWave;
     private int amountOfBossesKilled;
     private bool isLastBossWave;
     private int currentLastWaveIndex;
@@ -301,10 +303,10 @@ public class WaveManager : MonoBehaviour
 
     protected void DefineNewBossWaveParameters()
     {
-        currentEnemiesSpawned = 0;
+        currentBossesSpawned = 0;
         bossWavesElapsedTime = 0f;
 
-        amountOfEnemiesForNextWave = bossWaves[currentBossWaveIndex].spawnInfo.amount;
+        amountOfBossesForNextWave = bossWaves[currentBossWaveIndex].spawnInfo.amount;
     }
 
     public void NotifyEnemyDeath(bool doesNotCountTowardsStageProgression)
@@ -965,7 +967,7 @@ public class WaveManager : MonoBehaviour
         enemy.transform.parent = transform;
         enemy.DefineAsLastStageBoss();
 
-        currentEnemiesSpawned++;
+        currentBossesSpawned++;
         CheckIfBossWaveEnded();
 
         yield return null;
@@ -989,6 +991,10 @@ public class WaveManager : MonoBehaviour
 
                 if (!isAreaBossStage)
                 {
+                    if (hasLastWaveWithBoss && hasMultipleEnemiesOnWaveWithBoss)
+                    {
+                        DefineNewLastWaveParameters();
+                    }
                     DefineNewBossWaveParameters();
 
                     StartCoroutine(SpawnLastBoss());
@@ -1018,7 +1024,7 @@ public class WaveManager : MonoBehaviour
 
     protected void CheckIfBossWaveEnded()
     {
-        if (currentEnemiesSpawned >= amountOfEnemiesForNextWave)
+        if (currentBossesSpawned >= amountOfBossesForNextWave)
         {
             currentBossWaveIndex++;
             if (currentBossWaveIndex >= bossWaves.Count)
