@@ -46,7 +46,7 @@ public class WeaponThrow : CharacterSkill
         {
             durabilityAffectsCrit = true;
         }
-        else
+        else if (currentLevel >= 5)
         {
             shouldWeaponBreak = false;
         }
