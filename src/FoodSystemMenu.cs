@@ -539,6 +539,7 @@ public class FoodSystemMenu : BuildingSubMenu
             {
                 kitchenMenuSlots[currentIndex].RemoveSelection();
             }
+            DefineNewRecipeMenuStatus(currentPage == selectedItemPage ? kitchenMenuSlots[currentIndex].foodRecipe : null, kitchenMenuSlots[currentIndex].isLocked);
         }
     }
 
@@ -566,6 +567,7 @@ public class FoodSystemMenu : BuildingSubMenu
             {
                 kitchenMenuSlots[currentIndex].RemoveSelection();
             }
+            DefineNewRecipeMenuStatus(currentPage == selectedItemPage ? kitchenMenuSlots[currentIndex].foodRecipe : null, kitchenMenuSlots[currentIndex].isLocked);
         }
     }
 
