@@ -616,6 +616,7 @@ public class ElixirSystemMenu : BuildingSubMenu
             {
                 elixirMenuSlots[currentIndex].RemoveSelection();
             }
+            DefineNewElixirMenuStatus(currentPage == selectedItemPage ? elixirMenuSlots[currentIndex].elixir : null, elixirMenuSlots[currentIndex].isLocked);
         }
     }
 
@@ -644,6 +645,7 @@ public class ElixirSystemMenu : BuildingSubMenu
             {
                 elixirMenuSlots[currentIndex].RemoveSelection();
             }
+            DefineNewElixirMenuStatus(currentPage == selectedItemPage ? elixirMenuSlots[currentIndex].elixir : null, elixirMenuSlots[currentIndex].isLocked);
         }
     }
 
