@@ -606,6 +606,12 @@ public class PauseMenuManager : MenuUIOptionManager
                     break;
                 case ControllingState.Active:
 
+                    if (isDragingSkill)
+                    {
+                        isDragingSkill = false;
+                        skillIndicators[currentIndex].StopDrag();
+                    }
+
                     if (passiveSkillUIManager.HasLearnedAPassiveSkill())
                     {
                         currentState = ControllingState.Passive;
