@@ -83,6 +83,11 @@ public class StartingScreenManager : MenuUIOptionManager
             return;
         }
 
+        if (!context.performed)
+        {
+            return;
+        }
+
         // While picking a language, submit confirms it instead of activating a menu option.
         if (isSelectingLanguage)
         {

@@ -58,4 +58,25 @@ public class StartScreenTests : GameTest
         Assert.NotNull(SaveStateManager.instance);
         AssertNoScriptExceptions();
     }
+
+    [Fact]
+    public void OnePressOnTheLanguagePickerOnlyConfirmsTheLanguage()
+    {
+        StartingScreenScene.BuildPersistentManagers();
+        StartingScreenManager screen = StartingScreenScene.BuildStartingScreen();
+        Frames(2);
+        Assert.True(screen.languageMenu.activeSelf);
+
+        // One press as the input system sends it: started, performed, then canceled on release.
+        screen.OnSubmit(new InputAction.CallbackContext(InputActionPhase.Started, null));
+        screen.OnSubmit(Performed());
+        screen.OnSubmit(new InputAction.CallbackContext(InputActionPhase.Canceled, null));
+        Frames(3);
+
+        Assert.True(SettingsManager.instance.IsLanguageAlreadySelected());
+        Assert.True(screen.startMenu.activeSelf);
+        Assert.False(screen.IsChangingScene());
+        Assert.Equal("StartingScreen", SceneManager.GetActiveScene().name);
+        AssertNoScriptExceptions();
+    }
 }
