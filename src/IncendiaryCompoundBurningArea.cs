@@ -190,8 +190,7 @@ public class IncendiaryCompoundBurningArea : DamageOverTimeAttack, IReactiveSkil
 
         skillDamageCollider.UpdateDamage(skillDamageCollider.damage + Mathf.CeilToInt(skillDamageCollider.damage * damageMultiplier));
 
-        // Adds the cap itself, so after one increase the cap is reached and later calls do
-        // nothing.
-        currentVialDamageIncrease += maxDamageIncrease;
+        // Adds the multiplier, so increases apply until their sum reaches the cap.
+        currentVialDamageIncrease += damageMultiplier;
     }
 }

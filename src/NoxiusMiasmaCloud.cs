@@ -59,10 +59,10 @@ public class NoxiusMiasmaCloud : DamageOverTimeAttack, IReactiveSkill, IReactToV
         if (currentVialDamageIncrease >= maxDamageIncrease)
             return;
 
-        // Rounds up, and adding the cap afterwards stops any later increase.
+        // Rounds up; the multiplier is added so increases apply until their sum reaches the cap.
         skillDamageCollider.UpdateDamage(skillDamageCollider.damage + Mathf.CeilToInt(skillDamageCollider.damage * damageMultiplier));
 
-        currentVialDamageIncrease += maxDamageIncrease;
+        currentVialDamageIncrease += damageMultiplier;
     }
 
     public Reagent GetSkillReagent()

@@ -54,6 +54,6 @@ public class PoisonRainReaction : DamageOverTimeAttack, IReactToVialSkill
 
         skillDamageCollider.UpdateDamage(skillDamageCollider.damage + Mathf.CeilToInt(skillDamageCollider.damage * damageMultiplier));
 
-        currentVialDamageIncrease += maxDamageIncrease;
+        currentVialDamageIncrease += damageMultiplier;
     }
 }
