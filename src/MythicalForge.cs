@@ -45,8 +45,8 @@ public class MythicalForge : CharacterSkill
 
     public override float GetSkillCooldownForNextLevel()
     {
-        // At level 4 the preview shows the halved cooldown that is about to be applied.
-        if(currentLevel == 4)
+        // At level 3 the preview shows the halved cooldown that level 4 applies.
+        if(currentLevel == 3)
         {
             return skillCooldownWithoutTempBuffs - skillCooldownWithoutTempBuffs * 0.5f;
         }
