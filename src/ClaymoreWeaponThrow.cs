@@ -123,7 +123,8 @@ public class ClaymoreWeaponThrow : MonoBehaviour
                     case ElementalAugmentType.Wind:
                         GameObject newWindAugmentEffect = Instantiate(windAugmentThrowEffect, transform.position, Quaternion.identity);
                         SkillDamageCollider windCollider = newWindAugmentEffect.GetComponent<SkillDamageCollider>();
-                        // Wind only spawns its effect; no damage values are set from here.
+                        windCollider.SetAttributes(skillDamage, 0, critChance, true);
+                        windCollider.skillID = 115;
                         break;
                     case ElementalAugmentType.Water:
                         GameObject newWaterAugmentEffect = Instantiate(waterAugmentThrowEffect, transform.position, Quaternion.identity);

@@ -89,6 +89,8 @@ public class SpearWeaponThrow : MonoBehaviour
                     break;
                 case ElementalAugmentType.Wind:
                     SkillDamageCollider newWindAttack = Instantiate(windAugmentThrowEffect, transform.position, Quaternion.identity).GetComponent<SkillDamageCollider>();
+                    newWindAttack.SetAttributes(skillDamage, 0f, critChance, true);
+                    newWindAttack.skillID = 115;
                     break;
                 case ElementalAugmentType.Water:
                     DamageOverTimeAttack waterAttack = Instantiate(waterAugmentThrowEffect, transform.position, Quaternion.identity).GetComponent<DamageOverTimeAttack>();
