@@ -85,8 +85,7 @@ public class NaturePower : CharacterSkill
     }
 
     /// <summary>
-    /// Preview covers the level 2 and level 4 boosts; note the level 4 value uses +50% while
-    /// LevelUpSkill applies +30%.
+    /// Preview covers the level 2 and level 4 boosts, matching LevelUpSkill's +20% and +30%.
     /// </summary>
     public override int GetSkillDamageForNextLevel()
     {
@@ -96,7 +95,7 @@ public class NaturePower : CharacterSkill
         }
         else if(currentLevel == 3)
         {
-            return skillDamageWithoutTempBuffs + Mathf.CeilToInt(skillDamageWithoutTempBuffs * 0.5f);
+            return skillDamageWithoutTempBuffs + Mathf.CeilToInt(skillDamageWithoutTempBuffs * 0.3f);
         }
 
         return base.GetSkillDamageForNextLevel();

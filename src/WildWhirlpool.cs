@@ -67,7 +67,7 @@ public class WildWhirlpool : CharacterSkill
         }
         else if (currentLevel == 4)
         {
-            return skillDamageWithoutTempBuffs + Mathf.CeilToInt(skillDamageWithoutTempBuffs * 0.5f);
+            return skillDamageWithoutTempBuffs + Mathf.CeilToInt(skillDamageWithoutTempBuffs * 0.3f);
         }
         return base.GetSkillDamageForNextLevel();
     }
