@@ -131,8 +131,8 @@ public class ButtonMayhemProjectile : MonoBehaviour
 		Seamstress component = StageManager.instance.player.GetComponent<Seamstress>();
 		bool shouldCauseCurse = false;
 		float curseChance = 0f;
-		// Curse damage is 40 unless the passive is at level 2, which raises it to 60 and keeps
-		// the level 1 chance of 0.35; level 3 gives a chance of 0.5.
+		// Curse damage is 40 at passive level 1 and 60 from level 2; the chance is 0.35 at
+		// levels 1 and 2 and 0.5 at level 3.
 		int damage = 40;
 		if (component != null && component.IsApocalypticFashionLearned())
 		{
@@ -148,6 +148,7 @@ public class ButtonMayhemProjectile : MonoBehaviour
 				break;
 			case 3:
 				curseChance = 0.5f;
+				damage = 60;
 				break;
 			}
 			// The debuff is copied so setting its damage does not change the shared prefab

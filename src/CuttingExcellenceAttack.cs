@@ -51,8 +51,8 @@ public class CuttingExcellenceAttack : MonoBehaviour
 		Seamstress component = StageManager.instance.player.GetComponent<Seamstress>();
 		bool shouldCauseCurse = false;
 		float curseChance = 0f;
-		// Same curse rules as the buttons: 40 damage or 60 at passive level 2, with chances of
-		// 0.35 at level 1 and 0.5 at level 3.
+		// Same curse rules as the buttons: 40 damage at passive level 1 and 60 from level 2, with
+		// chances of 0.35 at levels 1 and 2 and 0.5 at level 3.
 		int damage = 40;
 		if (component != null && component.IsApocalypticFashionLearned())
 		{
@@ -68,6 +68,7 @@ public class CuttingExcellenceAttack : MonoBehaviour
 				break;
 			case 3:
 				curseChance = 0.5f;
+				damage = 60;
 				break;
 			}
 			curseDebuff = UnityEngine.Object.Instantiate(curseDebuff);
