@@ -105,12 +105,10 @@ public class RestoreSaveScreenManager : MenuUIOptionManager
             }
             return;
         }
-        // Wrapping uses options.Count, the number of slots on the page, and not the number of
-        // checkpoints. On a partly filled last page, the cursor can land on a blank, deactivated
-        // slot.
+        // Wrapping goes to the last slot that holds a checkpoint on this page.
         if (currentIndex - 1 < 0)
         {
-            SetSelectedOption(options.Count - 1);
+            SetSelectedOption(Mathf.Min(options.Count, categoryManagers.Count - currentPage * amountPerPage) - 1);
         }
         else
         {
@@ -143,8 +141,7 @@ public class RestoreSaveScreenManager : MenuUIOptionManager
             }
             return;
         }
-        // The same slot-count wrap applies as in MoveCursorUp. It can stop on blank slots of the
-        // last page.
+        // The wrap uses the slot count, so it can stop on blank slots of the last page.
         if (currentIndex + 1 >= options.Count)
         {
             SetSelectedOption(0);
@@ -430,6 +427,7 @@ public class RestoreSaveScreenManager : MenuUIOptionManager
             return;
         }
         soundEffectsManager.PlaySound("event:/SFX/UI/MainMenu_HoverUp");
+        int previousPage = currentPage;
         currentPage++;
         // Reaching or passing the last page clamps to it. There is no wrap-around, so pressing
         // right on the last page redraws it again.
@@ -461,6 +459,11 @@ public class RestoreSaveScreenManager : MenuUIOptionManager
                 options[i].isDeactivated = false;
             }
         }
+        if (!isConfirmationPanelActive && currentIndex >= 0 && currentPage != previousPage)
+        {
+            SetSelectedOption(Mathf.Min(currentIndex, categoryManagers.Count - currentPage * amountPerPage - 1));
+            SelectCategory(currentIndex);
+        }
         // The page label is 1-based. The second of two pages shows "2/2".
         pageNumberText.text = (currentPage + 1) + "/" + pageAmount;
     }
@@ -476,6 +479,7 @@ public class RestoreSaveScreenManager : MenuUIOptionManager
             return;
         }
         soundEffectsManager.PlaySound("event:/SFX/UI/MainMenu_HoverDown");
+        int previousPage = currentPage;
         currentPage--;
         if (currentPage < 0)
         {
@@ -485,6 +489,11 @@ public class RestoreSaveScreenManager : MenuUIOptionManager
         {
             options[i].optionText.text = categoryManagers[i + (currentPage * amountPerPage)].saveThresholdName;
             options[i].isDeactivated = false;
+        }
+        if (!isConfirmationPanelActive && currentIndex >= 0 && currentPage != previousPage)
+        {
+            SetSelectedOption(Mathf.Min(currentIndex, categoryManagers.Count - currentPage * amountPerPage - 1));
+            SelectCategory(currentIndex);
         }
         pageNumberText.text = (currentPage + 1) + "/" + pageAmount;
     }
