@@ -437,6 +437,11 @@ public class MerchantMenu : BuildingSubMenu
         
     }
 
+    /// <summary>The item picked in SelectItem, read by the page it was picked on, since keyboard page turns keep the selection.</summary>
+    protected MaterialInfo GetSelectedMaterial(){
+        return (isSelling ? sellableMaterials : purchaseableMaterials)[currentIndex + (selectedItemPage * amountPerPage)];
+    }
+
     /// <summary>Buy the selected item</summary>
     public void BuyItem(){
         if(isItemSelected == false){
@@ -461,10 +466,10 @@ public class MerchantMenu : BuildingSubMenu
         villageUIManager.UpdateGoldAmount(GameplayManager.instance.GetGoldAmount());
         
         //if the material is a plain material
-        if(materialSlots[currentIndex].materialInfo.materialType == MaterialType.Material){
+        if(GetSelectedMaterial().materialType == MaterialType.Material){
             // Only plain materials accumulate a stored amount; recipes and designs are unlocked
             // instead.
-            int currentAmount = SaveStateManager.instance.LoadMaterialAmount(materialSlots[currentIndex].materialInfo.materialID);
+            int currentAmount = SaveStateManager.instance.LoadMaterialAmount(GetSelectedMaterial().materialID);
             
 
             int finalAmount = currentAmount + materialAmount;
@@ -472,17 +477,17 @@ public class MerchantMenu : BuildingSubMenu
             // The achievement check receives the new total held, not the quantity just bought.
             SteamStatsManager.instance.EarnMaterialAmountAchievement(finalAmount);
 
-            SaveStateManager.instance.SaveMaterialInfo(materialSlots[currentIndex].materialInfo.materialID, finalAmount);
+            SaveStateManager.instance.SaveMaterialInfo(GetSelectedMaterial().materialID, finalAmount);
 
             // A material with no stored amount is not yet in the UI list, so it is added;
             // otherwise its count is updated.
             if(currentAmount > 0){
-                villageUIManager.UpdateMaterialAmount(materialSlots[currentIndex].materialInfo.materialID, finalAmount);
+                villageUIManager.UpdateMaterialAmount(GetSelectedMaterial().materialID, finalAmount);
             }else{
-                villageUIManager.AddNewMaterial(materialSlots[currentIndex].materialInfo, finalAmount);
+                villageUIManager.AddNewMaterial(GetSelectedMaterial(), finalAmount);
             }
-        }else if(materialSlots[currentIndex].materialInfo.materialType == MaterialType.Recipe){
-            (materialSlots[currentIndex].materialInfo as CollectibleRecipe).DiscoverRecipe();
+        }else if(GetSelectedMaterial().materialType == MaterialType.Recipe){
+            (GetSelectedMaterial() as CollectibleRecipe).DiscoverRecipe();
             //reloads the purchasable materials
             SetPurchaseableMaterials();
             // A discovered recipe drops out of the purchase list, so the pages are rebuilt and the
@@ -499,8 +504,8 @@ public class MerchantMenu : BuildingSubMenu
             quantityGamepadControllers.SetActive(false);
 
             villageManager.SetNewRecipeDiscovered();
-        }else if(materialSlots[currentIndex].materialInfo.materialType == MaterialType.Design){
-            (materialSlots[currentIndex].materialInfo as CollectibleDesign).DiscoverStatue();
+        }else if(GetSelectedMaterial().materialType == MaterialType.Design){
+            (GetSelectedMaterial() as CollectibleDesign).DiscoverStatue();
             //reloads the purchasable materials
             SetPurchaseableMaterials();
             // Same rebuild as for recipes, since a discovered design is no longer offered.
@@ -538,16 +543,16 @@ public class MerchantMenu : BuildingSubMenu
         SaveStateManager.instance.SaveGold();
         villageUIManager.UpdateGoldAmount(GameplayManager.instance.GetGoldAmount());
 
-        var finalAmount = SaveStateManager.instance.LoadMaterialAmount(materialSlots[currentIndex].materialInfo.materialID) - sellingMaterialAmount;
+        var finalAmount = SaveStateManager.instance.LoadMaterialAmount(GetSelectedMaterial().materialID) - sellingMaterialAmount;
         // The stored amount never goes below zero even if sellingMaterialAmount exceeds what is
         // saved.
         if(finalAmount < 0){
             finalAmount = 0;
         }
 
-        SaveStateManager.instance.SaveMaterialInfo(materialSlots[currentIndex].materialInfo.materialID, finalAmount);
+        SaveStateManager.instance.SaveMaterialInfo(GetSelectedMaterial().materialID, finalAmount);
 
-        villageUIManager.UpdateMaterialAmount(materialSlots[currentIndex].materialInfo.materialID, finalAmount);
+        villageUIManager.UpdateMaterialAmount(GetSelectedMaterial().materialID, finalAmount);
 
 
         // A material sold out disappears from the sellable list, so the pages are rebuilt and the
@@ -572,14 +577,14 @@ public class MerchantMenu : BuildingSubMenu
         }else{
             // The cached amount is updated in place so the "x/y" display and the increase cap use
             // the new stock.
-            sellableMaterialsAmounts[currentIndex + (currentPage * amountPerPage)] = finalAmount;
+            sellableMaterialsAmounts[currentIndex + (selectedItemPage * amountPerPage)] = finalAmount;
             // The chosen quantity is capped to the remaining stock: 5 chosen with 3 left becomes
             // 3.
             if(sellingMaterialAmount > finalAmount){
                 sellingMaterialAmount = finalAmount;
             }
             
-            materialAmountText.text = sellingMaterialAmount.ToString()  + "/" +  sellableMaterialsAmounts[currentIndex + (currentPage * amountPerPage)].ToString();
+            materialAmountText.text = sellingMaterialAmount.ToString()  + "/" +  sellableMaterialsAmounts[currentIndex + (selectedItemPage * amountPerPage)].ToString();
         }
         
         soundEffectsManager.PlaySound("event:/SFX/UI/Gold_Spent");
@@ -922,7 +927,7 @@ public class MerchantMenu : BuildingSubMenu
         }
 
         // Recipes and designs are bought one at a time, so their quantity stays 1.
-        if(materialSlots[currentIndex].materialInfo.materialType == MaterialType.Design || materialSlots[currentIndex].materialInfo.materialType == MaterialType.Recipe){
+        if(GetSelectedMaterial().materialType == MaterialType.Design || GetSelectedMaterial().materialType == MaterialType.Recipe){
             return;
         }
 
@@ -932,13 +937,13 @@ public class MerchantMenu : BuildingSubMenu
             sellingMaterialAmount += amount;
             
             // A sale cannot exceed the amount owned in this slot's entry.
-            if(sellingMaterialAmount > sellableMaterialsAmounts[currentIndex + (currentPage * amountPerPage)]){
-                sellingMaterialAmount = sellableMaterialsAmounts[currentIndex + (currentPage * amountPerPage)];
+            if(sellingMaterialAmount > sellableMaterialsAmounts[currentIndex + (selectedItemPage * amountPerPage)]){
+                sellingMaterialAmount = sellableMaterialsAmounts[currentIndex + (selectedItemPage * amountPerPage)];
             }
 
-            materialAmountText.text = sellingMaterialAmount.ToString()  + "/" +  sellableMaterialsAmounts[currentIndex + (currentPage * amountPerPage)].ToString();
+            materialAmountText.text = sellingMaterialAmount.ToString()  + "/" +  sellableMaterialsAmounts[currentIndex + (selectedItemPage * amountPerPage)].ToString();
 
-            sellingValue = sellingMaterialAmount * materialSlots[currentIndex].materialInfo.materialValue;
+            sellingValue = sellingMaterialAmount * GetSelectedMaterial().materialValue;
             purchaseCostText.text = sellingValue.ToString();
 
             
@@ -954,7 +959,7 @@ public class MerchantMenu : BuildingSubMenu
             materialAmountText.text = materialAmount.ToString();
 
             // The total is recomputed from the quantity: 12 units at a price of 15 cost 180.
-            purchaseCost = materialAmount * materialSlots[currentIndex].materialInfo.sellingPrice;
+            purchaseCost = materialAmount * GetSelectedMaterial().sellingPrice;
             purchaseCostText.text = purchaseCost.ToString();
 
             
@@ -973,7 +978,7 @@ public class MerchantMenu : BuildingSubMenu
         }
 
         // Same rule as increasing: recipe and design quantities stay fixed.
-        if(materialSlots[currentIndex].materialInfo.materialType == MaterialType.Design || materialSlots[currentIndex].materialInfo.materialType == MaterialType.Recipe){
+        if(GetSelectedMaterial().materialType == MaterialType.Design || GetSelectedMaterial().materialType == MaterialType.Recipe){
             return;
         }
 
@@ -987,9 +992,9 @@ public class MerchantMenu : BuildingSubMenu
                 sellingMaterialAmount = 1;
             }
 
-            materialAmountText.text = sellingMaterialAmount.ToString()  + "/" +  sellableMaterialsAmounts[currentIndex + (currentPage * amountPerPage)].ToString();
+            materialAmountText.text = sellingMaterialAmount.ToString()  + "/" +  sellableMaterialsAmounts[currentIndex + (selectedItemPage * amountPerPage)].ToString();
 
-            sellingValue = sellingMaterialAmount * materialSlots[currentIndex].materialInfo.materialValue;
+            sellingValue = sellingMaterialAmount * GetSelectedMaterial().materialValue;
             purchaseCostText.text = sellingValue.ToString();
 
         }else{
@@ -1001,7 +1006,7 @@ public class MerchantMenu : BuildingSubMenu
 
             materialAmountText.text = materialAmount.ToString();
 
-            purchaseCost = materialAmount * materialSlots[currentIndex].materialInfo.sellingPrice;
+            purchaseCost = materialAmount * GetSelectedMaterial().sellingPrice;
             purchaseCostText.text = purchaseCost.ToString();
         }
 
