@@ -665,7 +665,7 @@ public class SaveStateManager : MonoBehaviour
     }
 
     //Only lets the save file contain the game's own types, simple values and generic collections of them
-    private sealed class SaveStateBinder : System.Runtime.Serialization.SerializationBinder
+    internal sealed class SaveStateBinder : System.Runtime.Serialization.SerializationBinder
     {
         public override System.Type BindToType(string assemblyName, string typeName)
         {

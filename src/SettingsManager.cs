@@ -497,6 +497,7 @@ public class SettingsManager : MonoBehaviour
 		if (File.Exists(stateSavePath))
 		{
 			BinaryFormatter bf = new BinaryFormatter();
+			bf.Binder = new SaveStateManager.SaveStateBinder();
 			FileStream fs = File.Open(stateSavePath, FileMode.Open);
 
 			settingsSaveState = (SettingsSaveState)bf.Deserialize(fs);
