@@ -125,6 +125,53 @@ public static class BossScene
         return go;
     }
 
+    /// <summary>The CorruptedArcher area boss as its prefab is: out of melee reach it only ever takes the aimed shot.</summary>
+    public static GameObject CorruptedArcherPrefab(int health, float timeBetweenAttacks)
+    {
+        GameObject go = EnemyTemplate("CorruptedArcher", "EnemyBoss");
+        go.AddComponent<EnemyDropSystem>().dropList = new List<DropInfo>();
+        StartingScreenScene.Child(go, "CameraFocalPoint");
+        RangedAttackManager arrows = go.AddComponent<RangedAttackManager>();
+        arrows.firePointHolder = StartingScreenScene.Child(go, "FirePoints").transform;
+        CorruptedArcher boss = go.AddComponent<CorruptedArcher>();
+        boss.enemyBaseStats = Stats(health, 1f, true);
+        boss.isBoss = true;
+        boss.meleeAttackManager = go.AddComponent<EnemyAttackManager>();
+        boss.projectileManager = arrows;
+        boss.soundEffectsManager = go.AddComponent<SoundEffectsManager>();
+        boss.bossHealthBarPrefab = HealthBarPrefab();
+        boss.localizedBossName = new LocalizedString("Bosses", "CorruptedArcher");
+        boss.evadeAttackCircleIndicator = StartingScreenScene.Child(go, "EvadeIndicator").transform;
+        boss.evadeAttackArea = StartingScreenScene.Child(boss.evadeAttackCircleIndicator.gameObject, "EvadeArea").transform;
+        boss.levelUpEffect = StartingScreenScene.Child(go, "LevelUpEffect", typeof(Animator));
+        boss.bigArrowPrefab = Template("BigArrow");
+        boss.attackWeights = new List<float> { 0f, 0f, 0f, 1f };
+        boss.timeToFinishSpawnAnimation = 1f;
+        boss.timeBetweenAttacks = timeBetweenAttacks;
+        return go;
+    }
+
+    /// <summary>The Maligdrum area boss as its prefab is: its first attack is the command to explode.</summary>
+    public static GameObject MaligdrumPrefab(int health, float timeBetweenAttacks)
+    {
+        GameObject go = EnemyTemplate("Maligdrum", "EnemyBoss");
+        go.AddComponent<EnemyDropSystem>().dropList = new List<DropInfo>();
+        StartingScreenScene.Child(go, "CameraFocalPoint");
+        Maligdrum boss = go.AddComponent<Maligdrum>();
+        boss.enemyBaseStats = Stats(health, 1f, true);
+        boss.isBoss = true;
+        boss.soundEffectsManager = go.AddComponent<SoundEffectsManager>();
+        boss.bossHealthBarPrefab = HealthBarPrefab();
+        boss.localizedBossName = new LocalizedString("Bosses", "Maligdrum");
+        boss.maligdrumBuff = ScriptableObject.CreateInstance<MaligdrumBuff>();
+        boss.commandAttackCircleArea = StartingScreenScene.Child(go, "CommandAttackArea").transform;
+        boss.timeToFinishSpawnAnimation = 1f;
+        boss.timeBetweenAttacks = timeBetweenAttacks;
+        boss.commandAttackDuration = 1f;
+        boss.attacksUntilExplosiveCommand = 0;
+        return go;
+    }
+
     /// <summary>A Frogolem mini-boss as its prefab is: a wave enemy marked as a boss, with a ranged attack.</summary>
     public static GameObject FrogolemMiniBossPrefab(int health)
     {
@@ -215,6 +262,21 @@ public static class BossScene
         stage.waves.areaBossIsAlwaysOnStage = true;
         stage.waves.areaBoss = boss;
         return boss;
+    }
+
+    /// <summary>A pedestal of the CroakingPeak as the stage holds it: the hits it takes go on to the boss.</summary>
+    public static CroakingPeakPedestal CroakingPeakPedestal(CroakingPeak boss, Vector3 position)
+    {
+        GameObject go = Enemy(StartingScreenScene.Make("CroakingPeakPedestal"), "Enemy");
+        go.transform.position = position;
+        go.AddComponent<EnemyAttackManager>();
+        CroakingPeakPedestal pedestal = go.AddComponent<CroakingPeakPedestal>();
+        pedestal.enemyBaseStats = Stats(1, 0f, false);
+        pedestal.croakingPeak = boss;
+        pedestal.myCollider = go.GetComponent<CircleCollider2D>();
+        pedestal.powerLineAnimator = StartingScreenScene.Child(go, "PowerLine", typeof(Animator)).GetComponent<Animator>();
+        boss.pedestals.Add(pedestal);
+        return pedestal;
     }
 
     /// <summary>

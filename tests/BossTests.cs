@@ -93,6 +93,61 @@ public class BossTests : GameTest
     }
 
     [Fact]
+    public void HitsOnAPedestalAfterTheCroakingPeakFellAreIgnored()
+    {
+        StageScene stage = BossScene.BuildStage(waveEnemies: 1, spawnInterval: 0.5f);
+        BossScene.MakeAreaBossStage(stage, null);
+        CroakingPeak boss = BossScene.CroakingPeakOnStage(stage, health: 50);
+        CroakingPeakPedestal pedestal = BossScene.CroakingPeakPedestal(boss, new Vector3(-3f, 2f, 0f));
+        BossScene.Enter();
+        BossScene.SummonAreaBoss<CroakingPeak>(stage);
+
+        Hit(pedestal, 100); // the pedestal passes the killing hit on to the boss
+        Hit(pedestal, 10);  // the pedestal stands on: the hero hits it again
+        BossScene.AnimationEvent(boss, "DeathAnimationFinished");
+        Frames(1);
+        Assert.True(SaveStateManager.instance.CheckIfBossIsDefeated(BossNames.CroakingPeak));
+        Assert.True(stage.endChest.gameObject.activeSelf);
+        AssertNoScriptExceptions();
+    }
+
+    [Fact]
+    public void NoMoreBigArrowsFallOnceTheCorruptedArcherDiesMidAimedShot()
+    {
+        StageScene stage = BossScene.BuildStage(waveEnemies: 1, spawnInterval: 0.5f);
+        BossScene.MakeAreaBossStage(stage, BossScene.CorruptedArcherPrefab(health: 50, timeBetweenAttacks: 2f));
+        BossScene.Enter();
+        CorruptedArcher archer = BossScene.SummonAreaBoss<CorruptedArcher>(stage);
+        for (int i = 0; i < 8; i++) archer.IncreaseExpCollected(100000); // it takes in exp until every skill is at level 3
+
+        int BigArrows() => Object.FindObjectsOfType<Transform>().Count(t => t.name == "BigArrow(Clone)");
+
+        Frames(90); // the aimed shot, with big arrows falling on the hero
+        Assert.True(BigArrows() > 0);
+        Hit(archer, 100);
+        int arrows = BigArrows();
+        Frames(60); // its death animation plays
+        Assert.Equal(arrows, BigArrows());
+        AssertNoScriptExceptions();
+    }
+
+    [Fact]
+    public void TheMaligdrumsCommandToExplodePassesOverPlainEnemies()
+    {
+        StageScene stage = BossScene.BuildStage(waveEnemies: 1, spawnInterval: 0.5f);
+        BossScene.MakeAreaBossStage(stage, BossScene.MaligdrumPrefab(health: 500, timeBetweenAttacks: 2f));
+        stage.waves.hasLastWaveWithBoss = true; // plain enemies keep coming during the fight
+        stage.waves.lastWaveInfo = new WaveInfo { spawnInfo = new SpawnInfo { enemyPrefab = stage.enemyPrefab, amount = 1 }, timeBetweenSpawns = 0.5f };
+        BossScene.Enter();
+        Maligdrum boss = BossScene.SummonAreaBoss<Maligdrum>(stage);
+        Assert.NotEmpty(Object.FindObjectsOfType<Maligoo>());
+
+        Frames(120); // its first attack is the command, and its ground pound charges to full
+        Assert.Equal(0.6f, boss.commandAttackCircleArea.localScale.y, 3);
+        AssertNoScriptExceptions();
+    }
+
+    [Fact]
     public void AMiniBossDropsTheWavesSkillChestAndItsTwinDropsNone()
     {
         StageScene stage = BossScene.BuildStage();

@@ -44,6 +44,33 @@ public static class EnemyScene
         return enemy;
     }
 
+    /// <summary>
+    /// A ChargingEnemy with its prefab's components: its EnemyAttackManager, and on a child the trigger radius
+    /// that hands it the player as its target while the player is inside.
+    /// </summary>
+    public static ChargingEnemy MakeCharger(float attackRadius, float attackMovementStrength, Vector3 position)
+    {
+        EnemyStats stats = ScriptableObject.CreateInstance<EnemyStats>();
+        stats.health = 100;
+        stats.movingSpeed = 2f;
+
+        GameObject go = StartingScreenScene.Make("Charger", typeof(Rigidbody2D), typeof(Animator), typeof(EnemyStatus),
+            typeof(EnemyMovement), typeof(EnemyHealthManager), typeof(EnemyStatusEffectManager), typeof(EnemyAttackManager));
+        go.tag = "Enemy";
+        go.transform.position = position;
+        StartingScreenScene.Child(go, "HitEffectHandler", typeof(EnemyHitEffectHandler));
+        EnemyAttackManager attack = go.GetComponent<EnemyAttackManager>();
+        attack.attackMovementStrength = attackMovementStrength;
+        GameObject radius = StartingScreenScene.Child(go, "AttackRadius", typeof(CircleCollider2D));
+        radius.GetComponent<CircleCollider2D>().isTrigger = true;
+        radius.GetComponent<CircleCollider2D>().radius = attackRadius;
+        radius.AddComponent<EnemyAttackTargetRadius>().attackManager = attack;
+        ChargingEnemy enemy = go.AddComponent<ChargingEnemy>();
+        enemy.enemyBaseStats = stats;
+        enemy.damagePopUpPrefab = MakeDamagePopUpPrefab();
+        return enemy;
+    }
+
     /// <summary>An inactive template, as a prefab is, for the damage number a hit shows.</summary>
     public static GameObject MakeDamagePopUpPrefab()
     {

@@ -130,4 +130,26 @@ public class StatusEffectEnemyTests : GameTest
         Assert.Equal(900, Health(enemy));
         AssertNoScriptExceptions();
     }
+
+    [Fact]
+    public void AChargerDashesAtThePlayerItLockedOnThoughThePlayerLeftItsRange()
+    {
+        Character player = new GameObject("Player", typeof(CircleCollider2D)).AddComponent<Character>();
+        player.tag = "Player";
+        EnemyScene.BuildStage(CharacterClass.Farmer, player, new Vector3(2f, 0f, 0f));
+        ChargingEnemy enemy = EnemyScene.MakeCharger(attackRadius: 3f, attackMovementStrength: 8f, Vector3.zero);
+        StartingScreenScene.Activate();
+        Frames(2); // the player is in its radius: the attack starts
+        Assert.True(enemy.GetComponent<EnemyStatus>().isAttacking);
+
+        player.transform.position = new Vector3(7f, 0f, 0f); // the player dodges out of range mid wind-up
+        Frames(1);
+        Assert.False(enemy.GetComponent<EnemyAttackManager>().isTargetInRange);
+        BossScene.AnimationEvent(enemy, "ApplyAttackMovement");
+
+        Vector2 velocity = enemy.GetComponent<Rigidbody2D>().velocity;
+        Assert.Equal(8f, velocity.x, 3);
+        Assert.Equal(0f, velocity.y, 3);
+        AssertNoScriptExceptions();
+    }
 }
