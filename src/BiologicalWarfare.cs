@@ -54,7 +54,7 @@ public class BiologicalWarfare : CharacterSkill
         BiologicalWarfareProjectile biologicalWarfareProjectile = skillObject.GetComponent<BiologicalWarfareProjectile>();
         biologicalWarfareProjectile.DefineParameters(skillDamage, _critChance + bonusCrit, maxVirusJumpTimes, amountOfVirusHits, jumpsToHowManyEnemies, damageIncreasePerJump, timeBetweenVirusHits);
         // Turns the direction into a Z angle in degrees so transform.right points along it.
-        skillObject.transform.localEulerAngles = new Vector3(0, 0, Mathf.Atan2(direction.y, direction.x) * 180f / 3.1415927f);
+        skillObject.transform.localEulerAngles = new Vector3(0, 0, Mathf.Atan2(direction.y, direction.x) * 180f / Mathf.PI);
         alchemist.AddReagentToConcoct(Reagent.Cinnabar);
         isInCooldown = true;
     }

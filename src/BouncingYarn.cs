@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 /// <summary>
@@ -71,7 +70,7 @@ public class BouncingYarn : CharacterSkill
 			}
 		}
 		// Direction is turned into degrees for SummonYarn, e.g. (0, 1) gives 90.
-		SummonYarn(Mathf.Atan2(direction.y, direction.x) * 180f / (float)Math.PI, characterTransform, critChance);
+		SummonYarn(Mathf.Atan2(direction.y, direction.x) * 180f / Mathf.PI, characterTransform, critChance);
 		isInCooldown = true;
 	}
 
@@ -80,7 +79,7 @@ public class BouncingYarn : CharacterSkill
 		BouncingYarnAttack component = UnityEngine.Object.Instantiate(skillPrefab, characterTransform.position, Quaternion.identity).GetComponent<BouncingYarnAttack>();
 		// Destination is range units from the character along the angle, e.g. 90 degrees and range
 		// 1.5 puts it 1.5 units straight up.
-		Vector3 destination = new Vector3(characterTransform.position.x + Mathf.Cos(angle * ((float)Math.PI / 180f)) * range, characterTransform.position.y + Mathf.Sin(angle * ((float)Math.PI / 180f)) * range, 0f);
+		Vector3 destination = new Vector3(characterTransform.position.x + Mathf.Cos(angle * Mathf.Deg2Rad) * range, characterTransform.position.y + Mathf.Sin(angle * Mathf.Deg2Rad) * range, 0f);
 		component.DefineParameters(destination, thrownDuration, skillDamage, skillKnockback, _critChance, amountOfBounces, shouldCauseImpact);
 		component.transform.localScale *= sizeMultiplier;
 	}

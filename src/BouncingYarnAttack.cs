@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 /// <summary>
@@ -88,8 +87,8 @@ public class BouncingYarnAttack : MonoBehaviour
 			thrownDuration = bounceDuration;
 			// Atan2(1, 0) is 90 degrees; adding a random 0 to 360 still gives a uniformly random
 			// bounce direction.
-			float num = Mathf.Atan2(1f, 0f) * 180f / (float)Math.PI + UnityEngine.Random.Range(0f, 360f);
-			destination = new Vector3(destination.x + Mathf.Cos(num * ((float)Math.PI / 180f)) * 0.8f, destination.y + Mathf.Sin(num * ((float)Math.PI / 180f)) * 0.8f, 0f);
+			float num = Mathf.Atan2(1f, 0f) * 180f / Mathf.PI + UnityEngine.Random.Range(0f, 360f);
+			destination = new Vector3(destination.x + Mathf.Cos(num * Mathf.Deg2Rad) * 0.8f, destination.y + Mathf.Sin(num * Mathf.Deg2Rad) * 0.8f, 0f);
 		}
 		else
 		{

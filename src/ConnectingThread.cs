@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -106,7 +105,7 @@ public class ConnectingThread : MonoBehaviour
 			Vector3 vector3 = vector2 - vector;
 			// The sprite grows from the pivot toward the connecting point, so colliders are
 			// centred at half the length.
-			base.transform.eulerAngles = new Vector3(0f, 0f, Mathf.Atan2(vector3.y, vector3.x) * 180f / (float)Math.PI);
+			base.transform.eulerAngles = new Vector3(0f, 0f, Mathf.Atan2(vector3.y, vector3.x) * 180f / Mathf.PI);
 			threadCollider.offset = new Vector2(spriteRenderer.size.x / 2f, threadCollider.offset.y);
 			threadCollider.size = new Vector2(spriteRenderer.size.x, threadCollider.size.y);
 			damageCollider.offset = new Vector2(spriteRenderer.size.x / 2f, threadCollider.offset.y);

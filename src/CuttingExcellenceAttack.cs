@@ -95,7 +95,7 @@ public class CuttingExcellenceAttack : MonoBehaviour
 			vector = StageManager.instance.mainCamera.ScreenToWorldPoint(UnityEngine.InputSystem.Mouse.current.position.ReadValue());
 		}
 		Vector2 vector2 = (vector - base.transform.position).normalized;
-		base.transform.eulerAngles = new Vector3(0f, 0f, Mathf.Atan2(vector2.y, vector2.x) * 180f / (float)System.Math.PI);
+		base.transform.eulerAngles = new Vector3(0f, 0f, Mathf.Atan2(vector2.y, vector2.x) * 180f / Mathf.PI);
 	}
 
 	public int GetAmountOfCuts()

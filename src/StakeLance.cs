@@ -123,8 +123,8 @@ public class StakeLance : CharacterSkill
         {
             // Converts the direction to degrees and back to radians; the target is range units
             // from the character along the aim.
-            float f = Mathf.Atan2(direction.y, direction.x) * 180f / (float)System.Math.PI;
-            Vector3 position2 = new Vector3(characterTransform.position.x + Mathf.Cos(f * ((float)System.Math.PI / 180f)) * range, characterTransform.position.y + Mathf.Sin(f * ((float)System.Math.PI / 180f)) * range, 0f);
+            float f = Mathf.Atan2(direction.y, direction.x) * 180f / Mathf.PI;
+            Vector3 position2 = new Vector3(characterTransform.position.x + Mathf.Cos(f * Mathf.Deg2Rad) * range, characterTransform.position.y + Mathf.Sin(f * Mathf.Deg2Rad) * range, 0f);
             float num = 0f;
             // A super-charged buff is consumed by this cast, so only one lance benefits from it.
             if (lumberjack.IsSuperChargedLumberLearned() && lumberjack.IsSuperChargedLumberActive())

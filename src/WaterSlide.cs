@@ -61,15 +61,15 @@ public class WaterSlide : CharacterSkill
     {
         if (hatchet.CanUseSkill(true))
         {
-            float f = Mathf.Atan2(direction.y, direction.x) * 180f / (float)System.Math.PI;
-            Vector3 position2 = new Vector3(characterTransform.position.x + Mathf.Cos(f * ((float)System.Math.PI / 180f)) * range, characterTransform.position.y + Mathf.Sin(f * ((float)System.Math.PI / 180f)) * range, 0f);
+            float f = Mathf.Atan2(direction.y, direction.x) * 180f / Mathf.PI;
+            Vector3 position2 = new Vector3(characterTransform.position.x + Mathf.Cos(f * Mathf.Deg2Rad) * range, characterTransform.position.y + Mathf.Sin(f * Mathf.Deg2Rad) * range, 0f);
             // With mouse aim the target is the crosshair itself instead of a point range units
             // away.
             if (!lumberjack.IsBeingControlledByGamepad())
             {
                 Vector3 crosshairPosition = lumberjack.GetCrosshairPosition();
                 direction = (crosshairPosition - characterTransform.position).normalized;
-                f = Mathf.Atan2(direction.y, direction.x) * 180f / (float)System.Math.PI;
+                f = Mathf.Atan2(direction.y, direction.x) * 180f / Mathf.PI;
                 position2 = new Vector3(crosshairPosition.x, crosshairPosition.y, 0f);
             }
             GameObject indicatorObject = Object.Instantiate(indicatorPrefab, position2, Quaternion.identity);

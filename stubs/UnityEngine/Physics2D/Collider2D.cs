@@ -27,7 +27,7 @@ namespace UnityEngine
 
         internal Vector3 Center() => transform.TransformPoint(new Vector3(offset.x, offset.y, 0f));
 
-        internal float Angle() => transform.rotation.eulerAngles.z * (float)Math.PI / 180f;
+        internal float Angle() => transform.rotation.eulerAngles.z * Mathf.PI / 180f;
     }
 
     public class CircleCollider2D : Collider2D
