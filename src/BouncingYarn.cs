@@ -76,11 +76,11 @@ public class BouncingYarn : CharacterSkill
 
 	protected void SummonYarn(float angle, Transform characterTransform, float _critChance)
 	{
-		BouncingYarnAttack component = UnityEngine.Object.Instantiate(skillPrefab, characterTransform.position, Quaternion.identity).GetComponent<BouncingYarnAttack>();
+		BouncingYarnAttack yarnAttack = UnityEngine.Object.Instantiate(skillPrefab, characterTransform.position, Quaternion.identity).GetComponent<BouncingYarnAttack>();
 		// Destination is range units from the character along the angle, e.g. 90 degrees and range
 		// 1.5 puts it 1.5 units straight up.
 		Vector3 destination = new Vector3(characterTransform.position.x + Mathf.Cos(angle * Mathf.Deg2Rad) * range, characterTransform.position.y + Mathf.Sin(angle * Mathf.Deg2Rad) * range, 0f);
-		component.DefineParameters(destination, thrownDuration, skillDamage, skillKnockback, _critChance, amountOfBounces, shouldCauseImpact);
-		component.transform.localScale *= sizeMultiplier;
+		yarnAttack.DefineParameters(destination, thrownDuration, skillDamage, skillKnockback, _critChance, amountOfBounces, shouldCauseImpact);
+		yarnAttack.transform.localScale *= sizeMultiplier;
 	}
 }

@@ -87,8 +87,8 @@ public class BouncingYarnAttack : MonoBehaviour
 			thrownDuration = bounceDuration;
 			// Atan2(1, 0) is 90 degrees; adding a random 0 to 360 still gives a uniformly random
 			// bounce direction.
-			float num = Mathf.Atan2(1f, 0f) * 180f / Mathf.PI + UnityEngine.Random.Range(0f, 360f);
-			destination = new Vector3(destination.x + Mathf.Cos(num * Mathf.Deg2Rad) * 0.8f, destination.y + Mathf.Sin(num * Mathf.Deg2Rad) * 0.8f, 0f);
+			float bounceAngle = Mathf.Atan2(1f, 0f) * 180f / Mathf.PI + UnityEngine.Random.Range(0f, 360f);
+			destination = new Vector3(destination.x + Mathf.Cos(bounceAngle * Mathf.Deg2Rad) * 0.8f, destination.y + Mathf.Sin(bounceAngle * Mathf.Deg2Rad) * 0.8f, 0f);
 		}
 		else
 		{

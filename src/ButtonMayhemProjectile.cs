@@ -128,16 +128,16 @@ public class ButtonMayhemProjectile : MonoBehaviour
 		initialRotation = _initialRotation;
 		currentAngle = initialRotation;
 		finalRotation = 360f + _initialRotation;
-		Seamstress component = StageManager.instance.player.GetComponent<Seamstress>();
+		Seamstress seamstress = StageManager.instance.player.GetComponent<Seamstress>();
 		bool shouldCauseCurse = false;
 		float curseChance = 0f;
 		// Curse damage is 40 at passive level 1 and 60 from level 2; the chance is 0.35 at
 		// levels 1 and 2 and 0.5 at level 3.
 		int damage = 40;
-		if (component != null && component.IsApocalypticFashionLearned())
+		if (seamstress != null && seamstress.IsApocalypticFashionLearned())
 		{
 			shouldCauseCurse = true;
-			switch (component.GetApocalypticFashionLevel())
+			switch (seamstress.GetApocalypticFashionLevel())
 			{
 			case 1:
 				curseChance = 0.35f;
@@ -167,8 +167,8 @@ public class ButtonMayhemProjectile : MonoBehaviour
 		shouldLaunchButton = _shouldShootButton;
 		playerTransform = _playerTransform;
 		// Picks one of six button colours for the animator.
-		int num = UnityEngine.Random.Range(0, 6);
-		animator.SetFloat("color", num);
+		int colorIndex = UnityEngine.Random.Range(0, 6);
+		animator.SetFloat("color", colorIndex);
 		// Placed on the orbit at once so the first frame does not show the button at the spawn
 		// point.
 		positionX = playerTransform.position.x + Mathf.Cos(currentAngle) * rotationRadius;

@@ -99,13 +99,13 @@ public class ConnectingThread : MonoBehaviour
 		// Nothing is resized until both end points are set.
 		if (!(connectingPoint == null) && !(originPoint == null))
 		{
-			Vector3 vector = new Vector3(originPoint.position.x, originPoint.position.y + yOffsetOrigin, originPoint.position.z);
-			Vector3 vector2 = new Vector3(connectingPoint.position.x, connectingPoint.position.y + yOffsetConnecting, connectingPoint.position.z);
-			spriteRenderer.size = new Vector2(Vector3.Distance(vector, vector2), spriteRenderer.size.y);
-			Vector3 vector3 = vector2 - vector;
+			Vector3 originEnd = new Vector3(originPoint.position.x, originPoint.position.y + yOffsetOrigin, originPoint.position.z);
+			Vector3 connectingEnd = new Vector3(connectingPoint.position.x, connectingPoint.position.y + yOffsetConnecting, connectingPoint.position.z);
+			spriteRenderer.size = new Vector2(Vector3.Distance(originEnd, connectingEnd), spriteRenderer.size.y);
+			Vector3 threadSpan = connectingEnd - originEnd;
 			// The sprite grows from the pivot toward the connecting point, so colliders are
 			// centred at half the length.
-			base.transform.eulerAngles = new Vector3(0f, 0f, Mathf.Atan2(vector3.y, vector3.x) * 180f / Mathf.PI);
+			base.transform.eulerAngles = new Vector3(0f, 0f, Mathf.Atan2(threadSpan.y, threadSpan.x) * 180f / Mathf.PI);
 			threadCollider.offset = new Vector2(spriteRenderer.size.x / 2f, threadCollider.offset.y);
 			threadCollider.size = new Vector2(spriteRenderer.size.x, threadCollider.size.y);
 			damageCollider.offset = new Vector2(spriteRenderer.size.x / 2f, threadCollider.offset.y);

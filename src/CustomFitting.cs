@@ -40,11 +40,11 @@ public class CustomFitting : CharacterSkill
 
 	public override void ApplySkillEffect(Vector3 position, Vector3 direction, Transform characterTransform, float _critChance)
 	{
-		CustomFittingEffect component = Object.Instantiate(skillPrefab, characterTransform.position, Quaternion.identity).GetComponent<CustomFittingEffect>();
+		CustomFittingEffect fittingEffect = Object.Instantiate(skillPrefab, characterTransform.position, Quaternion.identity).GetComponent<CustomFittingEffect>();
 		Seamstress seamstress = StageManager.instance.player as Seamstress;
 		// The seamstress is told before the effect object starts counting down.
 		seamstress.PrepareForCustomFitting();
-		component.DefineParameters(seamstress, preparationDuration, chargesAmount);
+		fittingEffect.DefineParameters(seamstress, preparationDuration, chargesAmount);
 		isInCooldown = true;
 	}
 }

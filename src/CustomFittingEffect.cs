@@ -34,8 +34,8 @@ public class CustomFittingEffect : MonoBehaviour
 		elapsedTime += Time.deltaTime;
 		// Circle scale falls linearly to zero over the preparation time, e.g. halfway gives half
 		// the initial scale.
-		float num = Mathf.Lerp(initialScale, 0f, elapsedTime / preparationDuration);
-		circleIndicator.localScale = new Vector3(num, num, circleIndicator.localScale.z);
+		float indicatorScale = Mathf.Lerp(initialScale, 0f, elapsedTime / preparationDuration);
+		circleIndicator.localScale = new Vector3(indicatorScale, indicatorScale, circleIndicator.localScale.z);
 		if (elapsedTime > preparationDuration)
 		{
 			// Forced to exactly zero because the final frame can stop just short of it.

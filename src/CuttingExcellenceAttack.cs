@@ -48,16 +48,16 @@ public class CuttingExcellenceAttack : MonoBehaviour
 			// Bleeding is always applied with chance 1 once the level 4 upgrade is on.
 			skillDamageCollider.SetStatusEffect(bleedingDebuff, 1f, true);
 		}
-		Seamstress component = StageManager.instance.player.GetComponent<Seamstress>();
+		Seamstress seamstress = StageManager.instance.player.GetComponent<Seamstress>();
 		bool shouldCauseCurse = false;
 		float curseChance = 0f;
 		// Same curse rules as the buttons: 40 damage at passive level 1 and 60 from level 2, with
 		// chances of 0.35 at levels 1 and 2 and 0.5 at level 3.
 		int damage = 40;
-		if (component != null && component.IsApocalypticFashionLearned())
+		if (seamstress != null && seamstress.IsApocalypticFashionLearned())
 		{
 			shouldCauseCurse = true;
-			switch (component.GetApocalypticFashionLevel())
+			switch (seamstress.GetApocalypticFashionLevel())
 			{
 			case 1:
 				curseChance = 0.35f;
@@ -85,17 +85,17 @@ public class CuttingExcellenceAttack : MonoBehaviour
 	private void Update()
 	{
 		base.transform.position = new Vector3(characterTransform.position.x, characterTransform.position.y + 0.16f, characterTransform.position.z);
-		Vector3 vector;
+		Vector3 aimPoint;
 		if (StageManager.instance.IsCharacterBeingControlledByGamedpad())
 		{
-			vector = StageManager.instance.GetCrosshairPosition();
+			aimPoint = StageManager.instance.GetCrosshairPosition();
 		}
 		else
 		{
-			vector = StageManager.instance.mainCamera.ScreenToWorldPoint(UnityEngine.InputSystem.Mouse.current.position.ReadValue());
+			aimPoint = StageManager.instance.mainCamera.ScreenToWorldPoint(UnityEngine.InputSystem.Mouse.current.position.ReadValue());
 		}
-		Vector2 vector2 = (vector - base.transform.position).normalized;
-		base.transform.eulerAngles = new Vector3(0f, 0f, Mathf.Atan2(vector2.y, vector2.x) * 180f / Mathf.PI);
+		Vector2 aimDirection = (aimPoint - base.transform.position).normalized;
+		base.transform.eulerAngles = new Vector3(0f, 0f, Mathf.Atan2(aimDirection.y, aimDirection.x) * 180f / Mathf.PI);
 	}
 
 	public int GetAmountOfCuts()

@@ -26,8 +26,8 @@ public class SeamstressDashCollider : SkillDamageCollider
 	{
 		if (collision.CompareTag("Enemy"))
 		{
-			Enemy component = collision.GetComponent<Enemy>();
-			DoDamage(component);
+			Enemy enemy = collision.GetComponent<Enemy>();
+			DoDamage(enemy);
 			return;
 		}
 		if (collision.CompareTag("SpecialEvent"))
@@ -41,7 +41,7 @@ public class SeamstressDashCollider : SkillDamageCollider
 			// ignored by the dash.
 			if (electrifyingDesignDamageMultiplier > 0f)
 			{
-				ConnectingThread component2 = collision.GetComponent<ConnectingThread>();
+				ConnectingThread thread = collision.GetComponent<ConnectingThread>();
 				bool shouldCauseStun = false;
 				float stunChance = 0f;
 				// Stun chance rises with the static energy level: 1 gives 0.3, 2 gives 0.4, 3
@@ -64,7 +64,7 @@ public class SeamstressDashCollider : SkillDamageCollider
 				}
 				// Thread damage is the dash damage scaled and rounded up, e.g. 25 * 0.6 = 15, 25 *
 				// 0.5 = 12.5 -> 13. The shock lasts 2 seconds and toggles every 0.5 seconds.
-				component2.EletrocudeThread(Mathf.CeilToInt((float)damage * electrifyingDesignDamageMultiplier), critChance, weaponHitEffect, 2f, 0.5f, callLightningOnNeedles: false, isSuperLightning: false, shouldCauseStun, stunChance, -1);
+				thread.EletrocudeThread(Mathf.CeilToInt((float)damage * electrifyingDesignDamageMultiplier), critChance, weaponHitEffect, 2f, 0.5f, callLightningOnNeedles: false, isSuperLightning: false, shouldCauseStun, stunChance, -1);
 			}
 		}
 		else if (collision.CompareTag("YarnBall"))
