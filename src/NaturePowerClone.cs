@@ -98,9 +98,9 @@ public class NaturePowerClone : MonoBehaviour
     /// </summary>
     private void SpawnExplosion()
     {
-        SkillDamageCollider component = Object.Instantiate(explosionPrefabs[cloneIndex], explosionSpawnPoint.position, Quaternion.identity).GetComponent<SkillDamageCollider>();
-        component.SetAttributes(skillDamage, skillKnockback, critChance, damageEffect, true);
-        component.skillID = skillID;
+        SkillDamageCollider explosionCollider = Object.Instantiate(explosionPrefabs[cloneIndex], explosionSpawnPoint.position, Quaternion.identity).GetComponent<SkillDamageCollider>();
+        explosionCollider.SetAttributes(skillDamage, skillKnockback, critChance, damageEffect, true);
+        explosionCollider.skillID = skillID;
         // Without repeat, the clone is destroyed after its single explosion.
         if (shouldRepeat)
         {

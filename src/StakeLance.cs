@@ -123,18 +123,18 @@ public class StakeLance : CharacterSkill
         {
             // Converts the direction to degrees and back to radians; the target is range units
             // from the character along the aim.
-            float f = Mathf.Atan2(direction.y, direction.x) * 180f / Mathf.PI;
-            Vector3 position2 = new Vector3(characterTransform.position.x + Mathf.Cos(f * Mathf.Deg2Rad) * range, characterTransform.position.y + Mathf.Sin(f * Mathf.Deg2Rad) * range, 0f);
-            float num = 0f;
+            float angle = Mathf.Atan2(direction.y, direction.x) * 180f / Mathf.PI;
+            Vector3 targetPosition = new Vector3(characterTransform.position.x + Mathf.Cos(angle * Mathf.Deg2Rad) * range, characterTransform.position.y + Mathf.Sin(angle * Mathf.Deg2Rad) * range, 0f);
+            float superChargedBuff = 0f;
             // A super-charged buff is consumed by this cast, so only one lance benefits from it.
             if (lumberjack.IsSuperChargedLumberLearned() && lumberjack.IsSuperChargedLumberActive())
             {
-                num = lumberjack.GetSuperChargedDamageBuff();
+                superChargedBuff = lumberjack.GetSuperChargedDamageBuff();
                 lumberjack.ToggleSuperChargedLumber(false);
             }
             // Damage adds the buff fraction rounded up, e.g. 10 damage with a 0.35 buff gives 10 +
             // 4 = 14.
-            Object.Instantiate(skillPrefab, position2, Quaternion.identity).GetComponent<StakeLanceAttack>().DefineParameters(skillDamage + Mathf.CeilToInt((float)skillDamage * num), skillKnockback, _critChance, skillRadius, delayBetweenStakes, stakeAmount, isImpactWaveActive, lastStakeSizeMultiplier);
+            Object.Instantiate(skillPrefab, targetPosition, Quaternion.identity).GetComponent<StakeLanceAttack>().DefineParameters(skillDamage + Mathf.CeilToInt((float)skillDamage * superChargedBuff), skillKnockback, _critChance, skillRadius, delayBetweenStakes, stakeAmount, isImpactWaveActive, lastStakeSizeMultiplier);
             // Lumber is spent only after the attack spawns, and only if the check above passed.
             lumberjack.DecreaseLumber(lumberCost);
             isInCooldown = true;

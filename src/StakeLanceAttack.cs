@@ -66,12 +66,12 @@ public class StakeLanceAttack : MonoBehaviour
         lastStakeSizeMultiplier = _lastStakeSizeMultiplier;
         stakeAmount = _stakeAmount;
         // The first stake spawns at the centre right away and counts toward stakeAmount.
-        StakeLanceProjectile component = Object.Instantiate(stakePrefab, base.transform.position, Quaternion.identity).GetComponent<StakeLanceProjectile>();
-        component.DefineParameters(skillDamage, skillKnockback, critChance, damageEffect, false);
+        StakeLanceProjectile stakeLanceProjectile = Object.Instantiate(stakePrefab, base.transform.position, Quaternion.identity).GetComponent<StakeLanceProjectile>();
+        stakeLanceProjectile.DefineParameters(skillDamage, skillKnockback, critChance, damageEffect, false);
         // Random horizontal flip for variation.
         if (UnityEngine.Random.Range(0f, 1f) < 0.5f)
         {
-            component.transform.localScale = new Vector3(component.transform.localScale.x * -1f, component.transform.localScale.y, component.transform.localScale.z);
+            stakeLanceProjectile.transform.localScale = new Vector3(stakeLanceProjectile.transform.localScale.x * -1f, stakeLanceProjectile.transform.localScale.y, stakeLanceProjectile.transform.localScale.z);
         }
         currentAmountOfStakesSpawned++;
         // A single-stake attack without the impact wave needs no Update loop, so it removes itself at once.
@@ -84,7 +84,7 @@ public class StakeLanceAttack : MonoBehaviour
     private void SpawnSpike()
     {
         // Later stakes land at random points within skillRadius of the centre.
-        Vector3 vector = UnityEngine.Random.insideUnitCircle * skillRadius;
+        Vector3 randomOffset = UnityEngine.Random.insideUnitCircle * skillRadius;
         StakeLanceProjectile stakeLanceProjectile;
         if (isImpactWaveActive)
         {
@@ -98,13 +98,13 @@ public class StakeLanceAttack : MonoBehaviour
             }
             else
             {
-                stakeLanceProjectile = Object.Instantiate(stakePrefab, vector + base.transform.position, Quaternion.identity).GetComponent<StakeLanceProjectile>();
+                stakeLanceProjectile = Object.Instantiate(stakePrefab, randomOffset + base.transform.position, Quaternion.identity).GetComponent<StakeLanceProjectile>();
                 stakeLanceProjectile.DefineParameters(skillDamage, skillKnockback, critChance, damageEffect, false);
             }
         }
         else
         {
-            stakeLanceProjectile = Object.Instantiate(stakePrefab, vector + base.transform.position, Quaternion.identity).GetComponent<StakeLanceProjectile>();
+            stakeLanceProjectile = Object.Instantiate(stakePrefab, randomOffset + base.transform.position, Quaternion.identity).GetComponent<StakeLanceProjectile>();
             stakeLanceProjectile.DefineParameters(skillDamage, skillKnockback, critChance, damageEffect, false);
         }
         if (UnityEngine.Random.Range(0f, 1f) < 0.5f)

@@ -79,9 +79,9 @@ public class StumpSmash : CharacterSkill
     {
         if (isCharging)
         {
-            float f = Mathf.Atan2(direction.y, direction.x) * 180f / Mathf.PI;
+            float angle = Mathf.Atan2(direction.y, direction.x) * 180f / Mathf.PI;
             // The landing point is skillRange from the character along the aim direction.
-            Vector3 destination = new Vector3(characterTransform.position.x + Mathf.Cos(f * Mathf.Deg2Rad) * skillRange, characterTransform.position.y + Mathf.Sin(f * Mathf.Deg2Rad) * skillRange, 0f);
+            Vector3 destination = new Vector3(characterTransform.position.x + Mathf.Cos(angle * Mathf.Deg2Rad) * skillRange, characterTransform.position.y + Mathf.Sin(angle * Mathf.Deg2Rad) * skillRange, 0f);
             currentChargingEffect.StartJump(destination);
             isCharging = false;
             // The effect now owns the jump, so the reference is dropped to allow a new charge.

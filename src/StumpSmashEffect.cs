@@ -97,16 +97,16 @@ public class StumpSmashEffect : MonoBehaviour
         if (!hasReleasedCharge && currentCharge < chargesAmount)
         {
             circleIndicator.transform.position = lumberjack.transform.position;
-            float num = 0f;
+            float moveSlowdown = 0f;
             // Moving slows charging by 40%, so each frame adds 0.6 of deltaTime.
             if (lumberjack.IsMoving())
             {
-                num = 0.4f;
+                moveSlowdown = 0.4f;
             }
-            elapsedTime += Time.deltaTime - Time.deltaTime * num;
+            elapsedTime += Time.deltaTime - Time.deltaTime * moveSlowdown;
             // The circle shrinks from its initial size to 0 over one charge step.
-            float num2 = Mathf.Lerp(initialScale, 0f, elapsedTime / chargeDuration);
-            circleIndicator.localScale = new Vector3(num2, num2, circleIndicator.localScale.z);
+            float indicatorScale = Mathf.Lerp(initialScale, 0f, elapsedTime / chargeDuration);
+            circleIndicator.localScale = new Vector3(indicatorScale, indicatorScale, circleIndicator.localScale.z);
             if (elapsedTime > chargeDuration)
             {
                 elapsedTime = 0f;
@@ -279,19 +279,19 @@ public class StumpSmashEffect : MonoBehaviour
 
     public void SpawnHatchedPillars(int index)
     {
-        WaterPillar component = Object.Instantiate(waterPillarPrefab, hatchetWaterPillarSpawnPoints[index].position, Quaternion.identity).GetComponent<WaterPillar>();
+        WaterPillar waterPillar = Object.Instantiate(waterPillarPrefab, hatchetWaterPillarSpawnPoints[index].position, Quaternion.identity).GetComponent<WaterPillar>();
         if (currentCharge == 1)
         {
             // Pillars deal half of the charge's damage, scaled by the hatchet modifier.
-            component.DefineParameters(Mathf.CeilToInt((float)skillDamage * 0.5f * lumberjack.GetHatchet().GetDynamicDuoDamageModifier()), 0f, critChance, damageEffect);
+            waterPillar.DefineParameters(Mathf.CeilToInt((float)skillDamage * 0.5f * lumberjack.GetHatchet().GetDynamicDuoDamageModifier()), 0f, critChance, damageEffect);
         }
         else if (currentCharge == 2)
         {
-            component.DefineParameters(Mathf.CeilToInt((float)skillDamage * 2.5f * 0.5f * lumberjack.GetHatchet().GetDynamicDuoDamageModifier()), 0f, critChance, damageEffect);
+            waterPillar.DefineParameters(Mathf.CeilToInt((float)skillDamage * 2.5f * 0.5f * lumberjack.GetHatchet().GetDynamicDuoDamageModifier()), 0f, critChance, damageEffect);
         }
         else if (currentCharge == 3)
         {
-            component.DefineParameters(Mathf.CeilToInt((float)(skillDamage * 5) * 0.5f * lumberjack.GetHatchet().GetDynamicDuoDamageModifier()), 0f, critChance, damageEffect);
+            waterPillar.DefineParameters(Mathf.CeilToInt((float)(skillDamage * 5) * 0.5f * lumberjack.GetHatchet().GetDynamicDuoDamageModifier()), 0f, critChance, damageEffect);
         }
     }
 

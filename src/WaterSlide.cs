@@ -61,20 +61,20 @@ public class WaterSlide : CharacterSkill
     {
         if (hatchet.CanUseSkill(true))
         {
-            float f = Mathf.Atan2(direction.y, direction.x) * 180f / Mathf.PI;
-            Vector3 position2 = new Vector3(characterTransform.position.x + Mathf.Cos(f * Mathf.Deg2Rad) * range, characterTransform.position.y + Mathf.Sin(f * Mathf.Deg2Rad) * range, 0f);
+            float angle = Mathf.Atan2(direction.y, direction.x) * 180f / Mathf.PI;
+            Vector3 targetPosition = new Vector3(characterTransform.position.x + Mathf.Cos(angle * Mathf.Deg2Rad) * range, characterTransform.position.y + Mathf.Sin(angle * Mathf.Deg2Rad) * range, 0f);
             // With mouse aim the target is the crosshair itself instead of a point range units
             // away.
             if (!lumberjack.IsBeingControlledByGamepad())
             {
                 Vector3 crosshairPosition = lumberjack.GetCrosshairPosition();
                 direction = (crosshairPosition - characterTransform.position).normalized;
-                f = Mathf.Atan2(direction.y, direction.x) * 180f / Mathf.PI;
-                position2 = new Vector3(crosshairPosition.x, crosshairPosition.y, 0f);
+                angle = Mathf.Atan2(direction.y, direction.x) * 180f / Mathf.PI;
+                targetPosition = new Vector3(crosshairPosition.x, crosshairPosition.y, 0f);
             }
-            GameObject indicatorObject = Object.Instantiate(indicatorPrefab, position2, Quaternion.identity);
+            GameObject indicatorObject = Object.Instantiate(indicatorPrefab, targetPosition, Quaternion.identity);
             // currentLevel is passed so the hatchet can apply its own level rules.
-            hatchet.InitiateRepositionCommand(indicatorObject, position2, currentLevel, slideSpeed, skillDamage, _critChance, skillKnockback, waterBurstSizeMultiplier);
+            hatchet.InitiateRepositionCommand(indicatorObject, targetPosition, currentLevel, slideSpeed, skillDamage, _critChance, skillKnockback, waterBurstSizeMultiplier);
             isInCooldown = true;
         }
     }
