@@ -1,4 +1,4 @@
-// Scene builder for AreaSelection (jobs 15-18): the area map with its areas, paths and notices.
+// Scene builder for AreaSelection: the area map with its areas, paths and notices.
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;

@@ -9,7 +9,7 @@ public class AreaSelectionTests : GameTest
         return AreaSelectionScene.Build();
     }
 
-    [Fact] // job 15
+    [Fact]
     public void ChoosingAnAreaStoresItAndLoadsItsMap()
     {
         AreaSelectionScene.Areas scene = Start();
@@ -33,7 +33,7 @@ public class AreaSelectionTests : GameTest
         AssertNoScriptExceptions();
     }
 
-    [Fact] // job 15: an area not yet available only tells so
+    [Fact] // an area not yet available only tells so
     public void UnavailableAreaShowsComingSoonInsteadOfLoading()
     {
         AreaSelectionScene.Areas scene = Start();
@@ -55,7 +55,7 @@ public class AreaSelectionTests : GameTest
         AssertNoScriptExceptions();
     }
 
-    [Fact] // job 16
+    [Fact]
     public void ReturningFromAnAreaWinCompletesItAndRevealsTheNextArea()
     {
         StartingScreenScene.BuildPersistentManagers();
@@ -77,7 +77,7 @@ public class AreaSelectionTests : GameTest
         AssertNoScriptExceptions();
     }
 
-    [Fact] // job 16: reveals missing from the save are repaired from stage results
+    [Fact] // reveals missing from the save are repaired from stage results
     public void SavedStageWinsRepairMissingAreaReveals()
     {
         StartingScreenScene.BuildPersistentManagers();
@@ -94,7 +94,7 @@ public class AreaSelectionTests : GameTest
         AssertNoScriptExceptions();
     }
 
-    [Fact] // job 16: a secret last-stage win is told once; the next area win of the run reveals as usual
+    [Fact] // a secret last-stage win is told once; the next area win of the run reveals as usual
     public void AreaWinAfterASecretWinRevealsTheNextArea()
     {
         StartingScreenScene.BuildPersistentManagers();
@@ -118,7 +118,7 @@ public class AreaSelectionTests : GameTest
         AssertNoScriptExceptions();
     }
 
-    [Fact] // job 16: a completed area whose exit is saved revealed stays completed on a visit
+    [Fact] // a completed area whose exit is saved revealed stays completed on a visit
     public void CompletedAreaStaysCompletedOnAVisit()
     {
         StartingScreenScene.BuildPersistentManagers();
@@ -131,7 +131,7 @@ public class AreaSelectionTests : GameTest
         AssertNoScriptExceptions();
     }
 
-    [Fact] // job 17
+    [Fact]
     public void VisitorNoticeOpensTheWayToTheVillage()
     {
         StartingScreenScene.BuildPersistentManagers();
@@ -150,7 +150,7 @@ public class AreaSelectionTests : GameTest
         AssertNoScriptExceptions();
     }
 
-    [Fact] // job 17: no visitor, no way to the village
+    [Fact] // no visitor, no way to the village
     public void WithoutAVisitorTheVillageShortcutDoesNothing()
     {
         AreaSelectionScene.Areas scene = Start();
@@ -164,7 +164,7 @@ public class AreaSelectionTests : GameTest
         AssertNoScriptExceptions();
     }
 
-    [Fact] // job 18
+    [Fact]
     public void BackReturnsToTheStartingScreen()
     {
         AreaSelectionScene.Areas scene = Start();

@@ -6,7 +6,7 @@ using Xunit;
 using static BattleMenuScene;
 using static HeroScene;
 
-/// <summary>The menus inside a stage (pause menu: settings and tutorial overlays, stats panel; jobs 45, 5, 7, 10, 35) and the CharacterSelection tutorial browser (job 13).</summary>
+/// <summary>The menus inside a stage (pause menu: settings and tutorial overlays, stats panel) and the CharacterSelection tutorial browser.</summary>
 public class BattleMenuTests : GameTest
 {
     [Fact]

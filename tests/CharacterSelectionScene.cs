@@ -1,4 +1,4 @@
-// Scene builder for CharacterSelectionScreen (jobs 26-30): the hero row, portrait, difficulty picker and the
+// Scene builder for CharacterSelectionScreen: the hero row, portrait, difficulty picker and the
 // village systems button, from the game's own classes with the field values the scene file would hold.
 using System.Collections.Generic;
 using TMPro;
@@ -20,7 +20,7 @@ public static class CharacterSelectionScene
         public DifficultySettingUI difficulty;
     }
 
-    /// <summary>Builds the screen; <paramref name="villageSystems"/> fills in the village systems overlay (job 30), if given.</summary>
+    /// <summary>Builds the screen; <paramref name="villageSystems"/> fills in the village systems overlay, if given.</summary>
     public static Screen Build(System.Action<Screen> villageSystems = null)
     {
         SceneManager.SetActiveSceneName("CharacterSelectionScreen");
@@ -82,7 +82,7 @@ public static class CharacterSelectionScene
     }
 
     /// <summary>
-    /// The village systems overlay (job 30): the menu with its two categories, food (kitchen grid of two cells, two
+    /// The village systems overlay: the menu with its two categories, food (kitchen grid of two cells, two
     /// plates) and blessings (gallery of two cells, two displays), both as shown inside this screen.
     /// The menus' databases are the shipped assets the game's managers load.
     /// </summary>

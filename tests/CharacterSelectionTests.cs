@@ -19,7 +19,7 @@ public class CharacterSelectionTests : GameTest
         return screen;
     }
 
-    [Fact] // job 26
+    [Fact]
     public void PickingAHeroSkipsLockedOnesAndIsRememberedOnReturn()
     {
         CharacterSelectionScene.Screen screen = Enter(() => Save.SaveUnlockedCharacter(CharacterClass.Seamstress));
@@ -46,7 +46,7 @@ public class CharacterSelectionTests : GameTest
         AssertNoScriptExceptions();
     }
 
-    [Fact] // job 26: a new game (only the Chef) once Steam's stats have arrived
+    [Fact] // a new game (only the Chef) once Steam's stats have arrived
     public void ANewGameOpensTheScreenAfterSteamStatsArrive()
     {
         CrossCuttingScene.Boot();
@@ -62,7 +62,7 @@ public class CharacterSelectionTests : GameTest
         AssertNoScriptExceptions();
     }
 
-    [Fact] // job 27
+    [Fact]
     public void HeroesUnlockedInTheSaveShowUnlocked()
     {
         // Unlocked in the village in an earlier session.
@@ -88,7 +88,7 @@ public class CharacterSelectionTests : GameTest
         AssertNoScriptExceptions();
     }
 
-    [Fact] // job 28
+    [Fact]
     public void PageButtonsChangeAndSaveTheDifficulty()
     {
         CharacterSelectionScene.Screen screen = Enter();
@@ -104,7 +104,7 @@ public class CharacterSelectionTests : GameTest
         AssertNoScriptExceptions();
     }
 
-    [Fact] // job 28: Explorer is offered only on a completed stage
+    [Fact] // Explorer is offered only on a completed stage
     public void ExplorerIsOfferedOnlyOnACompletedStage()
     {
         CharacterSelectionScene.Screen screen = Enter(() => Gameplay.SetDifficultySetting(DifficultySetting.Easy));
@@ -119,7 +119,7 @@ public class CharacterSelectionTests : GameTest
         AssertNoScriptExceptions();
     }
 
-    [Fact] // job 29
+    [Fact]
     public void SelectStartsTheRunInTheChosenStage()
     {
         CharacterSelectionScene.Screen screen = Enter();
@@ -132,7 +132,7 @@ public class CharacterSelectionTests : GameTest
         AssertNoScriptExceptions();
     }
 
-    [Fact] // job 29: back to the area map
+    [Fact] // back to the area map
     public void BackReturnsToTheAreaMap()
     {
         CharacterSelectionScene.Screen screen = Enter();
@@ -145,7 +145,7 @@ public class CharacterSelectionTests : GameTest
         AssertNoScriptExceptions();
     }
 
-    [Fact] // job 30
+    [Fact]
     public void VillageSystemsOverlayPutsACookedRecipeOnAPlate()
     {
         CharacterSelectionScene.Screen screen = Enter(() =>
@@ -179,7 +179,7 @@ public class CharacterSelectionTests : GameTest
         AssertNoScriptExceptions();
     }
 
-    [Fact] // job 30: hidden until food or blessings are unlocked
+    [Fact] // hidden until food or blessings are unlocked
     public void VillageSystemsOverlayIsHiddenWhileNoSystemIsUnlocked()
     {
         CharacterSelectionScene.Screen screen = Enter(villageSystems: s => CharacterSelectionScene.BuildVillageSystems(s));

@@ -1,4 +1,4 @@
-// Job 46, the Alchemist's kit as shipped: an Alchemist run entered as the game does (the hero spawned from
+// The Alchemist's kit as shipped: an Alchemist run entered as the game does (the hero spawned from
 // Characters/Alchemist, his weapon, special and skill pool from CharacterData/Alchemist), his vial thrown at an
 // enemy, skills taken at level-up from his pool filling the concoct's holders, the concoct, and the reactions
 // between his own skills.

@@ -1,4 +1,4 @@
-// Job 46, the Blacksmith's kit as shipped (CharacterData/Blacksmith, CharacterObjects/Blacksmith), with jobs 34-36: a
+// The Blacksmith's kit as shipped (CharacterData/Blacksmith, CharacterObjects/Blacksmith): a
 // run started from character selection, weapons forged from the special command's menu that hit enemies (tagged
 // "Enemy" as the game's enemy prefabs are) and wear out, and skills offered at level-up from his shipped pool.
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Round-2 helpers for the class-kit branch tests (job 46): enemies standing on a kit stage, status effects as
+// Helpers for the class-kit branch tests: enemies standing on a kit stage, status effects as
 // their assets hold them, the Fisherman's shipped skills, and the kit prefabs the branch tests need, made as
 // inactive templates in code as the game's prefab assets would hold them.
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Job 46, round 2: branches of the class kits that the first kit tests leave untested (outcome rolls and their
+// Branches of the class kits that the first kit tests leave untested (outcome rolls and their
 // passives, the boat dash, the alchemist's debuff combinations, weapon breaking, serve variants, thread cutting).
 using UnityEngine;
 using Xunit;

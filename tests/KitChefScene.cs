@@ -1,4 +1,4 @@
-// Helpers for the Chef's kit tests (job 46 with 34, 35, 36, 38): a Chef run whose level-up offers come from his
+// Helpers for the Chef's kit tests: a Chef run whose level-up offers come from his
 // shipped skill pool, and a still pack of wave enemies (tagged "Enemy", as the game's enemy prefabs are) for his
 // knife and skills to prepare and his Serve to strike.
 using System.Linq;

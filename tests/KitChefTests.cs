@@ -1,6 +1,6 @@
-// Job 46, the Chef's kit, in a run entered as the game does (the hero spawned from Resources): his knife chops
-// (job 34), skills from his shipped pool are taken at level-up (job 36) and from a skill chest (job 38), cast (job
-// 35) they prepare enemies, and Serve strikes with the stacks they gave.
+// The Chef's kit, in a run entered as the game does (the hero spawned from Resources): his knife chops,
+// skills from his shipped pool are taken at level-up and from a skill chest and, once cast, prepare enemies, and
+// Serve strikes with the stacks they gave.
 using System.Linq;
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// Builds the craft heroes' kit objects for job 46 (Farmer, Blacksmith, Alchemist): the prefabs their skills
+// Builds the craft heroes' kit objects (Farmer, Blacksmith, Alchemist): the prefabs their skills
 // spawn (seeds, water swipes, ...), made as inactive templates in code as the game's prefab assets would hold them.
 // The hero itself and its stage come from KitScene/StageScene.
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Job 46: the craft heroes' kits (Farmer, Blacksmith, Alchemist), each through the game's own classes, with the
+// The craft heroes' kits (Farmer, Blacksmith, Alchemist), each through the game's own classes, with the
 // hero's stage-stats manager counting what the kit did.
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// Job 46, the Farmer's kit as shipped (CharacterData/Farmer, CharacterObjects/Farmer): a run started from the character
+// The Farmer's kit as shipped (CharacterData/Farmer, CharacterObjects/Farmer): a run started from the character
 // selection screen, his planting skills offered at level-up from his shipped pool, seeds watered by his can,
 // crops harvested into weapons that hit enemies (tagged "Enemy" as the game's enemy prefabs are).
 using System.Linq;

@@ -1,4 +1,4 @@
-// Issue 22, the Fisherman's kit: a Fisherman run (started from the selection screen, the hero spawned from
+// The Fisherman's kit: a Fisherman run (started from the selection screen, the hero spawned from
 // his prefab) whose level-up offers and skill chests draw from his shipped skill pool.
 using System.Linq;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Helpers for the gathering heroes' kits (job 46: Fisherman, Lumberjack): the basic attack driven as PlayerInput
+// Helpers for the gathering heroes' kits (Fisherman, Lumberjack): the basic attack driven as PlayerInput
 // would (press, hold, release with the pointer on a spot), and the save's record of caught fish.
 using System.Reflection;
 using UnityEngine;

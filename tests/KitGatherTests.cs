@@ -1,4 +1,4 @@
-// Job 46 (class kits), the gathering heroes: the Fisherman's rod and the Lumberjack's trees, through the game's own
+// The class kits, the gathering heroes: the Fisherman's rod and the Lumberjack's trees, through the game's own
 // classes and the heroes' prefab assets, each with its stage-stats manager counting what the kit did.
 using System.Collections.Generic;
 using UnityEngine;

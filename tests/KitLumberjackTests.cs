@@ -1,4 +1,4 @@
-// Jobs 35, 36, 44 and 46 for the Lumberjack: a run entered as the game enters it (the hero spawned by StageManager
+// The Lumberjack's kit: a run entered as the game enters it (the hero spawned by StageManager
 // from Characters/Lumberjack with his shipped kit), his special Water Slide, Stump Smash and a second skill taken
 // at level-up from his shipped skill pool acting on his trees and on enemies, and his death opening the fail screen.
 using System.Linq;

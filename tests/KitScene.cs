@@ -1,4 +1,4 @@
-// Builds what the class kits (job 46) run through: a stage with the chosen hero spawned from its prefab asset
+// Builds what the class kits run through: a stage with the chosen hero spawned from its prefab asset
 // (StageScene), and the kit's own prefabs (trees, vials...) made as inactive templates in code, as the
 // game's prefab assets would hold them.
 using System;

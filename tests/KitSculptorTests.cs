@@ -1,4 +1,4 @@
-// Job 46, the Sculptor's kit as shipped: his special (the angel statue of Deity Resemblance), the statue and idol
+// The Sculptor's kit as shipped: his special (the angel statue of Deity Resemblance), the statue and idol
 // skills his level-ups offer from his pool, and the chisel carving what he placed.
 using System;
 using System.Linq;

@@ -1,4 +1,4 @@
-// Job 46, the Seamstress's kit (with jobs 33-36): a run started from the character selection screen, the hero
+// The Seamstress's kit: a run started from the character selection screen, the hero
 // spawned from Characters/Seamstress with everything she throws, leaves and levels loaded from src/Resources.
 using System.Collections.Generic;
 using System.Linq;

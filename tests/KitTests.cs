@@ -1,4 +1,4 @@
-// Job 46: each hero's kit (its signature mechanic) through the game's own classes, and the hero's stage-stats
+// Each hero's kit (its signature mechanic) through the game's own classes, and the hero's stage-stats
 // manager counting what the kit did.
 using System.Collections.Generic;
 using UnityEngine;

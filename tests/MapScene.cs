@@ -1,4 +1,4 @@
-// Scene builders for the map screens (jobs 15-30): the parts every map menu has, and an area map (stage
+// Scene builders for the map screens: the parts every map menu has, and an area map (stage
 // selection) scene, built from the game's own classes with the field values the scene file would hold.
 using System;
 using System.Collections.Generic;

@@ -18,7 +18,7 @@ public class MapTests : GameTest
         return MapScene.BuildMap(buffKinds);
     }
 
-    [Fact] // job 19
+    [Fact]
     public void ChoosingABossStageRecordsItAndOpensCharacterSelection()
     {
         MapScene.Map map = Enter(() => Save.SaveStageState(MapScene.AreaIndex, 1, StageState.Revealed));
@@ -39,7 +39,7 @@ public class MapTests : GameTest
         AssertNoScriptExceptions();
     }
 
-    [Fact] // job 20
+    [Fact]
     public void CompletedStagesRollBuffsThatLastUntilTheNextRun()
     {
         MapScene.Map map = Enter(() =>
@@ -72,7 +72,7 @@ public class MapTests : GameTest
         AssertNoScriptExceptions();
     }
 
-    [Fact] // job 21
+    [Fact]
     public void WinningAStageCompletesItAndRevealsItsExit()
     {
         News news = ScriptableObject.CreateInstance<News>();
@@ -102,7 +102,7 @@ public class MapTests : GameTest
         AssertNoScriptExceptions();
     }
 
-    [Fact] // job 21: a secret exit reveals the secret stage
+    [Fact] // a secret exit reveals the secret stage
     public void WinningThroughASecretExitRevealsTheSecretStage()
     {
         MapScene.Map map = Enter(() =>
@@ -120,7 +120,7 @@ public class MapTests : GameTest
         AssertNoScriptExceptions();
     }
 
-    [Fact] // job 22
+    [Fact]
     public void HiddenChestGivesItsGoldAndMaterialsOnce()
     {
         MapScene.Map map = Enter();
@@ -148,7 +148,7 @@ public class MapTests : GameTest
         AssertNoScriptExceptions();
     }
 
-    [Fact] // job 23
+    [Fact]
     public void MimicChestLeadsIntoItsStage()
     {
         MapScene.Map map = Enter();
@@ -174,7 +174,7 @@ public class MapTests : GameTest
         AssertNoScriptExceptions();
     }
 
-    [Fact] // job 24
+    [Fact]
     public void BackReturnsToAreaSelection()
     {
         MapScene.Map map = Enter();
@@ -188,7 +188,7 @@ public class MapTests : GameTest
         AssertNoScriptExceptions();
     }
 
-    [Fact] // job 24: the village only while a visitor notice shows
+    [Fact] // the village only while a visitor notice shows
     public void VisitorNoticeOpensTheWayToTheVillage()
     {
         MapScene.Map map = Enter(() => Gameplay.hasUnlockedExtraContent = true);
@@ -203,7 +203,7 @@ public class MapTests : GameTest
         AssertNoScriptExceptions();
     }
 
-    [Fact] // job 25
+    [Fact]
     public void CompletionJewelsShowEachHerosBestDifficulty()
     {
         StartingScreenScene.BuildPersistentManagers();

@@ -4,7 +4,7 @@ using UnityEngine.InputSystem;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>The start menu's other entries and links (jobs 3-4), the restore-save tool (12), the tutorial browser (13) and credits (14).</summary>
+/// <summary>The start menu's other entries and links, the restore-save tool, the tutorial browser and credits.</summary>
 public class MenuTests : GameTest
 {
     static InputAction.CallbackContext Performed() => new InputAction.CallbackContext(InputActionPhase.Performed, null);

@@ -5,7 +5,7 @@ using UnityEngine.InputSystem;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>The Settings screen (jobs 5-11), driven as the player would: categories, rows and choices.</summary>
+/// <summary>The Settings screen, driven as the player would: categories, rows and choices.</summary>
 public class SettingsTests : GameTest
 {
     static InputAction.CallbackContext Performed() => new InputAction.CallbackContext(InputActionPhase.Performed, null);

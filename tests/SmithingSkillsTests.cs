@@ -1,4 +1,4 @@
-// Job 53 carried into job 46: a smithing skill learned at the Forge (the village's smithing menu saving the hero's
+// A smithing skill learned at the Forge (the village's smithing menu saving the hero's
 // weapon tree) acts on the hero's weapon in the next run. The weapons' WeaponSkillLists and their WeaponSkill assets
 // ship in src/Resources (SmithingSystem/<Class>); the run loads them through the hero prefab as the game does.
 using System.Linq;

@@ -1,5 +1,5 @@
-// Helpers for the stage branch tests (jobs 31, 36, 37, 38, 43, 44): a stage entered with a chosen hero,
-// buff and difficulty (StageScene builds it), the reward parts the first round left out (the chest window's
+// Helpers for the stage branch tests: a stage entered with a chosen hero,
+// buff and difficulty (StageScene builds it), the reward parts the other stage tests leave out (the chest window's
 // skill and material holders, stage materials), and pickups placed on the ground as their prefabs are.
 using System.Collections.Generic;
 using UnityEngine;
@@ -84,7 +84,7 @@ public static class StageBranchScene
         return SceneManager.GetActiveScene().name;
     }
 
-    /// <summary>The level-up window's stage-material filler asset (job 36), as the stage canvas holds it.</summary>
+    /// <summary>The level-up window's stage-material filler asset, as the stage canvas holds it.</summary>
     public static StageMaterialSkill MaterialFiller()
     {
         var skill = ScriptableObject.CreateInstance<StageMaterialSkill>();

@@ -1,4 +1,4 @@
-// Round-2 branch tests of the stage (jobs 31, 36, 37, 38, 43, 44): the paths the first round's stage tests left
+// Branch tests of the stage: the paths the other stage tests left
 // untested (difficulty branches, filler rewards, mail and weapon pickups, skill/material chests, boss and secret
 // stage ends, the fail screen's gold loss and 30 s gathering rule).
 using System.Linq;
@@ -12,7 +12,7 @@ public class StageBranchTests : GameTest
 {
     static SaveStateManager Save => SaveStateManager.instance;
 
-    // ---- Job 31: difficulty ----
+    // ---- difficulty ----
 
     [Theory]
     [InlineData(DifficultySetting.Hard, 7, 150, 0.3f, false)]
@@ -54,7 +54,7 @@ public class StageBranchTests : GameTest
         AssertNoScriptExceptions();
     }
 
-    // ---- Job 37: mail and weapon pickups ----
+    // ---- mail and weapon pickups ----
 
     [Fact]
     public void MailOnTheGroundIsDiscoveredWhenWalkedOverAndMailAlreadyFoundIsNotPlaced()
@@ -105,7 +105,7 @@ public class StageBranchTests : GameTest
         AssertNoScriptExceptions();
     }
 
-    // ---- Job 38: skill and material chests ----
+    // ---- skill and material chests ----
 
     [Fact]
     public void ASkillChestLevelsUpAnOwnedSkillAndGivesItsGold()
@@ -152,7 +152,7 @@ public class StageBranchTests : GameTest
         AssertNoScriptExceptions();
     }
 
-    // ---- Job 43: boss and secret stage ends, secret exit ----
+    // ---- boss and secret stage ends, secret exit ----
 
     [Fact]
     public void ClearingTheAreaBossStageCompletesItAndTheAreaAndGoesToAreaSelection()
@@ -205,7 +205,7 @@ public class StageBranchTests : GameTest
         AssertNoScriptExceptions();
     }
 
-    // ---- Job 44: death ----
+    // ---- death ----
 
     [Fact]
     public void DyingOnAStageThatTakesEverythingLosesTheRunsGold()
@@ -239,7 +239,7 @@ public class StageBranchTests : GameTest
         AssertNoScriptExceptions();
     }
 
-    // ---- Job 36: max-level filler rewards ----
+    // ---- max-level filler rewards ----
 
     [Fact]
     public void WithNoSkillsLeftTheOffersAreFillersAndTheStageMaterialOneGivesATenthOfItsReward()

@@ -10,7 +10,7 @@ public class StageSystemsTests : GameTest
 {
     static SaveStateManager Save => SaveStateManager.instance;
 
-    [Fact] // job 50 (in stage)
+    [Fact]
     public void PlatedRecipesFromTheSaveReachTheRunAndTheHerosWeapon()
     {
         var welington = Recipe<BloodlustWelington>();
@@ -31,7 +31,7 @@ public class StageSystemsTests : GameTest
         AssertNoScriptExceptions();
     }
 
-    [Fact] // job 50 (in stage): a React* hook
+    [Fact] // a React* hook
     public void APlatedRecipeReactsWhenTheHeroIsHurt()
     {
         var salad = Recipe<MushroomSalad>();
@@ -44,7 +44,7 @@ public class StageSystemsTests : GameTest
         AssertNoScriptExceptions();
     }
 
-    [Fact] // job 61 (in stage)
+    [Fact]
     public void AShelvedElixirJoinsTheLevelUpPoolAndWorksOnceLearned()
     {
         Elixir elixir = ElixirWith<PatientBastion>();
@@ -64,7 +64,7 @@ public class StageSystemsTests : GameTest
         AssertNoScriptExceptions();
     }
 
-    [Fact] // job 51 (in stage): wave blessing
+    [Fact] // wave blessing
     public void DisplayedStatuesFromTheSaveSpeedUpTheWaves()
     {
         var idol = Statue<IdolOfSpeedBlessingStatue>();   // the relaxation statue is sculpted, not displayed
@@ -76,7 +76,7 @@ public class StageSystemsTests : GameTest
         AssertNoScriptExceptions();
     }
 
-    [Fact] // jobs 44 + 51 + 59: ReactToStageEnd and the merchant roll when a run is lost after the first 30 s
+    [Fact] // ReactToStageEnd and the merchant roll when a run is lost after the first 30 s
     public void ARunLostAfterHalfAMinuteCountsForTheStatuesAndTheCommerceStatueBringsTheMerchant()
     {
         var rain = Statue<MakeItRainStatue>();
@@ -104,7 +104,7 @@ public class StageSystemsTests : GameTest
         AssertNoScriptExceptions();
     }
 
-    [Fact] // job 20 + 51: stage-buff chance blessing on the area map
+    [Fact] // stage-buff chance blessing on the area map
     public void TheCoinLoverStatueTurnsTheMapsRolledBuffIntoGold()
     {
         var coinLover = Statue<CoinLoverBlessingStatue>();
@@ -126,7 +126,7 @@ public class StageSystemsTests : GameTest
         AssertNoScriptExceptions();
     }
 
-    [Fact] // job 31: StatBuffSimulator (permanent buffs from SSM)
+    [Fact] // StatBuffSimulator (permanent buffs from SSM)
     public void PermanentBuildingBuffsShapeTheHeroAndFillTheSimulatorAtStageStart()
     {
         StageScene plain = EnterStage();

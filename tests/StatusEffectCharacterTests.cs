@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 39: status effects on the hero, run by CharacterStatusEffectManager.</summary>
+/// <summary>Status effects on the hero, run by CharacterStatusEffectManager.</summary>
 public class StatusEffectCharacterTests : GameTest
 {
     [Fact]

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 39: status effects on enemies, run by EnemyStatusEffectManager each frame.</summary>
+/// <summary>Status effects on enemies, run by EnemyStatusEffectManager each frame.</summary>
 public class StatusEffectEnemyTests : GameTest
 {
     static Maligoo Stage(int health = 100, float speed = 2f, CharacterClass chosenClass = CharacterClass.Farmer, Character player = null)

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using static VillageSystemsScene;
 
-// Jobs 50, 51 and 61 with the shipped databases (src/Resources FoodSystem, BlessingSystem, ElixirSystem): what the
+// The village systems with the shipped databases (src/Resources FoodSystem, BlessingSystem, ElixirSystem): what the
 // village makes from them is what a later run loads by saved ID.
 public class SystemDatabasesTests : GameTest
 {

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 57 (bank / financing) and 58 (town hall).
+// The bank (financing) and the town hall.
 public class VillageBankTests : GameTest
 {
     static SaveStateManager Save => SaveStateManager.instance;

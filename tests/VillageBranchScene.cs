@@ -1,4 +1,4 @@
-// Test helper for the village branch tests (jobs 48-64, round 2): the town square and pier with their merchant
+// Test helper for the village branch tests: the town square and pier with their merchant
 // indicators, and a building's upgrade tutorials, on top of VillageScene / VillageMenus / VillageSystemsScene.
 using UnityEngine;
 

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.Localization;
 using Xunit;
 
-// Round 2, jobs 57, 59, 60 and 62: bank levels and its capped growth, the merchant buildings' levels, the merchant's
+// Bank levels and its capped growth, the merchant buildings' levels, the merchant's
 // quantity limits and mode switch, the trader's tiers, and the mailbox's new-mail marker.
 public class VillageBranchShopTests : GameTest
 {

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using static VillageSystemsScene;
 
-// Round 2, jobs 48-56 and 61: the upgrade refusals, the first-visit tutorial, and each building's unlock levels
+// The upgrade refusals, the first-visit tutorial, and each building's unlock levels
 // reached through the player's upgrades (and agreeing with the level logic replayed on the next launch).
 public class VillageBranchUpgradeTests : GameTest
 {

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 50-56: each building's upgrades grant its rewards (heroes, buffs, and the system its sub-menu runs).
+// Each building's upgrades grant its rewards (heroes, buffs, and the system its sub-menu runs).
 public class VillageBuildingTests : GameTest
 {
     static SaveStateManager Save => SaveStateManager.instance;
@@ -96,7 +96,7 @@ public class VillageBuildingTests : GameTest
         Open(village);
         Assert.True(cabin.cannotBeSelected);
 
-        // Freed in a stage (job 42): level 0 on the next visit.
+        // Freed in a stage: level 0 on the next visit.
         EngineLoop.Reset();
         (village, cabin) = Enter<LumberjackCabin>(BuildingNames.LumberjackCabin, 0);
         cabin.selectorBox = cabin.gameObject.AddComponent<BoxCollider2D>();

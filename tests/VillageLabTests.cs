@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 61 (laboratory / elixirs): concoct a discovered elixir, equip it, and the choice is saved on close.
+// The laboratory: concoct a discovered elixir, equip it, and the choice is saved on close.
 public class VillageLabTests : GameTest
 {
     static SaveStateManager Save => SaveStateManager.instance;

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.Localization;
 using Xunit;
 
-// Job 62 (mail): the mailbox opens the mail menu; reading a news item or a letter marks it read in the save.
+// Mail: the mailbox opens the mail menu; reading a news item or a letter marks it read in the save.
 public class VillageMailTests : GameTest
 {
     static SaveStateManager Save => SaveStateManager.instance;

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 63 (building tutorials) and 64 (building level list).
+// The building tutorials and the building level list.
 public class VillageMenuTests : GameTest
 {
     static SaveStateManager Save => SaveStateManager.instance;

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 59 (town square merchants) and 60 (pier ship merchants): the visiting merchant's menu buys, sells and trades.
+// The town square's merchants and the pier's ship merchants: the visiting merchant's menu buys, sells and trades.
 public class VillageShopTests : GameTest
 {
     static SaveStateManager Save => SaveStateManager.instance;

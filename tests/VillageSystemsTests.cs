@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using static VillageSystemsScene;
 
-// Jobs 50-56: the sub-menus the village buildings open (cooking, sculpting, weaving, smithing, gathering), driven
+// The sub-menus the village buildings open (cooking, sculpting, weaving, smithing, gathering), driven
 // through VillageManager's input as the player would.
 public class VillageSystemsTests : GameTest
 {
@@ -200,7 +200,7 @@ public class VillageSystemsTests : GameTest
         Save.SetWoodcuttingSystemAmountPerRun(20);
         Save.SetWoodcuttingSystemMaxAmount(30);
         Save.SetWoodcuttingSystemExtraMaterialChance(1f);
-        WoodcuttingSystemManager.instance.GatherMaterialsAfterRun(); // at a run's end (job 43)
+        WoodcuttingSystemManager.instance.GatherMaterialsAfterRun(); // at a run's end
         WoodcuttingSystemManager.instance.GatherMaterialsAfterRun();
         WoodcuttingSystemManager.instance.GatherMaterialsAfterRun(); // full: nothing more
         Assert.Equal(new[] { 30, 2, 2 }, Save.LoadWoodcuttingSavedData()[0][7].Values.ToArray());

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// Jobs 48 (enter the village) and 49 (upgrade a building).
+// Entering the village and upgrading a building.
 public class VillageTests : GameTest
 {
     static SaveStateManager Save => SaveStateManager.instance;

@@ -1,4 +1,4 @@
-// Job 52 in a run: the clothing skills bought in the village's weaving menu (saved per class in the Weaving* fields)
+// In a run: the clothing skills bought in the village's weaving menu (saved per class in the Weaving* fields)
 // are handed to the hero in the stage by the ClothingSkillManager of his shipped prefab and act there.
 using UnityEngine;
 using Xunit;
