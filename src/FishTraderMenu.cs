@@ -55,12 +55,13 @@ public class FishTraderMenu : TraderMenu
             return;
         }
         MaterialInfo offer = GetSelectedOffer();
+        int tradeAmount = offer.materialType == MaterialType.Material ? materialAmount : 1;
 
         // Every cost is checked before any is paid, so a trade never takes only part of the cost.
         for (int i = 0; i < offer.fishNeededForTrade.Count; i++)
         {
             // For example, 3 fish per unit with a quantity of 5 needs at least 15 in stock.
-            if (SaveStateManager.instance.LoadMaterialAmount(offer.fishNeededForTrade[i].materialInfo.materialID) < offer.fishNeededForTrade[i].amount * (offer.materialType == MaterialType.Material ? materialAmount : 1))
+            if (SaveStateManager.instance.LoadMaterialAmount(offer.fishNeededForTrade[i].materialInfo.materialID) < offer.fishNeededForTrade[i].amount * tradeAmount)
             {
                 villageUIManager.ShowNotification(notEnoughMaterials.GetLocalizedString(), true);
                 return;
@@ -70,7 +71,7 @@ public class FishTraderMenu : TraderMenu
         for (int i = 0; i < offer.fishNeededForTrade.Count; i++)
         {
             int amount = SaveStateManager.instance.LoadMaterialAmount(offer.fishNeededForTrade[i].materialInfo.materialID);
-            int cost = offer.fishNeededForTrade[i].amount * (offer.materialType == MaterialType.Material ? materialAmount : 1);
+            int cost = offer.fishNeededForTrade[i].amount * tradeAmount;
             SaveStateManager.instance.SaveMaterialInfo(offer.fishNeededForTrade[i].materialInfo.materialID, amount - cost);
             villageUIManager.UpdateMaterialAmount(offer.fishNeededForTrade[i].materialInfo.materialID, amount - cost);
         }

@@ -465,11 +465,12 @@ public class MerchantMenu : BuildingSubMenu
         SaveStateManager.instance.SaveGold();
         villageUIManager.UpdateGoldAmount(GameplayManager.instance.GetGoldAmount());
         
+        MaterialInfo selectedMaterial = GetSelectedMaterial();
         //if the material is a plain material
-        if(GetSelectedMaterial().materialType == MaterialType.Material){
+        if(selectedMaterial.materialType == MaterialType.Material){
             // Only plain materials accumulate a stored amount; recipes and designs are unlocked
             // instead.
-            int currentAmount = SaveStateManager.instance.LoadMaterialAmount(GetSelectedMaterial().materialID);
+            int currentAmount = SaveStateManager.instance.LoadMaterialAmount(selectedMaterial.materialID);
             
 
             int finalAmount = currentAmount + materialAmount;
@@ -477,17 +478,17 @@ public class MerchantMenu : BuildingSubMenu
             // The achievement check receives the new total held, not the quantity just bought.
             SteamStatsManager.instance.EarnMaterialAmountAchievement(finalAmount);
 
-            SaveStateManager.instance.SaveMaterialInfo(GetSelectedMaterial().materialID, finalAmount);
+            SaveStateManager.instance.SaveMaterialInfo(selectedMaterial.materialID, finalAmount);
 
             // A material with no stored amount is not yet in the UI list, so it is added;
             // otherwise its count is updated.
             if(currentAmount > 0){
-                villageUIManager.UpdateMaterialAmount(GetSelectedMaterial().materialID, finalAmount);
+                villageUIManager.UpdateMaterialAmount(selectedMaterial.materialID, finalAmount);
             }else{
-                villageUIManager.AddNewMaterial(GetSelectedMaterial(), finalAmount);
+                villageUIManager.AddNewMaterial(selectedMaterial, finalAmount);
             }
-        }else if(GetSelectedMaterial().materialType == MaterialType.Recipe){
-            (GetSelectedMaterial() as CollectibleRecipe).DiscoverRecipe();
+        }else if(selectedMaterial.materialType == MaterialType.Recipe){
+            (selectedMaterial as CollectibleRecipe).DiscoverRecipe();
             //reloads the purchasable materials
             SetPurchaseableMaterials();
             // A discovered recipe drops out of the purchase list, so the pages are rebuilt and the
@@ -504,8 +505,8 @@ public class MerchantMenu : BuildingSubMenu
             quantityGamepadControllers.SetActive(false);
 
             villageManager.SetNewRecipeDiscovered();
-        }else if(GetSelectedMaterial().materialType == MaterialType.Design){
-            (GetSelectedMaterial() as CollectibleDesign).DiscoverStatue();
+        }else if(selectedMaterial.materialType == MaterialType.Design){
+            (selectedMaterial as CollectibleDesign).DiscoverStatue();
             //reloads the purchasable materials
             SetPurchaseableMaterials();
             // Same rebuild as for recipes, since a discovered design is no longer offered.
@@ -543,16 +544,17 @@ public class MerchantMenu : BuildingSubMenu
         SaveStateManager.instance.SaveGold();
         villageUIManager.UpdateGoldAmount(GameplayManager.instance.GetGoldAmount());
 
-        var finalAmount = SaveStateManager.instance.LoadMaterialAmount(GetSelectedMaterial().materialID) - sellingMaterialAmount;
+        MaterialInfo selectedMaterial = GetSelectedMaterial();
+        var finalAmount = SaveStateManager.instance.LoadMaterialAmount(selectedMaterial.materialID) - sellingMaterialAmount;
         // The stored amount never goes below zero even if sellingMaterialAmount exceeds what is
         // saved.
         if(finalAmount < 0){
             finalAmount = 0;
         }
 
-        SaveStateManager.instance.SaveMaterialInfo(GetSelectedMaterial().materialID, finalAmount);
+        SaveStateManager.instance.SaveMaterialInfo(selectedMaterial.materialID, finalAmount);
 
-        villageUIManager.UpdateMaterialAmount(GetSelectedMaterial().materialID, finalAmount);
+        villageUIManager.UpdateMaterialAmount(selectedMaterial.materialID, finalAmount);
 
 
         // A material sold out disappears from the sellable list, so the pages are rebuilt and the
@@ -926,8 +928,9 @@ public class MerchantMenu : BuildingSubMenu
             return;
         }
 
+        MaterialInfo selectedMaterial = GetSelectedMaterial();
         // Recipes and designs are bought one at a time, so their quantity stays 1.
-        if(GetSelectedMaterial().materialType == MaterialType.Design || GetSelectedMaterial().materialType == MaterialType.Recipe){
+        if(selectedMaterial.materialType == MaterialType.Design || selectedMaterial.materialType == MaterialType.Recipe){
             return;
         }
 
@@ -943,7 +946,7 @@ public class MerchantMenu : BuildingSubMenu
 
             materialAmountText.text = sellingMaterialAmount.ToString()  + "/" +  sellableMaterialsAmounts[currentIndex + (selectedItemPage * amountPerPage)].ToString();
 
-            sellingValue = sellingMaterialAmount * GetSelectedMaterial().materialValue;
+            sellingValue = sellingMaterialAmount * selectedMaterial.materialValue;
             purchaseCostText.text = sellingValue.ToString();
 
             
@@ -959,7 +962,7 @@ public class MerchantMenu : BuildingSubMenu
             materialAmountText.text = materialAmount.ToString();
 
             // The total is recomputed from the quantity: 12 units at a price of 15 cost 180.
-            purchaseCost = materialAmount * GetSelectedMaterial().sellingPrice;
+            purchaseCost = materialAmount * selectedMaterial.sellingPrice;
             purchaseCostText.text = purchaseCost.ToString();
 
             
@@ -977,8 +980,9 @@ public class MerchantMenu : BuildingSubMenu
             return;
         }
 
+        MaterialInfo selectedMaterial = GetSelectedMaterial();
         // Same rule as increasing: recipe and design quantities stay fixed.
-        if(GetSelectedMaterial().materialType == MaterialType.Design || GetSelectedMaterial().materialType == MaterialType.Recipe){
+        if(selectedMaterial.materialType == MaterialType.Design || selectedMaterial.materialType == MaterialType.Recipe){
             return;
         }
 
@@ -994,7 +998,7 @@ public class MerchantMenu : BuildingSubMenu
 
             materialAmountText.text = sellingMaterialAmount.ToString()  + "/" +  sellableMaterialsAmounts[currentIndex + (selectedItemPage * amountPerPage)].ToString();
 
-            sellingValue = sellingMaterialAmount * GetSelectedMaterial().materialValue;
+            sellingValue = sellingMaterialAmount * selectedMaterial.materialValue;
             purchaseCostText.text = sellingValue.ToString();
 
         }else{
@@ -1006,7 +1010,7 @@ public class MerchantMenu : BuildingSubMenu
 
             materialAmountText.text = materialAmount.ToString();
 
-            purchaseCost = materialAmount * GetSelectedMaterial().sellingPrice;
+            purchaseCost = materialAmount * selectedMaterial.sellingPrice;
             purchaseCostText.text = purchaseCost.ToString();
         }
 

@@ -659,6 +659,7 @@ public class TraderMenu : BuildingSubMenu
             return;
         }
 
+        MaterialInfo offer = GetSelectedOffer();
         soundEffectsManager.PlaySound("event:/SFX/UI/MainMenu_Increase");
 
         materialAmount += amount;
@@ -669,12 +670,12 @@ public class TraderMenu : BuildingSubMenu
 
         materialAmountText.text = materialAmount.ToString();
 
-        for (int i = 0; i < GetSelectedOffer().materialsNeededForTrade.Count; i++)
+        for (int i = 0; i < offer.materialsNeededForTrade.Count; i++)
         {
             itemsToTradeMaterialHolders[i].gameObject.SetActive(true);
             // Holders show the total cost for the chosen quantity, e.g. 2 per unit at quantity 100
             // shows 200.
-            itemsToTradeMaterialHolders[i].amountText.text = (GetSelectedOffer().materialsNeededForTrade[i].amount * materialAmount).ToString();
+            itemsToTradeMaterialHolders[i].amountText.text = (offer.materialsNeededForTrade[i].amount * materialAmount).ToString();
         }
     }
 
@@ -685,6 +686,7 @@ public class TraderMenu : BuildingSubMenu
             return;
         }
 
+        MaterialInfo offer = GetSelectedOffer();
         soundEffectsManager.PlaySound("event:/SFX/UI/MainMenu_Decrease");
 
         materialAmount -= amount;
@@ -695,10 +697,10 @@ public class TraderMenu : BuildingSubMenu
 
         materialAmountText.text = materialAmount.ToString();
 
-        for (int i = 0; i < GetSelectedOffer().materialsNeededForTrade.Count; i++)
+        for (int i = 0; i < offer.materialsNeededForTrade.Count; i++)
         {
             itemsToTradeMaterialHolders[i].gameObject.SetActive(true);
-            itemsToTradeMaterialHolders[i].amountText.text = (GetSelectedOffer().materialsNeededForTrade[i].amount * materialAmount).ToString();
+            itemsToTradeMaterialHolders[i].amountText.text = (offer.materialsNeededForTrade[i].amount * materialAmount).ToString();
         }
     }
 
