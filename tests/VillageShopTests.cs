@@ -20,26 +20,6 @@ public class VillageShopTests : GameTest
         EngineLoop.Step(1f / 60f);
     }
 
-    static TownSquare AddTownSquare(VillageScene village)
-    {
-        TownSquare square = village.AddBuilding<TownSquare>(BuildingNames.TownSquare);
-        GameObject indicator = StartingScreenScene.Child(square.gameObject, "MerchantIndicator", typeof(SpriteRenderer), typeof(MerchantIndicator));
-        square.merchantIndicator = indicator.GetComponent<MerchantIndicator>();
-        square.merchantIndicator.merchantSpriteRenderer = indicator.GetComponent<SpriteRenderer>();
-        square.merchantSubMenu = VillageMenus.BuildMerchantMenu<MerchantMenu>(village, "MerchantMenu");
-        square.traderSubMenu = VillageMenus.BuildTraderMenu<TraderMenu>(village, "TraderMenu");
-        return square;
-    }
-
-    static VillagePier AddPier(VillageScene village)
-    {
-        VillagePier pier = village.AddBuilding<VillagePier>(BuildingNames.Pier);
-        GameObject indicator = StartingScreenScene.Child(pier.gameObject, "ShipIndicator", typeof(Animator), typeof(ShipMerchantIndicator));
-        pier.merchantIndicator = indicator.GetComponent<ShipMerchantIndicator>();
-        pier.merchantIndicator.merchantAnimator = indicator.GetComponent<Animator>();
-        return pier;
-    }
-
     [Fact]
     public void VisitingMerchantSellsMaterialsForGoldAndBuysTheSellableOnes()
     {
@@ -53,7 +33,7 @@ public class VillageShopTests : GameTest
         MaterialInfo offered = village.materials.materials[1], wanted = village.materials.materials[2];
         offered.isPurchaseable = true; offered.sellingPrice = 15;
         wanted.isSellable = true; wanted.materialValue = 7;
-        TownSquare square = AddTownSquare(village);
+        TownSquare square = VillageBranchScene.AddTownSquare(village);
         Enter(village);
         Assert.Same(square.merchantSubMenu, square.buildingSubMenu);
 
@@ -89,7 +69,7 @@ public class VillageShopTests : GameTest
         MaterialInfo offer = village.materials.materials[4];
         offer.isTradeable = true;
         offer.materialsNeededForTrade = VillageMenus.Cost(village, 2, 3);
-        TownSquare square = AddTownSquare(village);
+        TownSquare square = VillageBranchScene.AddTownSquare(village);
         ((TraderMenu)square.traderSubMenu).tradingMaterialDatabases.Add(VillageMenus.Database(offer));
         Enter(village);
         Assert.Same(square.traderSubMenu, square.buildingSubMenu);
@@ -129,7 +109,7 @@ public class VillageShopTests : GameTest
             offers[i].isTradeable = true;
             offers[i].materialsNeededForTrade = VillageMenus.Cost(village, 2, 3);
         }
-        TownSquare square = AddTownSquare(village);
+        TownSquare square = VillageBranchScene.AddTownSquare(village);
         ((TraderMenu)square.traderSubMenu).tradingMaterialDatabases.Add(VillageMenus.Database(offers));
         Enter(village);
 
@@ -155,7 +135,7 @@ public class VillageShopTests : GameTest
         MaterialInfo item = village.materials.materials[5];
         item.isTradeable = true;
         item.fishNeededForTrade = VillageMenus.Cost(village, 6, 2);
-        VillagePier pier = AddPier(village);
+        VillagePier pier = VillageBranchScene.AddPier(village);
         pier.fishTraderSubMenu = VillageMenus.BuildTraderMenu<FishTraderMenu>(village, "FishTraderMenu", VillageMenus.Database(item));
         pier.floatingRestaurantSubMenu = VillageMenus.BuildMerchantMenu<FloatingRestaurantMenu>(village, "FloatingRestaurantMenu");
         Enter(village);
@@ -186,7 +166,7 @@ public class VillageShopTests : GameTest
         recipe.localizedMaterialName = new UnityEngine.Localization.LocalizedString("Materials", "Recipe7");
         MaterialInfo material = village.materials.materials[1];
         material.isPurchaseable = true; material.sellingPrice = 10;
-        VillagePier pier = AddPier(village);
+        VillagePier pier = VillageBranchScene.AddPier(village);
         pier.fishTraderSubMenu = VillageMenus.BuildTraderMenu<FishTraderMenu>(village, "FishTraderMenu");
         var restaurant = VillageMenus.BuildMerchantMenu<FloatingRestaurantMenu>(village, "FloatingRestaurantMenu");
         restaurant.materialsSoldByRestaurant.Add(recipe);

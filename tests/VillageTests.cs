@@ -75,12 +75,8 @@ public class VillageTests : GameTest
         MaterialInfo offer = village.materials.materials[16];
         offer.isTradeable = true;
         offer.materialsNeededForTrade = VillageMenus.Cost(village, 2, 3);
-        TownSquare square = village.AddBuilding<TownSquare>(BuildingNames.TownSquare);
-        GameObject indicator = StartingScreenScene.Child(square.gameObject, "MerchantIndicator", typeof(SpriteRenderer), typeof(MerchantIndicator));
-        square.merchantIndicator = indicator.GetComponent<MerchantIndicator>();
-        square.merchantIndicator.merchantSpriteRenderer = indicator.GetComponent<SpriteRenderer>();
-        square.merchantSubMenu = VillageMenus.BuildMerchantMenu<MerchantMenu>(village, "MerchantMenu");
-        square.traderSubMenu = VillageMenus.BuildTraderMenu<TraderMenu>(village, "TraderMenu", VillageMenus.Database(offer));
+        TownSquare square = VillageBranchScene.AddTownSquare(village);
+        ((TraderMenu)square.traderSubMenu).tradingMaterialDatabases.Add(VillageMenus.Database(offer));
         VillageMenus.AddTooltips(village);
         village.Activate();
         Frames(2);
