@@ -112,7 +112,7 @@ public class CageFishingCrustacean : MonoBehaviour
     /// <summary>
     /// Outcome 0 halves the damage and gives one attack at half size, 1 gives base damage and two
     /// attacks, 2 doubles the damage for four attacks at 1.5 size, and 3 triples the damage for
-    /// four attacks.
+    /// four attacks at double size.
     /// </summary>
     public void DefineParameters(int _skillDamage, float _skillKnockback, float _critChance,bool _doesTwoAttacksAtOnce, bool _shouldCauseBleeding, int outcomeIndex, int _skillID)
     {
@@ -148,11 +148,10 @@ public class CageFishingCrustacean : MonoBehaviour
             skillSizeMultiplier = 1.5f;
         } else // perfect
         {
-            // The perfect branch never sets skillSizeMultiplier, so it keeps whatever value the
-            // field already has.
             skillDamage = _skillDamage * 3;
             skillDamageCollider.SetAttributes(skillDamage, _skillKnockback, _critChance, true);
             amountOfAttacks = 4;
+            skillSizeMultiplier = 2f;
         }
         // Both per-outcome lists need an entry for every index from 0 to 3.
         fisherman.IncreaseFishCaughtAmount(amountOfFishPerOutcome[outcomeIndex], fishSizePerOutcome[outcomeIndex]);
