@@ -538,7 +538,7 @@ public class CorruptedArcher : CorruptedAdventurer
     }
 
     /// <summary>
-    /// Animation event. Only bosses are destroyed here.
+    /// Animation event. Only a boss saves its defeat; every instance is destroyed.
     /// </summary>
     private void DeathAnimationFinished()
     {
@@ -552,8 +552,8 @@ public class CorruptedArcher : CorruptedAdventurer
             StageManager.instance.AreaBossDeathAnimationFinished();
             StageManager.instance.PlayLastBossDeathEffect(transform);
             StageManager.instance.SpawnEndOfStageChest(transform);
-            Destroy(gameObject);
         }
+        Destroy(gameObject);
     }
     
     #endregion

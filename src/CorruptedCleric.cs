@@ -715,10 +715,9 @@ public class CorruptedCleric : CorruptedAdventurer
             StageManager.instance.PlayLastBossDeathEffect(transform);
 
             StageManager.instance.SpawnEndOfStageChest(transform);
-
-            // Only bosses destroy themselves here; a normal enemy stays in its Death state.
-            Destroy(gameObject);
         }
+
+        Destroy(gameObject);
     }
 
     public void FinishMeleeAttack()

@@ -512,7 +512,7 @@ public class CorruptedWarrior : CorruptedAdventurer
     }
 
     /// <summary>
-    /// Called by the death animation. A normal enemy is not destroyed here.
+    /// Called by the death animation. Only a boss saves its defeat; every instance is destroyed.
     /// </summary>
     private void DeathAnimationFinished()
     {
@@ -527,8 +527,8 @@ public class CorruptedWarrior : CorruptedAdventurer
             StageManager.instance.AreaBossDeathAnimationFinished();
             StageManager.instance.PlayLastBossDeathEffect(this.transform);
             StageManager.instance.SpawnEndOfStageChest(this.transform);
-            Destroy(this.gameObject);
         }
+        Destroy(this.gameObject);
     }
 
     public void FinishMeleeAttack()
