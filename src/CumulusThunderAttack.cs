@@ -81,11 +81,11 @@ public class CumulusThunderAttack : ChargingIndicator
                     if (currentCharge == chargesAmount)
                     {
                         circleIndicator.gameObject.SetActive(false);
-                        // Only auto-release marks the strike as fully charged; a manual release
-                        // keeps it false.
+                        // A full charge makes a super bolt, whether it is released here or by the
+                        // player.
+                        isCompletelyCharged = true;
                         if (releaseWhenChargeIsComplete)
                         {
-                            isCompletelyCharged = true;
                             PerformSkill();
                         }
                     }
