@@ -21,10 +21,6 @@ public class GameSettingsCategoryManager : SettingsCategoryManager
     public TextMeshProUGUI languageText;
     private int currentLanguageIndex;
 
-    /// <summary>
-    /// The minimum aim deadzone text is not loaded here, so rightStickDeadzoneText keeps its
-    /// authored value until it is first changed.
-    /// </summary>
     public override void DefineCategoryInitialValues()
     {
         base.DefineCategoryInitialValues();
