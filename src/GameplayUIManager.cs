@@ -1039,11 +1039,9 @@ public class GameplayUIManager : MonoBehaviour
 
     public List<ActionIndicator> GetSkillIndicators()
     {
-        // Aliases the serialized skillIndicators list rather than copying it, so each call appends
-        // the special and basic attack indicators to skillIndicators itself and the list grows by
-        // two every time. Later index lookups, counts and the loops in GetSkillIndicatorIndex and
-        // GetSkillName then also see these entries.
-        List<ActionIndicator> mergedSkillsUIList = skillIndicators;
+        // A copy, so the special and basic attack indicators are not added to skillIndicators
+        // itself.
+        List<ActionIndicator> mergedSkillsUIList = new List<ActionIndicator>(skillIndicators);
         mergedSkillsUIList.Add(specialAttackIndicator);
         mergedSkillsUIList.Add(basicAttackIndicator);
 
