@@ -247,10 +247,9 @@ public class ImprovingSystemSubMenu : BuildingSubMenu
         else
         {
             soundEffectsManager.PlaySound("event:/SFX/UI/MainMenu_HoverRight");
-            // Here the snap runs before SelectSlot, so it targets the slot being left, not the new
-            // one.
-            SnapScrollViewToSlot(improvementSlots[currentIndex].transform as RectTransform);
+            // SelectSlot runs before the snap, so the view scrolls to the newly selected slot.
             SelectSlot(currentIndex + 1);
+            SnapScrollViewToSlot(improvementSlots[currentIndex].transform as RectTransform);
         }
     }
 
