@@ -182,7 +182,7 @@ public class LumberjackCabin : VillageBuilding
 
         if (currentBuildingLevel == 17)
         {
-            SaveStateManager.instance.SetWoodcuttingSystemExtraMaterialChance(0.35f, false);
+            SaveStateManager.instance.SetWoodcuttingSystemExtraMaterialChance(0.4f, false);
             woodcuttingSystemSubMenu.SetNewContentUnlocked();
             return;
         }
@@ -203,7 +203,7 @@ public class LumberjackCabin : VillageBuilding
 
         if (currentBuildingLevel == 20)
         {
-            SaveStateManager.instance.SetWoodcuttingSystemExtraMaterialChance(0.4f, false);
+            SaveStateManager.instance.SetWoodcuttingSystemExtraMaterialChance(0.45f, false);
             woodcuttingSystemSubMenu.SetNewContentUnlocked();
             return;
         }
