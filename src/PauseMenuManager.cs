@@ -183,8 +183,8 @@ public class PauseMenuManager : MenuUIOptionManager
             return;
         }
 
-        // Reselecting the current index is ignored, so callers that reset currentIndex to 0 first
-        // skip the selector move.
+        // Reselecting the current index is ignored, so callers that must move the selector set
+        // currentIndex to -1 first.
         if (currentIndex == index)
         {
             return;
@@ -398,9 +398,9 @@ public class PauseMenuManager : MenuUIOptionManager
     {
         isConfirmationPanelActive = true;
         confirmationPanel.SetActive(true);
-        currentIndex = 0;
-        // SetSelectedOption returns early because currentIndex is already 0, so the confirmation
-        // selector is not repositioned here.
+        // -1 keeps SetSelectedOption from returning early, so the confirmation selector moves to
+        // the first option.
+        currentIndex = -1;
         SetSelectedOption(0);
         isRetrySelected = true;
     }
@@ -409,7 +409,7 @@ public class PauseMenuManager : MenuUIOptionManager
     {
         isConfirmationPanelActive = true;
         confirmationPanel.SetActive(true);
-        currentIndex = 0;
+        currentIndex = -1;
         SetSelectedOption(0);
         isRetrySelected = false;
     }
@@ -418,7 +418,7 @@ public class PauseMenuManager : MenuUIOptionManager
     {
         isConfirmationPanelActive = false;
         confirmationPanel.SetActive(false);
-        currentIndex = 0;
+        currentIndex = -1;
         SetSelectedOption(0);
     }
 
@@ -491,10 +491,10 @@ public class PauseMenuManager : MenuUIOptionManager
             case ControllingState.Main:
                 if (isConfirmationPanelActive)
                 {
-                    // Closing the panel does not reset currentIndex, which may still point to a
-                    // confirmation option's position in options.
                     isConfirmationPanelActive = false;
                     confirmationPanel.SetActive(false);
+                    currentIndex = -1;
+                    SetSelectedOption(0);
                 }
                 else
                 {
@@ -599,6 +599,7 @@ public class PauseMenuManager : MenuUIOptionManager
                     currentState = ControllingState.Main;
                     passiveSkillUIManager.DeactivatePassivesMenu();
 
+                    currentIndex = -1;
                     SetSelectedOption(0);
                     selector.SetActive(true);
                     mainMenuGamepadControls.SetActive(true);
@@ -627,6 +628,7 @@ public class PauseMenuManager : MenuUIOptionManager
                         currentState = ControllingState.Main;
                         skillIndicators[currentIndex].ToggleSelection(false);
 
+                        currentIndex = -1;
                         SetSelectedOption(0);
 
                         selector.SetActive(true);
