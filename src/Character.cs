@@ -949,10 +949,10 @@ public class Character : MonoBehaviour
     public virtual void LevelUp()
     {
         // If the player level up while doing a level up animation, don't run it again, just add another level up to the queue
-        if(characterStatus.isLevelingUp){
-            // A level up during the window is only counted; the running ProcessLevelUp coroutine
-            // uses it up. Calls during the window add to the count, while a new level up after it
-            // starts a fresh count of 1.
+        if(characterStatus.isLevelingUp || levelUps > 0){
+            // A level up during the window, or while an earlier one waits for an event to end, is
+            // only counted; the running ProcessLevelUp coroutine uses it up. A new level up after
+            // it starts a fresh count of 1.
             levelUps += 1;
             return;
         }
@@ -1306,9 +1306,8 @@ public class Character : MonoBehaviour
             yield return null;
         }
 
-        // isLevelingUp is set only after any event ends, so LevelUp calls made while an event runs
-        // still take the path that starts another coroutine and reset levelUps to 1 instead of
-        // adding to it.
+        // isLevelingUp is set only after any event ends; LevelUp calls made while an event runs
+        // add to levelUps, which is above 0 until this coroutine has used it up.
         characterStatus.isLevelingUp = true;
         alreadyGotSkillThisLevelUp = false;
 
