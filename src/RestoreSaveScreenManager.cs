@@ -337,8 +337,8 @@ public class RestoreSaveScreenManager : MenuUIOptionManager
 
     /// <summary>
     /// Selecting the index that is already current returns early. This is why ShowConfirmationPanel
-    /// and HideConfirmationPanel can end up with no visual update when the new index equals
-    /// currentIndex.
+    /// sets currentIndex to -1 first, and why HideConfirmationPanel makes no visual update when the
+    /// slot equals currentIndex.
     /// </summary>
     public override void SetSelectedOption(int index)
     {
@@ -499,16 +499,15 @@ public class RestoreSaveScreenManager : MenuUIOptionManager
     }
 
     /// <summary>
-    /// currentIndex is set to 0 before SetSelectedOption(0), so that call returns early. The panel
-    /// opens with "confirm" as the logical choice, but the selector is not moved and no hover sound
-    /// plays.
+    /// currentIndex is set to -1 so that SetSelectedOption(0) does not return early: the panel
+    /// opens with its selector on "confirm", the choice that submit fires.
     /// </summary>
     public void ShowConfirmationPanel()
     {
         isConfirmationPanelActive = true;
-        currentIndex = 0;
+        currentIndex = -1;
         confirmationPanel.SetActive(true);
-        SetSelectedOption(currentIndex);
+        SetSelectedOption(0);
     }
 
     /// <summary>
@@ -1036,9 +1035,8 @@ public class RestoreSaveScreenManager : MenuUIOptionManager
     }
 
     /// <summary>
-    /// The cursor returns to the selected checkpoint's absolute index, selectedCategoryIndex, and
-    /// not its slot on the page. On page 2, checkpoint 14 gives index 14, which is outside the 11
-    /// page slots.
+    /// The cursor returns to the selected checkpoint's slot on its page: on page 2, checkpoint 14
+    /// gives slot 3 of the 11 page slots.
     /// </summary>
     public void HideConfirmationPanel()
     {
