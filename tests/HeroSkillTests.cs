@@ -49,6 +49,7 @@ public class HeroSkillTests : GameTest
         StageScene next = null;
         UnityEngine.SceneManagement.SceneManager.BuildScene = name => { next = StageScene.Build(1, 100f); MakeSlotsAutoToggable(next.ui); StartingScreenScene.Activate(); };
         stage.manager.RetryStage();
+        Assert.Equal(5, stage.ui.skillIndicators.Count); // the special and basic attack are saved, not added to the slots
         Dictionary<int, bool> saved = SettingsManager.instance.LoadSkillsAutoSettings(CharacterClass.Sculptor);
         Assert.True(saved[0]);
         Assert.True(saved[5]);
