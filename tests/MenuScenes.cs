@@ -322,6 +322,7 @@ public static class MenuScenes
         menu.confirmationSelector = Child(menu.confirmationPanel, "Selector");
         menu.confirmationOptions.Add(Option(menu.confirmationPanel, "Confirm", menu, 0, null));
         menu.confirmationOptions.Add(Option(menu.confirmationPanel, "Back", menu, 1, null));
+        menu.confirmationOptions[1].transform.position = new Vector3(0f, -1f, 0f);
         GameObject notice = Child(canvas, "NotificationPanel", typeof(Animator), typeof(SoundEffectsManager), typeof(NotificationPanel));
         menu.notificationPanel = notice.GetComponent<NotificationPanel>();
         menu.notificationPanel.animator = notice.GetComponent<Animator>();

@@ -83,7 +83,14 @@ public class MenuTests : GameTest
         Assert.True(menu.categoryManagers[11].gameObject.activeSelf);
 
         menu.OnSwapMenu(Performed());
+        menu.MoveCursorDown();      // onto Back
+        menu.OnSubmit(Performed()); // backs out without saving
+        Assert.False(menu.confirmationPanel.activeSelf);
+        Assert.Equal("", menu.notificationPanel.notificationText.text);
+
+        menu.OnSwapMenu(Performed()); // reopens with the selector on Confirm
         Assert.True(menu.confirmationPanel.activeSelf);
+        Assert.Equal(menu.confirmationOptions[0].transform.position, menu.confirmationSelector.transform.position);
         menu.OnSubmit(Performed()); // Confirm
         Assert.False(menu.confirmationPanel.activeSelf);
         Assert.Equal("Saved File Altered", menu.notificationPanel.notificationText.text);
