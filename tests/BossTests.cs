@@ -132,6 +132,28 @@ public class BossTests : GameTest
     }
 
     [Fact]
+    public void ACorruptedArcherInAWaveIsANormalEnemyGoneAfterItsDeathAnimation()
+    {
+        StageScene stage = BossScene.BuildStage();
+        GameObject prefab = BossScene.CorruptedArcherPrefab(health: 50, timeBetweenAttacks: 2f);
+        prefab.GetComponent<CorruptedArcher>().isNormalEnemy = true;
+        stage.waves.waves[0] = new WaveInfo { spawnInfo = new SpawnInfo { enemyPrefab = prefab, amount = 1 }, timeBetweenSpawns = 0.5f };
+        BossScene.Enter();
+        Frames(70);
+        CorruptedArcher archer = Assert.Single(Object.FindObjectsOfType<CorruptedArcher>());
+        Assert.Equal(0, stage.ui.areabossHealthBarHolder.transform.childCount); // no boss health bar
+
+        Hit(archer, 100);
+        Assert.True(archer.IsEnemyDead());
+        BossScene.AnimationEvent(archer, "DeathAnimationFinished");
+        Frames(1);
+        Assert.Empty(Object.FindObjectsOfType<CorruptedArcher>());
+        Assert.False(stage.endChest.gameObject.activeSelf); // no boss path: no chest, no defeat saved
+        Assert.False(SaveStateManager.instance.CheckIfBossIsDefeated(BossNames.CorruptedArcher));
+        AssertNoScriptExceptions();
+    }
+
+    [Fact]
     public void TheMaligdrumsCommandToExplodePassesOverPlainEnemies()
     {
         StageScene stage = BossScene.BuildStage(waveEnemies: 1, spawnInterval: 0.5f);
