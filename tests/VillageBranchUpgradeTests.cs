@@ -235,6 +235,15 @@ public class VillageBranchUpgradeTests : GameTest
         OpenSubMenu(village);
         Assert.False(menu.menuSlots[1].isLocked);
         Assert.Equal("60 PerRun", menu.amountPerRunText.text);
+        Back(village);
+
+        village.UpgradeTo(0, 17); // each of levels 14 and 17 adds 0.05 to the extra material chance
+        Assert.Equal(0.4f, Save.LoadWoodcuttingSystemExtraMaterialChance(), 3);
+        VillageBranchScene.Relaunch(); // the level logic replays level 17 to the same chance
+        village = VillageScene.Create();
+        village.AddBuilding<VillageBuilding>(BuildingNames.LumberjackCabin);
+        Open(village);
+        Assert.Equal(0.4f, Save.LoadWoodcuttingSystemExtraMaterialChance(), 3);
         AssertNoScriptExceptions();
     }
 

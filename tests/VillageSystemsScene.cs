@@ -217,8 +217,19 @@ public static class VillageSystemsScene
         menu.skillTreeMenu = treeMenu.GetComponent<ImprovementSkillTreeMenu>();
         menu.skillTreeMenu.animator = treeMenu.GetComponent<Animator>();
         menu.skillTreeMenu.improvementSystemMenu = menu;
+        ((RectTransform)menu.scrollRect.transform).sizeDelta = new Vector2(600, 200); // the view shows one slot
+        return AddSlot<TMenu, TSlot, TTree, TNode>(menu, hero, maxLevel, levelCost, skills);
+    }
 
+    /// <summary>Adds the hero's slot (and its tree) to the menu, 200 below the last one as the list's layout
+    /// places it.</summary>
+    public static TMenu AddSlot<TMenu, TSlot, TTree, TNode>(TMenu menu, CharacterClass hero, int maxLevel,
+        List<UpgradeMaterialInfo> levelCost, params Skill[] skills)
+        where TMenu : ImprovingSystemSubMenu where TSlot : ImprovementSystemSlot
+        where TTree : ImprovementSkillTreeManager where TNode : ImprovementSkillTreeNode
+    {
         GameObject slotObject = Child(menu.contentPanel.gameObject, hero + "Slot", typeof(RectTransform), typeof(TSlot));
+        slotObject.transform.localPosition = new Vector3(0, -200 * menu.improvementSlots.Count, 0);
         TSlot slot = slotObject.GetComponent<TSlot>();
         slot.characterClass = hero;
         slot.characterNameText = Text(slotObject, "Name");
@@ -234,7 +245,7 @@ public static class VillageSystemsScene
         if (slot is WeavingSystemSlot w) w.weavingSystemSubMenu = menu as WeavingSystemSubMenu;
         if (slot is SmithingSystemSlot s) s.smithingSystemSubMenu = menu as SmithingSystemSubMenu;
 
-        GameObject treeObject = Child(treeMenu, hero + "SkillTree", typeof(TTree));
+        GameObject treeObject = Child(menu.skillTreeMenu.gameObject, hero + "SkillTree", typeof(TTree));
         TTree tree = treeObject.GetComponent<TTree>();
         slot.skillTree = tree;
         tree.characterClass = hero;

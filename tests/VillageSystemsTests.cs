@@ -142,6 +142,26 @@ public class VillageSystemsTests : GameTest
     }
 
     [Fact]
+    public void MovingDownOntoAWeavingSlotBelowTheViewScrollsTheListToIt()
+    {
+        VillageScene village = Enter(BuildingNames.TailorShop, 11);
+        Save.SaveUnlockedCharacter(CharacterClass.Seamstress);
+        Save.SaveUnlockedCharacter(CharacterClass.Chef);
+        TailorShop tailor = village.AddBuilding<TailorShop>(BuildingNames.TailorShop);
+        WeavingSystemSubMenu menu = tailor.weavingSystemSubMenu = AddSlot<WeavingSystemSubMenu, WeavingSystemSlot, WeavingSkillTreeManager, WeavingSkillTreeNode>(
+            ImprovingMenu<WeavingSystemSubMenu, WeavingSystemSlot, WeavingSkillTreeManager, WeavingSkillTreeNode>(
+                village, CharacterClass.Seamstress, 3, Cost(village, (0, 5)), new Skill(10)),
+            CharacterClass.Chef, 3, Cost(village, (0, 5)), new Skill(11)); // the Chef's slot lies below the view
+        Open(village);
+
+        OpenSubMenu(village);
+        village.manager.MoveSelectorDown(); // onto the Chef: the list scrolls up one slot
+        Assert.Equal(200, menu.contentPanel.anchoredPosition.y);
+        Assert.True(menu.improvementSlots[1].selector.activeSelf);
+        AssertNoScriptExceptions();
+    }
+
+    [Fact]
     public void SmithingSpendsMaterialsOnlyWhenAllAreThereAndSavesTheWeaponTree()
     {
         VillageScene village = Enter(BuildingNames.Forge, 20); // level 20: smithing system level 1
