@@ -91,4 +91,55 @@ public class HeroLevelUpTests : GameTest
         Assert.Equal("0", panel.rerollAmountText.text);
         AssertNoScriptExceptions();
     }
+
+    [Fact]
+    public void TwoLevelsGainedDuringTheAreaBossEntranceOpenTwoChoicesOneAfterTheOtherWhenItEnds()
+    {
+        StageScene stage = BossScene.BuildStage(waveEnemies: 1, spawnInterval: 0.5f);
+        BossScene.MakeAreaBossStage(stage, BossScene.MaleaglePrefab(health: 50));
+        BossScene.Enter();
+        LevelUpUIManager panel = BuildLevelUpPanel(stage.ui);
+        Character hero = stage.Player;
+
+        // The last wave enemy falls: the boss's entrance holds the hero still.
+        Frames(40);
+        Enemy waveEnemy = Object.FindObjectsOfType<Maligoo>().Single(e => !e.IsEnemyDead());
+        waveEnemy.DoDamageToEnemy(100, 0f, waveEnemy.transform.position, false, null, false);
+        Frames(70);
+        Assert.True(stage.Part<CharacterStatus>().isInEvent);
+
+        // Meanwhile an orb worth two levels lands at the hero's feet and is picked up; both level ups wait.
+        GameObject orb = Object.Instantiate(Resources.Load<GameObject>("FoodSystem/Prefabs/ExperienceOrb"), hero.transform.position, Quaternion.identity);
+        orb.GetComponent<ExperienceCollectable>().expAmount = 30;
+        Frames(90);
+        Assert.False(orb.activeSelf);
+        Assert.Equal("Level 3", stage.ui.experienceUIManager.levelText.text);
+        Assert.False(hero.levelUpEffect.activeSelf);
+
+        // The entrance ends: the level-up effect plays, and its clip's end event opens the first choice.
+        for (int frame = 0; frame < 600 && !hero.levelUpEffect.activeSelf; frame++) Frames(1);
+        Assert.False(stage.Part<CharacterStatus>().isInEvent);
+        Assert.Equal(0f, Time.timeScale);
+        FinishLevelUpClip(hero);
+        Frames(1);
+        Assert.True(panel.gameObject.activeSelf);
+        panel.FinishShowing();
+        hero.OnSelectUI(Press());
+        panel.FinishHiding();
+        Frames(2);
+
+        // The second level's choice opens next; after its pick the game resumes.
+        Assert.True(panel.gameObject.activeSelf);
+        Assert.True(stage.Part<CharacterStatus>().isLevelingUp);
+        Assert.Equal(0f, Time.timeScale);
+        panel.FinishShowing();
+        hero.OnSelectUI(Press());
+        panel.FinishHiding();
+        Frames(2);
+        Assert.False(panel.gameObject.activeSelf);
+        Assert.False(stage.Part<CharacterStatus>().isLevelingUp);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal("Player", hero.GetPlayerInput().currentActionMap.name);
+        AssertNoScriptExceptions();
+    }
 }
