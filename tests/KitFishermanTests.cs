@@ -126,6 +126,7 @@ public class KitFishermanTests : GameTest
         Fisherman fisherman = Assert.IsType<Fisherman>(stage.Player);
         var skills = stage.Part<CharacterSkillManager>();
         fisherman.GetSkill(skills.characterSkills.Single(s => s.skillName == "CrustaceanFrustration"));
+        ((CrustaceanFrustration)skills.GetSkillByID(13)).outcomeChances = new() { 0f, 0f, 0f, 1f }; // a sure perfect catch
         PointMouseAt(fisherman.transform.position + new Vector3(2f, 0f, 0f));
         skills.OnSkill1(Press());
         CageFishingCage cage = Object.FindObjectOfType<CageFishingCage>();
@@ -140,9 +141,17 @@ public class KitFishermanTests : GameTest
         Frames(190);
         StageScene.WalkTo(fisherman, cageSpot);
 
-        AssertNoScriptExceptions();
         Assert.True(cage == null);
-        Assert.Equal(cageSpot, Object.FindObjectOfType<CageFishingCrustacean>().transform.position);
+        CageFishingCrustacean crab = Object.FindObjectOfType<CageFishingCrustacean>();
+        Assert.Equal(cageSpot, crab.transform.position);
+
+        // The perfect crab's claw closes on an enemy in range at double size.
+        stage.waves.SpawnNewEnemyAtLocation(StageScene.MakeEnemyPrefab("Target", 100, false), cageSpot + new Vector3(0f, 1f, 0f));
+        KitCraftScene.AnimationEvent(crab, "CanAttack");
+        Frames(2);
+        KitCraftScene.AnimationEvent(crab, "SpawnClawAttack");
+        Assert.Equal(new Vector3(2f, 2f, 2f), Object.FindObjectOfType<PincerAttack>().transform.localScale);
+        AssertNoScriptExceptions();
     }
 
     [Fact]

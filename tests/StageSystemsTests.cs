@@ -64,6 +64,27 @@ public class StageSystemsTests : GameTest
         AssertNoScriptExceptions();
     }
 
+    [Fact]
+    public void ACumulusThunderHeldUntilFullyChargedThenReleasedStrikesTheSuperBolt()
+    {
+        Elixir elixir = ElixirWith<CumulusThunder>();
+        int id = elixir.elixirSkills.OfType<CumulusThunder>().Single().skillID;
+        StageScene stage = EnterStage(() => ShelveElixirs(elixir), waveEnemies: 1);
+        var skills = stage.Player.GetComponent<CharacterSkillManager>();
+        stage.Player.GetSkill(Object.Instantiate(skills.characterSkills.Single(s => s.skillID == id)));
+        Assert.Equal(0, skills.GetActiveSkills().FindIndex(s => s != null && s.skillID == id));
+
+        // Held past its one-second charge, then let go: a super bolt, 1.5 times the damage 10.
+        skills.OnSkill1(HeroScene.Press());
+        Frames(70);
+        Assert.Null(Object.FindObjectOfType<WeaverLightningBolt>());
+        skills.OnSkill1(HeroScene.Release());
+        WeaverLightningBolt bolt = Object.FindObjectOfType<WeaverLightningBolt>();
+        Assert.Equal(15, bolt.skillDamageCollider.damage);
+        Assert.True(bolt.animator.GetCurrentAnimatorStateInfo(0).IsName("SuperLightning"));
+        AssertNoScriptExceptions();
+    }
+
     [Fact] // wave blessing
     public void DisplayedStatuesFromTheSaveSpeedUpTheWaves()
     {
