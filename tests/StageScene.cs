@@ -216,6 +216,7 @@ public class StageScene
     public static UIOption Option(GameObject parent, MenuUIOptionManager menu, string label, int index, UnityEngine.Events.UnityAction action)
     {
         GameObject go = StartingScreenScene.Child(parent, label, typeof(TextMeshProUGUI));
+        go.transform.localPosition = new Vector3(0f, -40f * index, 0f); // one row per option, top down
         go.GetComponent<TextMeshProUGUI>().text = label;
         UIOption option = go.AddComponent<UIOption>();
         option.menuManager = menu;
