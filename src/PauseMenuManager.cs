@@ -491,10 +491,7 @@ public class PauseMenuManager : MenuUIOptionManager
             case ControllingState.Main:
                 if (isConfirmationPanelActive)
                 {
-                    isConfirmationPanelActive = false;
-                    confirmationPanel.SetActive(false);
-                    currentIndex = -1;
-                    SetSelectedOption(0);
+                    HideConfirmationPanel();
                 }
                 else
                 {
